@@ -1,0 +1,3 @@
+namespace TALRITIX.eHealth.IK.Helpers
+{
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.InteropServices;
+using TALRITIX.eHealth.IK.Model;
+
+namespace TALRITIX.eHealth.IK.Model.Remote
+{
+    [Serializable]
+    [ComVisible(false)]
+    public class PodpisRazveljavitveIzdajeZdravila
+    {
+        /// <summary>
+        /// The dispense travels as a single string.
+        /// </summary>
+        public string izdajaZdravila;
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace TALRITIX.eHealth.IK.Model.Remote
+{
+    /// <summary>
+    /// Remote object za metodo VrniIdBPI
+    /// </summary>
+    [Serializable]
+    [ComVisible(false)]
+    public class VrniIdBPI
+    {
+        /// <summary>
+        /// The only input for this call is the application name.
+        /// </summary>
+        public string application;
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace TALRITIX.eHealth.IK.Model.Remote
+{
+    /// <summary>
+    /// Remote object za ping parameter
+    /// </summary>   
+    [Serializable]
+    [ComVisible(false)]
+    public class ping
+    {
+    }
+}

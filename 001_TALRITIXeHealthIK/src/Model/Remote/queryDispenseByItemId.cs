@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace TALRITIX.eHealth.IK.Model.Remote
+{
+    /// <summary>
+    /// Remote object za queryDispenseByItemId parameter
+    /// </summary>
+    [Serializable]
+    [ComVisible(false)]
+    public class queryDispenseByItemId
+    {
+        /// <summary>
+        /// The query travels as one string.
+        /// </summary>
+        public string queryRequest;
+    }
+}

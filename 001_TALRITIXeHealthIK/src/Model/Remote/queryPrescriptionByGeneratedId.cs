@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace TALRITIX.eHealth.IK.Model.Remote
+{
+    /// <summary>
+    /// Remote object za queryPrescriptionByGeneratedId parameter
+    /// </summary>
+    [Serializable]
+    [ComVisible(false)]
+    public class queryPrescriptionByGeneratedId
+    {
+        /// <summary>
+        /// The query travels as one string.
+        /// </summary>
+        public string queryRequest;
+    }
+}
