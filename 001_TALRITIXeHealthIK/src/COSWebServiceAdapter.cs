@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Text;
-using TALRITIX.eHealth.IK.Helpers.Execution;
+using static TALRITIX.eHealth.IK.Helpers.Execution;
 
 using log4net;
 

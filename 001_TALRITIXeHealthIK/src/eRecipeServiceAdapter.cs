@@ -126,4 +126,17 @@ namespace TALRITIX.eHealth.IK
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.mz.gov.si/eprescription")]
+    public enum WarningTypeFaulttype {
+        
+        /// <remarks/>
+        W,
+        
+        /// <remarks/>
+        E,
+    }
 }

@@ -1,4 +1,4 @@
-using TALRITIX.eHealth.IK.Konfiguracija.IKConfig;
+using TALRITIX.eHealth.IK.Konfiguracija;
 using TALRITIX.eHealth.IK.Model.EHealthBase;
 using TALRITIX.eHealth.IK.Model.Enum;
 using TALRITIX.eHealth.IK.Model.External.Messages;

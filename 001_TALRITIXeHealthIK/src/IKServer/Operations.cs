@@ -15,7 +15,7 @@ using TALRITIX.eHealth.IK.conversationService;
 using TALRITIX.eHealth.IK.DigSig;
 using TALRITIX.eHealth.IK.DigSig.PinCaching;
 using TALRITIX.eHealth.IK.Helpers;
-using TALRITIX.eHealth.IK.Konfiguracija.IKConfig;
+using TALRITIX.eHealth.IK.Konfiguracija;
 using TALRITIX.eHealth.IK.Konfiguracija.ServiceClient;
 using TALRITIX.eHealth.IK.Model;
 using TALRITIX.eHealth.IK.Model.EHealthBase;

@@ -5,7 +5,7 @@ using TALRITIX.eHealth.IK.DigSig.PinCaching;
 using TALRITIX.eHealth.IK.Documents;
 using TALRITIX.eHealth.IK.Enarocanje.WSClient;
 using TALRITIX.eHealth.IK.Helpers;
-using TALRITIX.eHealth.IK.Konfiguracija.IKConfig;
+using TALRITIX.eHealth.IK.Konfiguracija;
 using TALRITIX.eHealth.IK.Model;
 using TALRITIX.eHealth.IK.Model.EHealthBase;
 using TALRITIX.eHealth.IK.Model.Enum;

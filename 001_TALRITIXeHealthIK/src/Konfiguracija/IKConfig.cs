@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using log4net;
 using TALRITIX.eHealth.IK.Helpers;
 using TALRITIX.eHealth.IK.Model;
+using Environment = TALRITIX.eHealth.IK.Model.Environment;
 using TALRITIX.eHealth.IK.Model.Izjeme;
 using TALRITIX.eHealth.IK.Transform;
 using TALRITIX.eHealth.IK.DigSig.PinCaching;

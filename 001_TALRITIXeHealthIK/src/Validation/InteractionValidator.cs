@@ -7,7 +7,7 @@ namespace TALRITIX.eHealth.IK.Validation
 {
     public class InteractionValidator
     {
-        private static readonly ILog Log = TALRITIX.eHealth.IK.VarnostnaShema.Logger.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+        private static readonly ILog Log = TALRITIX.eHealth.IK.Logger.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
         public static void Validate(TALRITIX.eHealth.IK.Model.Recepti.Zdravila.Zdravilo[] zdravila, bool cbzOnly)
         {

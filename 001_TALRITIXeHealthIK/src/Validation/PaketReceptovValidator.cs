@@ -11,7 +11,7 @@ namespace TALRITIX.eHealth.IK.Validation
 {
     internal class PaketReceptovValidator
     {
-        private static readonly ILog Log = TALRITIX.eHealth.IK.VarnostnaShema.Logger.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+        private static readonly ILog Log = TALRITIX.eHealth.IK.Logger.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
         public static void Validate(PaketReceptov paketReceptov, Institucija institucija, string uporabnikIdBPI, bool razveljavitev, bool zavrnitev)
         {

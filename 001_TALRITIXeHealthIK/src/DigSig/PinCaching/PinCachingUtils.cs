@@ -1,5 +1,5 @@
 using TALRITIX.eHealth.IK.DigSig.CryptoApi;
-using TALRITIX.eHealth.IK.Konfiguracija.IKConfig;
+using TALRITIX.eHealth.IK.Konfiguracija;
 using TALRITIX.eHealth.IK.Model.Enum;
 
 using log4net;

@@ -135,10 +135,10 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
             var retryCount = 0;
             DateTime? getPinStart = null;
+            SecureString result;
 
             while (true)
             {
-                SecureString result;
                 try
                 {
                     result = ExecuteGetPin();

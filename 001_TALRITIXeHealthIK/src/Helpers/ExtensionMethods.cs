@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using log4net;
+using TALRITIX.eHealth.IK.Model.Attributes;
+
+namespace TALRITIX.eHealth.IK.Helpers
+{
+    /// <summary>
+    /// Razširitvene metode knjižnice.
+    /// </summary>
+    public static class ExtensionMethods
+    {
+        /// <summary>
+        /// Vrednost atributa XmlValue člena naštevnega tipa; člen brez atributa da svoje ime.
+        /// </summary>
+        public static string GetXmlValue(this System.Enum value)
+        {
+            var attribute = GetAttribute<XmlValueAttribute>(value);
+            return attribute != null ? attribute.Value : value.ToString();
+        }
+
+        /// <summary>
+        /// Vrednost člena, kot jo prenašajo oddaljeni klici (enako kot GetXmlValue).
+        /// </summary>
+        public static string GetValue(this System.Enum value)
+        {
+            return value.GetXmlValue();
+        }
+
+        /// <summary>
+        /// Opis (atribut Description) člena naštevnega tipa; člen brez opisa da svoje ime.
+        /// </summary>
+        public static string GetDescription(this System.Enum value)
+        {
+            var attribute = GetAttribute<DescriptionAttribute>(value);
+            return attribute != null ? attribute.Description : value.ToString();
+        }
+
+        private static T GetAttribute<T>(System.Enum value) where T : Attribute
+        {
+            var field = value.GetType().GetField(value.ToString());
+            return field == null ? null : (T)Attribute.GetCustomAttribute(field, typeof(T));
+        }
+
+        /// <summary>
+        /// Sporočila izjeme in vseh njenih notranjih izjem.
+        /// </summary>
+        public static IEnumerable<string> GetExceptionDetailsList(this Exception exception)
+        {
+            for (var e = exception; e != null; e = e.InnerException)
+            {
+                yield return e.GetType().FullName + ": " + e.Message;
+            }
+        }
+
+        /// <summary>
+        /// Zapiše izjemo v dnevnik (kot opozorilo ali kot napako).
+        /// </summary>
+        public static void LogExceptionDetails(this Exception exception, ILog log = null, bool isWarning = false)
+        {
+            log = log ?? Logger.GetLogger(typeof(ExtensionMethods));
+            var details = string.Join(Environment.NewLine, exception.GetExceptionDetailsList().ToArray());
+            if (isWarning)
+            {
+                log.Warn(details);
+            }
+            else
+            {
+                log.Error(details, exception);
+            }
+        }
+    }
+}
