@@ -1,10 +1,16 @@
 // Stand-in for the national eHealth servers: one HTTPS listener on loopback that hands each request to the service
 // registered under the first matching path. Services read the SOAP body, work on their in-memory store and answer.
+// TLS ends in a front that asks for no client certificate (Mono's HttpListener always asks, and a Mono client then
+// fails with a certificate that has no private key); the front passes the plain HTTP on to an HttpListener.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
@@ -68,6 +74,8 @@ namespace EHealthServer
     public sealed class StandIn : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
+        private readonly TcpListener front;
+        private readonly int internalPort;
         private readonly List<KeyValuePair<string, Func<Request, Response>>> routes = new List<KeyValuePair<string, Func<Request, Response>>>();
 
         public string BaseUrl { get; }
@@ -78,6 +86,11 @@ namespace EHealthServer
         private StandIn(int port)
         {
             BaseUrl = $"https://localhost:{port}/";
+            front = new TcpListener(IPAddress.Loopback, port);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            internalPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
         }
 
         /// <summary>Starts the stand-in with every service it plays.</summary>
@@ -85,10 +98,53 @@ namespace EHealthServer
         {
             var server = new StandIn(port);
             Services.Register(server);
-            server.listener.Prefixes.Add(server.BaseUrl);
+            var certificate = ServerCertificate(port);
+            server.listener.Prefixes.Add($"http://localhost:{server.internalPort}/");
             server.listener.Start();
             new Thread(server.Loop) { IsBackground = true }.Start();
+            server.front.Start();
+            new Thread(() => server.FrontLoop(certificate)) { IsBackground = true }.Start();
             return server;
+        }
+
+        /// <summary>The localhost certificate and key that stubs/make-certs.sh leaves for this port (where Mono's HttpListener reads them).</summary>
+        public static X509Certificate2 ServerCertificate(int port)
+        {
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            var cer = Path.Combine(folder, port + ".cer");
+            if (!File.Exists(cer)) throw new FileNotFoundException($"No server certificate for port {port}: run stubs/make-certs.sh {port}", cer);
+            var pvk = File.ReadAllBytes(Path.Combine(folder, port + ".pvk"));
+            var rsa = new RSACryptoServiceProvider();
+            rsa.ImportCspBlob(pvk.Skip(24 + BitConverter.ToInt32(pvk, 16)).ToArray()); // PVK header, salt, then the key blob
+            return new X509Certificate2(cer).CopyWithPrivateKey(rsa);
+        }
+
+        private void FrontLoop(X509Certificate2 certificate)
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = front.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try
+                    {
+                        using (client)
+                        using (var tls = new SslStream(client.GetStream()))
+                        using (var backend = new TcpClient("localhost", internalPort))
+                        {
+                            tls.AuthenticateAsServer(certificate, false, System.Security.Authentication.SslProtocols.Tls12, false);
+                            var plain = backend.GetStream();
+                            System.Threading.Tasks.Task.WaitAny(tls.CopyToAsync(plain), plain.CopyToAsync(tls));
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // the client went away
+                    }
+                });
+            }
         }
 
         public void Route(string pathPrefix, Func<Request, Response> service) =>
@@ -137,6 +193,7 @@ namespace EHealthServer
 
         public void Dispose()
         {
+            front.Stop();
             listener.Close();
         }
     }

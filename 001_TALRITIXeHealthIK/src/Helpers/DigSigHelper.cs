@@ -41,7 +41,7 @@ namespace TALRITIX.eHealth.IK.Helpers
 				if (!HasPrivateKey(certificate))
 					removeList.Add(certificate);
 			}
-			IntPtr handle = CryptoApi.NativeMethods.GetActiveWindow();
+			IntPtr handle = NativeMethods.GetActiveWindow();
 			Log.Debug("Active Window Handle: " + handle.ToString());
 			certificateList.RemoveRange(removeList.ToArray());
 			string applicationName = "eZdravje";

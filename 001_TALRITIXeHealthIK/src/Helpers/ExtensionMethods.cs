@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Xml;
+using System.Text;
 using log4net;
 using TALRITIX.eHealth.IK.Model.Attributes;
+using TALRITIX.eHealth.IK.Model.Izjeme;
 
 namespace TALRITIX.eHealth.IK.Helpers
 {
@@ -69,6 +74,30 @@ namespace TALRITIX.eHealth.IK.Helpers
             else
             {
                 log.Error(details, exception);
+            }
+        }
+
+        /// <summary>
+        /// Niz kot tok (UTF-8).
+        /// </summary>
+        public static Stream GetStream(this string value)
+        {
+            return new MemoryStream(Encoding.UTF8.GetBytes(value));
+        }
+
+        /// <summary>
+        /// Izračuna podpis. Kadar ključ sam zahteva PIN (pinProtected), je uporabnikov preklic vnosa PIN-a
+        /// SplosnaIzjema s kodo "SignatureCanceled".
+        /// </summary>
+        public static void TryComputeSignature(this SignedXml signedXml, bool pinProtected = true)
+        {
+            try
+            {
+                signedXml.ComputeSignature();
+            }
+            catch (CryptographicException e) when (pinProtected && (e.HResult == unchecked((int)0x8010006E) || e.HResult == unchecked((int)0x800704C7)))
+            {
+                throw new SplosnaIzjema("Podpisovanje je preklicano.", e, "SignatureCanceled");
             }
         }
     }

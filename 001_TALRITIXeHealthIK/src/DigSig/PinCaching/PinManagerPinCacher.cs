@@ -12,7 +12,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Web.Script.Serialization;
 using log4net;
-using TALRITIX.eHealth.IK.DigSig.Common;
 using TALRITIX.eHealth.IK.DigSig.CryptoApi;
 using TALRITIX.eHealth.IK.Helpers;
 using TALRITIX.eHealth.IK.Model.Attributes;
@@ -24,7 +23,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
     [ComVisible(false)]
     internal class PinManagerPinCacher : IPinCacher
     {
-        private static readonly ILog Log = Common.Logger.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        private static readonly ILog Log = Logger.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private volatile NamedPipeClientStream _pipeClient;
         private readonly object _pipeClientLock = new object();

@@ -1,0 +1,48 @@
+#!/usr/bin/env bash
+# Test certificates for the stand-in servers, made at run time (no private key is committed):
+# - a test CA, trusted for TLS in Mono's user store (cert-sync --user);
+# - a "localhost" server certificate for the stand-in's HTTPS port, where Mono's HttpListener reads it
+#   (~/.config/.mono/httplistener/PORT.cer and PORT.pvk); the stand-in also signs its SAML tokens with it;
+# - the test user's certificate with its private key in Mono's CurrentUser "My" store (certmgr).
+# Usage: make-certs.sh PORT. Running it again keeps what is already there.
+set -euo pipefail
+port="${1:?usage: make-certs.sh PORT}"
+mono_dir="$HOME/.config/.mono"
+dir="$mono_dir/ik-test-certs"
+listener="$mono_dir/httplistener"
+user_cn="IK Testni Zdravnik"
+mkdir -p "$dir" "$listener"
+chmod 700 "$dir"
+cd "$dir"
+
+if [ ! -f ca.crt ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -keyout ca.key -out ca.crt -days 3650 -sha256 \
+    -subj "/C=SI/O=IK Test/CN=IK Test CA" \
+    -addext "basicConstraints=critical,CA:true" -addext "keyUsage=critical,keyCertSign,cRLSign" 2>/dev/null
+fi
+if ! grep -q "IK Test CA" <(certmgr -list -c Trust 2>/dev/null); then
+  cert-sync --quiet --user ca.crt
+  certmgr -add -c Trust ca.crt >/dev/null
+fi
+
+if [ ! -f "$listener/$port.cer" ] || [ ! -f "$listener/$port.pvk" ]; then
+  openssl req -newkey rsa:2048 -nodes -keyout server.key -out server.csr -subj "/C=SI/O=IK Test/CN=localhost" 2>/dev/null
+  printf 'subjectAltName=DNS:localhost\nextendedKeyUsage=serverAuth\nkeyUsage=critical,digitalSignature,keyEncipherment\n' > server.ext
+  openssl x509 -req -in server.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
+    -extfile server.ext -out server.crt 2>/dev/null
+  openssl x509 -in server.crt -outform DER -out "$listener/$port.cer"
+  openssl rsa -in server.key -outform PVK -pvk-none -out "$listener/$port.pvk" 2>/dev/null
+  rm -f server.key server.csr server.ext server.crt
+fi
+
+if ! grep -q "$user_cn" <(certmgr -list -c My 2>/dev/null); then
+  openssl req -newkey rsa:2048 -nodes -keyout user.key -out user.csr -subj "/C=SI/O=IK Test/CN=$user_cn" 2>/dev/null
+  printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > user.ext
+  openssl x509 -req -in user.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
+    -extfile user.ext -out user.crt 2>/dev/null
+  openssl pkcs12 -export -legacy -in user.crt -inkey user.key -out user.pfx -passout pass:ik
+  certmgr -add -c -p ik My user.pfx >/dev/null
+  certmgr -importKey -c -p ik My user.pfx >/dev/null
+  rm -f user.key user.csr user.ext user.pfx
+fi
+echo "Test certificates ready for https://localhost:$port/"
