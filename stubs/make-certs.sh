@@ -3,14 +3,14 @@
 # - a test CA, trusted for TLS in Mono's user store (cert-sync --user);
 # - a "localhost" server certificate for the stand-in's HTTPS port, where Mono's HttpListener reads it
 #   (~/.config/.mono/httplistener/PORT.cer and PORT.pvk); the stand-in also signs its SAML tokens with it;
-# - the test user's certificate with its private key in Mono's CurrentUser "My" store (certmgr).
+# - the test users' certificates with their private keys in Mono's CurrentUser "My" store (certmgr); the users are
+#   those of stubs/data/vs-users.xml.
 # Usage: make-certs.sh PORT. Running it again keeps what is already there.
 set -euo pipefail
 port="${1:?usage: make-certs.sh PORT}"
 mono_dir="$HOME/.config/.mono"
 dir="$mono_dir/ik-test-certs"
 listener="$mono_dir/httplistener"
-user_cn="IK Testni Zdravnik"
 mkdir -p "$dir" "$listener"
 chmod 700 "$dir"
 cd "$dir"
@@ -35,14 +35,16 @@ if [ ! -f "$listener/$port.cer" ] || [ ! -f "$listener/$port.pvk" ]; then
   rm -f server.key server.csr server.ext server.crt
 fi
 
-if ! grep -q "$user_cn" <(certmgr -list -c My 2>/dev/null); then
-  openssl req -newkey rsa:2048 -nodes -keyout user.key -out user.csr -subj "/C=SI/O=IK Test/CN=$user_cn" 2>/dev/null
-  printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > user.ext
-  openssl x509 -req -in user.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
-    -extfile user.ext -out user.crt 2>/dev/null
-  openssl pkcs12 -export -legacy -in user.crt -inkey user.key -out user.pfx -passout pass:ik
-  certmgr -add -c -p ik My user.pfx >/dev/null
-  certmgr -importKey -c -p ik My user.pfx >/dev/null
-  rm -f user.key user.csr user.ext user.pfx
-fi
+for user_cn in "IK Testni Zdravnik" "IK Testna Zdravnica"; do
+  if ! grep -q "CN=$user_cn\$" <(certmgr -list -c My 2>/dev/null); then
+    openssl req -newkey rsa:2048 -nodes -keyout user.key -out user.csr -subj "/C=SI/O=IK Test/CN=$user_cn" 2>/dev/null
+    printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > user.ext
+    openssl x509 -req -in user.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
+      -extfile user.ext -out user.crt 2>/dev/null
+    openssl pkcs12 -export -legacy -in user.crt -inkey user.key -out user.pfx -passout pass:ik
+    certmgr -add -c -p ik My user.pfx >/dev/null
+    certmgr -importKey -c -p ik My user.pfx >/dev/null
+    rm -f user.key user.csr user.ext user.pfx user.crt
+  fi
+done
 echo "Test certificates ready for https://localhost:$port/"
