@@ -22,7 +22,7 @@ namespace TALRITIX.eHealth.IK.Validation
                 if (izdanoZdravilo.IzdajaBrezElektronskegaPredpisa)
                 {
                     if (izdanoZdravilo.OstaliPodatkiPredpisa == null || izdanoZdravilo.OstaliPodatkiPredpisa.Zdravilo == null) throw new SplosnaIzjema("V izdaji brez elektronskega predpisa manjkajo podatki o predpisanem zdravilu.");
-                    if (izdanoZdravilo.OstaliPodatkiPredpisa.TipPredpisa == S15TipPredpisa.None) throw new SplosnaIzjema("V izdaji brez elektronskega predpisa ni naveden tip predpisanega zdravila.");
+                    if (izdanoZdravilo.OstaliPodatkiPredpisa.TipPredpisa == S15TipPredpisa.Null) throw new SplosnaIzjema("V izdaji brez elektronskega predpisa ni naveden tip predpisanega zdravila.");
 
                     ZdraviloValidator.Validate(izdanoZdravilo.OstaliPodatkiPredpisa.Zdravilo, izdanoZdravilo.OstaliPodatkiPredpisa.TipPredpisa, "Izdano zdravilo brez el. predpisa");
                 }

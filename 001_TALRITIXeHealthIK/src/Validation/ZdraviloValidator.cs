@@ -9,7 +9,7 @@ namespace TALRITIX.eHealth.IK.Validation
         public static void Validate(Zdravilo zdravilo, S15TipPredpisa tipPredpisa, string medicationDescription)
         {
             if (zdravilo == null) throw new SplosnaIzjema(medicationDescription + " ne vsebuje podatkov o zdravilu.");
-            if (tipPredpisa == S15TipPredpisa.None) throw new SplosnaIzjema(medicationDescription + " nima določenega tipa predpisa.");
+            if (tipPredpisa == S15TipPredpisa.Null) throw new SplosnaIzjema(medicationDescription + " nima določenega tipa predpisa.");
             if (tipPredpisa == S15TipPredpisa.LastniskoIme && string.IsNullOrEmpty(zdravilo.NacionalnaSifra)) throw new SplosnaIzjema(medicationDescription + " po lastniškem imenu ne vsebuje šifre zdravila.");
             if (tipPredpisa == S15TipPredpisa.MagistralniPripravek)
             {

@@ -1,0 +1,11 @@
+using System;
+
+namespace TALRITIX.eHealth.IK.Model.EHealthBase
+{
+    [Serializable]
+    public class Drzava
+    {
+        public string Sifra { get; set; }
+        public string Naziv { get; set; }
+    }
+}

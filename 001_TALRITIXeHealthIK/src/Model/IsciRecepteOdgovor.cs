@@ -1,0 +1,12 @@
+using System;
+using TALRITIX.eHealth.IK.Model.Recepti;
+using TALRITIX.eHealth.IK.Model.Vmesniki;
+
+namespace TALRITIX.eHealth.IK.Model
+{
+    [Serializable]
+    public class IsciRecepteOdgovor : Odgovor, IIsciRecepteOdgovor
+    {
+        public ReceptRezultatIskanja[] Rezultat { get; set; }
+    }
+}
