@@ -47,4 +47,6 @@ for user_cn in "IK Testni Zdravnik" "IK Testna Zdravnica"; do
     rm -f user.key user.csr user.ext user.pfx user.crt
   fi
 done
+# The library opens the store as "MY", as Windows allows; Mono's store folders are case-sensitive.
+[ -e "$mono_dir/certs/MY" ] || ln -s My "$mono_dir/certs/MY"
 echo "Test certificates ready for https://localhost:$port/"
