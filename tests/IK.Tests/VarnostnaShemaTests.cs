@@ -17,8 +17,11 @@ namespace IK.Tests
     [Collection("StandIn")]
     public class VarnostnaShemaTests
     {
+        private readonly StandInFixture standIn;
+
         public VarnostnaShemaTests(StandInFixture standIn)
         {
+            this.standIn = standIn;
             standIn.Configure();
         }
 
@@ -98,7 +101,14 @@ namespace IK.Tests
             Assert.True(varnostnaShema.Ping());
 
             ConfigCommon.Konfiguriraj("<Konfiguracija><UrlVarnostnaShema>https://localhost:1/VS.webservices/services/PicketLinkSTS</UrlVarnostnaShema></Konfiguracija>");
-            Assert.Throws<WebException>(() => varnostnaShema.Ping());
+            try
+            {
+                Assert.Throws<WebException>(() => varnostnaShema.Ping());
+            }
+            finally
+            {
+                standIn.Configure();
+            }
         }
     
         /// <summary>Presses "Nadaljuj" on the message form as soon as it is shown.</summary>
