@@ -27,6 +27,7 @@ namespace IK.Tests
 
         private static object Vrednost(Type tip, string ime, int globina)
         {
+            tip = Nullable.GetUnderlyingType(tip) ?? tip;
             if (tip == typeof(string)) return ime + " <&> č";
             if (tip == typeof(bool)) return true;
             if (tip == typeof(int)) return ime.Length;

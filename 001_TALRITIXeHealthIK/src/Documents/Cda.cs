@@ -121,6 +121,7 @@ namespace TALRITIX.eHealth.IK.Documents
                     continue;
 
                 Type tip = polje.PropertyType.IsArray ? polje.PropertyType.GetElementType() : polje.PropertyType;
+                tip = Nullable.GetUnderlyingType(tip) ?? tip;
                 object vrednost = element.Name == Hl7 + "observation"
                     ? Pretvori(element.Element(Hl7 + "value"), tip)
                     : Preberi(element, ustvari(tip, element), ustvari);

@@ -28,7 +28,7 @@ namespace TALRITIX.eHealth.IK.Model.Recepti.Zdravila
         public string PredpisanaEnotaMere { get; set; }
         public string SteviloOsnovnihEnot { get; set; }
         public int SteviloPredpisanihPonovitev { get; set; }
-        public TipFrekvence TipFrekvence { get; set; }
+        public TipFrekvence? TipFrekvence { get; set; }
         public decimal Frekvenca { get; set; }
         public string NazivPotiUporabe { get; set; }
         public string NavodiloPacientu { get; set; }
