@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using TALRITIX.eHealth.IK.Model.Dokumenti;
 using TALRITIX.eHealth.IK.Model.EHealthBase;
+using TALRITIX.eHealth.IK.Model.Enum;
 using TALRITIX.eHealth.IK.Model.Recepti.Dokumenti;
 using TALRITIX.eHealth.IK.Model.Recepti.Zdravila;
 
@@ -47,7 +48,7 @@ namespace TALRITIX.eHealth.IK.Documents.Creators.eRecepti
                     {
                         organizer.Add(new XElement(Cda.Hl7 + "component", Cda.Organizer("Predpis", new PodatkiPredpisa
                         {
-                            TipPredpisa = predpis != null ? predpis.TipPredpisa : default(Model.Enum.S15TipPredpisa),
+                            TipPredpisa = predpis?.TipPredpisa ?? S15TipPredpisa.Null,
                             Zdravnik = paket.Zdravnik,
                             Institucija = paket.Institucija,
                             Zdravilo = predpis?.Zdravilo
