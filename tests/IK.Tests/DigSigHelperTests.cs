@@ -15,6 +15,7 @@ namespace IK.Tests
         static DigSigHelperTests()
         {
             WebRequest.RegisterPrefix("uuid", new UuidRequestCreator());
+            MonoXmlDsig.ExternalReferences.Install();
         }
 
         /// <summary>A detached signature as the library makes it: the document by its uuid and the display transformation.</summary>
@@ -31,7 +32,7 @@ namespace IK.Tests
             return signedXml.GetXml().OuterXml;
         }
 
-        [Fact(Skip = "Mono's SignedXml (from corefx) resolves no external reference such as uuid:, so it can neither make nor check these signatures")]
+        [Fact]
         public void UserSignatureIsVerifiedAgainstTheDocument()
         {
             var transformation = Path.GetTempFileName();
