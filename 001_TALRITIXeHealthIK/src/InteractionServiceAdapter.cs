@@ -12,7 +12,6 @@ using TALRITIX.eHealth.IK.Model.Izjeme;
 using TALRITIX.eHealth.IK.Model.Recepti.Zdravila;
 using Monografija = TALRITIX.eHealth.IK.Model.Interakcije.Monografija;
 using SplosnaIzjema = TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema;
-using Recepti = TALRITIX.eHealth.IK.Model.Recepti;
 using System.Diagnostics;
 using TALRITIX.eHealth.IK.Helpers;
 using TALRITIX.eHealth.IK.Konfiguracija;
@@ -53,7 +52,7 @@ namespace TALRITIX.eHealth.IK
             this.stopwatch = new Stopwatch();
         }
 
-        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovin(StopnjaMonografije monographLevel, Recepti.Zdravila.Zdravilo[] medications)
+        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovin(StopnjaMonografije monographLevel, Zdravilo[] medications)
         {
             return AnalizaInterakcijZdravilInUcinkovin(monographLevel, medications, null);
         }
@@ -64,7 +63,7 @@ namespace TALRITIX.eHealth.IK
         /// An empty array drops every pair, which leaves an empty Interakcije array rather than an
         /// exception.
         /// </summary>
-        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovin(StopnjaMonografije monographLevel, Recepti.Zdravila.Zdravilo[] medications, Recepti.Zdravila.Zdravilo[] newMedications)
+        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovin(StopnjaMonografije monographLevel, Zdravilo[] medications, Zdravilo[] newMedications)
         {
             var ws = this.ws;
             if (string.IsNullOrEmpty(IKConfig.Konfiguracija.KonfiguracijaInterakcije.InterakcijeClientId))
@@ -120,7 +119,7 @@ namespace TALRITIX.eHealth.IK
             return interactions;
         }
 
-        public Kontraindikacije AnalizaKontraindikacijZdravil(Recepti.Zdravila.Zdravilo[] medications, KontraindikacijeFilter filter)
+        public Kontraindikacije AnalizaKontraindikacijZdravil(Zdravilo[] medications, KontraindikacijeFilter filter)
         {
             return AnalizaKontraindikacijZdravil(medications, null, filter);
         }
@@ -130,7 +129,7 @@ namespace TALRITIX.eHealth.IK
         /// the national code (see IsContraindicationRelatedToNewMedicine). Note that the timer here
         /// also covers building the request JSON.
         /// </summary>
-        public Kontraindikacije AnalizaKontraindikacijZdravil(Recepti.Zdravila.Zdravilo[] medications, Recepti.Zdravila.Zdravilo[] newMedications, KontraindikacijeFilter filter)
+        public Kontraindikacije AnalizaKontraindikacijZdravil(Zdravilo[] medications, Zdravilo[] newMedications, KontraindikacijeFilter filter)
         {
             var ws = this.ws;
             if (string.IsNullOrEmpty(IKConfig.Konfiguracija.KonfiguracijaInterakcije.KontraindikacijeClientId))
@@ -199,7 +198,7 @@ namespace TALRITIX.eHealth.IK
         /// escaping, so a quote or backslash in a name ends up in the payload as it is. A null or
         /// empty input returns null, and that null is passed to the service as the payload.
         /// </summary>
-        private string GetMedicationJson(Recepti.Zdravila.Zdravilo[] medications)
+        private string GetMedicationJson(Zdravilo[] medications)
         {
             if (medications == null || medications.Length == 0)
                 return null;
@@ -218,7 +217,7 @@ namespace TALRITIX.eHealth.IK
         /// A null medications array gives a Podatki object whose Pripravek is left unset, not an
         /// empty array.
         /// </summary>
-        private Podatki GetZdravilaUcinkovineFromZdravilo(Recepti.Zdravila.Zdravilo[] medications)
+        private Podatki GetZdravilaUcinkovineFromZdravilo(Zdravilo[] medications)
         {
             var podatki = new Podatki();
             var pripravki = new List<PodatkiPripravek>();
@@ -250,7 +249,7 @@ namespace TALRITIX.eHealth.IK
         /// so a negative code wraps, for example -1 becomes 65535. A null input returns null, not
         /// an empty array.
         /// </summary>
-        private PodatkiPripravekUcinkovina[] GetUcinkovineFromZdravilo(Recepti.Zdravila.Ucinkovina[] ucinkovine)
+        private PodatkiPripravekUcinkovina[] GetUcinkovineFromZdravilo(Ucinkovina[] ucinkovine)
         {
             var ucinki = new List<PodatkiPripravekUcinkovina>();
             if (ucinkovine != null)
@@ -288,24 +287,24 @@ namespace TALRITIX.eHealth.IK
         /// Both report builders always ask for the full monograph, whatever level the plain
         /// analysis call would use.
         /// </summary>
-        public byte[] InterpretacijaInterakcij(Recepti.Zdravila.Zdravilo[] zdravila, out StopnjaTveganja maxStopnjaTveganja)
+        public byte[] InterpretacijaInterakcij(Zdravilo[] zdravila, out StopnjaTveganja maxStopnjaTveganja)
         {
             return InterpretacijaInterakcij(zdravila, null, out maxStopnjaTveganja);
         }
 
-        public byte[] InterpretacijaInterakcij(Recepti.Zdravila.Zdravilo[] zdravila, Recepti.Zdravila.Zdravilo[] novaZdravila, out StopnjaTveganja maxStopnjaTveganja)
+        public byte[] InterpretacijaInterakcij(Zdravilo[] zdravila, Zdravilo[] novaZdravila, out StopnjaTveganja maxStopnjaTveganja)
         {
             AnalizaInterakcij analizaInterakcij = AnalizaInterakcijZdravilInUcinkovin(StopnjaMonografije.PolnaMonografija, zdravila, novaZdravila);
             var stream = InterpretacijaInterakcij(analizaInterakcij, out maxStopnjaTveganja);
             return stream.ToArray();
         }
 
-        public byte[] InterpretacijaKontraindikacijZdravil(Recepti.Zdravila.Zdravilo[] zdravila, KontraindikacijeFilter filter)
+        public byte[] InterpretacijaKontraindikacijZdravil(Zdravilo[] zdravila, KontraindikacijeFilter filter)
         {
             return InterpretacijaKontraindikacijZdravil(zdravila, null, filter);
         }
 
-        public byte[] InterpretacijaKontraindikacijZdravil(Recepti.Zdravila.Zdravilo[] zdravila, Recepti.Zdravila.Zdravilo[] novaZdravila, KontraindikacijeFilter filter)
+        public byte[] InterpretacijaKontraindikacijZdravil(Zdravilo[] zdravila, Zdravilo[] novaZdravila, KontraindikacijeFilter filter)
         {
             Kontraindikacije contraindicationAnalysis = AnalizaKontraindikacijZdravil(zdravila, novaZdravila, filter);
             var stream = InterpretacijaKontraindikacij(contraindicationAnalysis, filter);
@@ -350,7 +349,7 @@ namespace TALRITIX.eHealth.IK
 
         // **** Interakcije - FILTERED ****
 
-        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovinFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Recepti.Zdravila.Zdravilo[] medications)
+        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovinFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Zdravilo[] medications)
         {
             return AnalizaInterakcijZdravilInUcinkovinFiltered(tipInterakcije, stopnjaMonografije, resnost, ravenDokumentacije, obravnava, nastop, medications, null);
         }
@@ -360,7 +359,7 @@ namespace TALRITIX.eHealth.IK
         /// extra filter integers passed through unchanged. Their meaning and valid range are set by
         /// the service.
         /// </summary>
-        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovinFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Recepti.Zdravila.Zdravilo[] medications, Recepti.Zdravila.Zdravilo[] newMedications)
+        public AnalizaInterakcij AnalizaInterakcijZdravilInUcinkovinFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Zdravilo[] medications, Zdravilo[] newMedications)
         {
             var ws = this.ws;
             if (string.IsNullOrEmpty(IKConfig.Konfiguracija.KonfiguracijaInterakcije.InterakcijeClientId))
@@ -403,12 +402,12 @@ namespace TALRITIX.eHealth.IK
             return interactions;
         }
 
-        public byte[] InterpretacijaInterakcijFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Recepti.Zdravila.Zdravilo[] zdravila, out StopnjaTveganja maxStopnjaTveganja)
+        public byte[] InterpretacijaInterakcijFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Zdravilo[] zdravila, out StopnjaTveganja maxStopnjaTveganja)
         {
             return InterpretacijaInterakcijFiltered(tipInterakcije, stopnjaMonografije, resnost, ravenDokumentacije, obravnava, nastop, zdravila, null, out maxStopnjaTveganja);
         }
 
-        public byte[] InterpretacijaInterakcijFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Recepti.Zdravila.Zdravilo[] zdravila, Recepti.Zdravila.Zdravilo[] novaZdravila, out StopnjaTveganja maxStopnjaTveganja)
+        public byte[] InterpretacijaInterakcijFiltered(int tipInterakcije, StopnjaMonografije stopnjaMonografije, int resnost, int ravenDokumentacije, int obravnava, int nastop, Zdravilo[] zdravila, Zdravilo[] novaZdravila, out StopnjaTveganja maxStopnjaTveganja)
         {
             AnalizaInterakcij analizaInterakcij = AnalizaInterakcijZdravilInUcinkovinFiltered(tipInterakcije, stopnjaMonografije, resnost, ravenDokumentacije, obravnava, nastop, zdravila, novaZdravila);
             var stream = InterpretacijaInterakcij(analizaInterakcij, out maxStopnjaTveganja);
@@ -434,7 +433,7 @@ namespace TALRITIX.eHealth.IK
         /// <param name="interakcija"></param>
         /// <param name="novaZdravila"></param>
         /// <returns></returns>
-        private static bool IsInteractionRelatedToNewMedicine(Interakcija interakcija, Recepti.Zdravila.Zdravilo[] novaZdravila)
+        private static bool IsInteractionRelatedToNewMedicine(Interakcija interakcija, Zdravilo[] novaZdravila)
         {
             // MapToInteractionPair never returns null, so this guard only matters for other
             // callers.
@@ -463,7 +462,7 @@ namespace TALRITIX.eHealth.IK
         /// Unlike interactions, contraindications are matched only by national code, because the
         /// contraindication item carries no pharmaceutical form.
         /// </summary>
-        private static bool IsContraindicationRelatedToNewMedicine(KontraindikacijaZdravilo kontraindikacijaZdravilo, Recepti.Zdravila.Zdravilo[] novaZdravila)
+        private static bool IsContraindicationRelatedToNewMedicine(KontraindikacijaZdravilo kontraindikacijaZdravilo, Zdravilo[] novaZdravila)
         {
             if (kontraindikacijaZdravilo == null)
                 return false;
@@ -483,7 +482,7 @@ namespace TALRITIX.eHealth.IK
         /// and messages survive even when Analiza is missing, and in that case Interakcije stays
         /// null.
         /// </summary>
-        private static AnalizaInterakcij ParseInteractions(InteractionService.Rezultat rezultat, Recepti.Zdravila.Zdravilo[] novaZdravila)
+        private static AnalizaInterakcij ParseInteractions(InteractionService.Rezultat rezultat, Zdravilo[] novaZdravila)
         {
             if (rezultat == null)
                 return null;
@@ -590,7 +589,7 @@ namespace TALRITIX.eHealth.IK
             return WADA;
         }
 
-        private static Kontraindikacije ParseContraindications(InteractionService.Rezultat rezultat, Recepti.Zdravila.Zdravilo[] novaZdravila)
+        private static Kontraindikacije ParseContraindications(InteractionService.Rezultat rezultat, Zdravilo[] novaZdravila)
         {
             if (rezultat == null)
                 return null;
@@ -722,11 +721,11 @@ namespace TALRITIX.eHealth.IK
         /// Always returns an array, empty when the service lists no unknown medicines. Only the
         /// code and the name are filled.
         /// </summary>
-        private static Recepti.Zdravila.Zdravilo[] ParseNeznanaZdravila(InteractionService.Zdravilo[] zdravilo)
+        private static Zdravilo[] ParseNeznanaZdravila(InteractionService.Zdravilo[] zdravilo)
         {
-            var zdravila = new List<Recepti.Zdravila.Zdravilo>();
+            var zdravila = new List<Zdravilo>();
             if (zdravilo != null && zdravilo.Length > 0)
-                zdravila.AddRange(zdravilo.Select(z => new Recepti.Zdravila.Zdravilo()
+                zdravila.AddRange(zdravilo.Select(z => new Zdravilo()
                 {
                     NacionalnaSifra = z.cbzSifra,
                     PoimenovanjeZdravila = z.cbzNaziv
@@ -857,11 +856,11 @@ namespace TALRITIX.eHealth.IK
             };
         }
 
-        private static Recepti.Zdravila.Ucinkovina[] MapToUcinkovine(InteractionService.PripravekModel pripravekModel)
+        private static Ucinkovina[] MapToUcinkovine(InteractionService.PripravekModel pripravekModel)
         {
             if (pripravekModel == null || pripravekModel.Ucinkovine == null)
                 return null;
-            return pripravekModel.Ucinkovine.Select(u => new Recepti.Zdravila.Ucinkovina
+            return pripravekModel.Ucinkovine.Select(u => new Ucinkovina
             {
                 Naziv = u.UcinkovinaNaziv,
                 Sifra = u.UcinkovinaID.ToString(),

@@ -1,6 +1,5 @@
 using System.Web.Services;
 using TALRITIX.eHealth.IK.Model;
-using TALRITIX.eHealth.IK.Model.Pomozni;
 using TALRITIX.eHealth.IK.Model.Recepti;
 using TALRITIX.eHealth.IK.Model.Interakcije;
 using TALRITIX.eHealth.IK.Model.Recepti.Zdravila;
