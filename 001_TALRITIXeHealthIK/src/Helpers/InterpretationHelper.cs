@@ -113,6 +113,10 @@ namespace TALRITIX.eHealth.IK.Helpers
             styles.LoadTagStyle("body", "face", BaseFont.HELVETICA);
             styles.LoadTagStyle("body", "encoding", "Cp1250");
             styles.LoadTagStyle("body", "size", "9pt");
+            styles.LoadTagStyle("h1", "face", BaseFont.HELVETICA_BOLD);
+            styles.LoadTagStyle("h1", "size", "12pt");
+            styles.LoadTagStyle("h2", "face", BaseFont.HELVETICA_BOLD);
+            styles.LoadTagStyle("h2", "size", "10pt");
             foreach (var element in HtmlWorker.ParseToList(new StringReader(html), styles))
                 document.Add(element);
         }
