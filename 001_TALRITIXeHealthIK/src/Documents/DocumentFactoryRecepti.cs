@@ -17,5 +17,10 @@ namespace TALRITIX.eHealth.IK.Documents
         {
             return new XmlReaderBase(cda);
         }
+
+        public static XmlReaderBase CreateReader(string cda, QueryService.PrescriptionMetadata metadata)
+        {
+            return new XmlReaderBase(cda, metadata);
+        }
     }
 }

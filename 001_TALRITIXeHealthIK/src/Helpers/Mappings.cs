@@ -1,4 +1,5 @@
 using System.Linq;
+using TALRITIX.eHealth.IK.conversationService;
 using TALRITIX.eHealth.IK.Model.Enum;
 using TALRITIX.eHealth.IK.Model.External;
 using TALRITIX.eHealth.IK.Model.Recepti;
@@ -44,6 +45,44 @@ namespace TALRITIX.eHealth.IK.Helpers
                 rezultat.TipSistemskegaSporocila = !r.sistemskoSporociloSpecified ? TipSistemskegaSporocila.Brez
                     : r.sistemskoSporocilo == PrescriptionQueryRecordTypeSistemskoSporocilo.R ? TipSistemskegaSporocila.Prebrano : TipSistemskegaSporocila.Neprebrano;
                 return rezultat;
+            }).ToArray();
+        }
+
+        /// <summary>
+        /// Sporočila posvetovanja; stanje je odgovorjeno, ko je druga stran kasneje odgovorila.
+        /// </summary>
+        public static SporociloRezultatIskanja[] MapConversationQueryResponse(ConversationRecordType[] zapisi)
+        {
+            return (zapisi ?? new ConversationRecordType[0]).Select(z => new SporociloRezultatIskanja
+            {
+                Sporocilo = z.sporocilo,
+                PosiljateljBPI = z.bpiOseba,
+                PosiljateljNaziv = z.osebaIme,
+                InstitucijaPosiljateljaBPI = z.bpiOrganizacija,
+                InstitucijaPosiljateljaNaziv = z.organizacijaIme,
+                CasSporocila = z.datum,
+                PredpisId = z.idPredpisa,
+                PacientId = z.idPacienta,
+                PacientNaziv = z.imePacienta,
+                TipKonzultacije = z.status == ConversationSearchTypeStatus.ODGOVORJENO ? TipKonzultacije.Odgovorjeno
+                    : z.status == ConversationSearchTypeStatus.CAKAJOC_NA_ODGOVOR ? TipKonzultacije.Neodgovorjeno : TipKonzultacije.Brez
+            }).ToArray();
+        }
+
+        public static SistemskoSporociloRezultatIskanja[] MapSystemMessagesQueryResponse(SystemMessageRecordType[] zapisi)
+        {
+            return (zapisi ?? new SystemMessageRecordType[0]).Select(z => new SistemskoSporociloRezultatIskanja
+            {
+                Sporocilo = z.sporocilo,
+                PosiljateljBPI = z.bpiOseba,
+                PosiljateljNaziv = z.osebaIme,
+                InstitucijaPosiljateljaBPI = z.bpiOrganizacija,
+                InstitucijaPosiljateljaNaziv = z.organizacijaIme,
+                CasSporocila = z.datum,
+                PredpisId = z.idPredpisa,
+                PacientId = z.idPacienta,
+                PacientNaziv = z.imePacienta,
+                TipSistemskegaSporocila = z.prebrano ? TipSistemskegaSporocila.Prebrano : TipSistemskegaSporocila.Neprebrano
             }).ToArray();
         }
 

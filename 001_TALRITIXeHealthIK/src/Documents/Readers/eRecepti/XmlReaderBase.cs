@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using TALRITIX.eHealth.IK.Model.Enum;
 using TALRITIX.eHealth.IK.Model.Izjeme;
 using TALRITIX.eHealth.IK.Model.Recepti.Dokumenti;
 using TALRITIX.eHealth.IK.Model.Recepti.Zdravila;
+using TALRITIX.eHealth.IK.QueryService;
 
 namespace TALRITIX.eHealth.IK.Documents.Readers.eRecepti
 {
@@ -14,6 +16,7 @@ namespace TALRITIX.eHealth.IK.Documents.Readers.eRecepti
     public class XmlReaderBase
     {
         private readonly XElement podatki;
+        private readonly PrescriptionMetadata metadata;
 
         internal XmlReaderBase(string cda)
         {
@@ -26,11 +29,36 @@ namespace TALRITIX.eHealth.IK.Documents.Readers.eRecepti
         }
 
         /// <summary>
+        /// Dokument, kot ga vrne register, s stanjem predpisanih zdravil (DelovniPodatki).
+        /// </summary>
+        internal XmlReaderBase(string cda, PrescriptionMetadata metadata)
+            : this(cda)
+        {
+            this.metadata = metadata;
+        }
+
+        /// <summary>
         /// Paket receptov ali null, če dokument ni paket receptov.
         /// </summary>
         public PaketReceptov GetPaketReceptov()
         {
-            return Preberi<PaketReceptov>("PaketReceptov");
+            var paket = Preberi<PaketReceptov>("PaketReceptov");
+            foreach (var zdravilo in paket?.PredpisanaZdravila ?? new PredpisanoZdravilo[0])
+            {
+                var stanje = metadata?.item?.FirstOrDefault(i => i.itemId == zdravilo.Id);
+                S07StatusRecepta status;
+                if (stanje != null)
+                {
+                    zdravilo.DelovniPodatki = new DelovniPodatki
+                    {
+                        Status = System.Enum.TryParse(stanje.status, out status) ? status : S07StatusRecepta.Null,
+                        DatumVeljavnosti = stanje.validUntil,
+                        SteviloPreostalihPonovitev = stanje.remainingRepeats,
+                        RazlogRazveljavitve = stanje.revocationReason
+                    };
+                }
+            }
+            return paket;
         }
 
         /// <summary>
