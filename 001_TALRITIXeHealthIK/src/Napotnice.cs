@@ -142,8 +142,8 @@ namespace TALRITIX.eHealth.IK
         public TALRITIX.eHealth.IK.Model.IzbiraCertifikataOdgovor IzbiraCertifikata()
         {
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.IzbiraCertifikataOdgovor>(
-                executionFunction: () => TALRITIX.eHealth.IK.Helpers.DigSigHelper.SelectCertificateGUI(TALRITIX.eHealth.IK.Model.Application.ENarocanje),
-                additionalProcessingFunction: (cert, odg) =>
+                akcija: () => TALRITIX.eHealth.IK.Helpers.DigSigHelper.SelectCertificateGUI(TALRITIX.eHealth.IK.Model.Application.ENarocanje),
+                onComplete: (cert, odg) =>
                 {
                     if (cert != null)
                     {
@@ -725,7 +725,7 @@ namespace TALRITIX.eHealth.IK
             Log.Debug("Document: " + dokument);
             Log.Debug("Signature: " + podpis);
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<Model.Odgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     if (prikaz)
                     {
@@ -742,7 +742,7 @@ namespace TALRITIX.eHealth.IK
                     }
                     return true;
                 },
-                additionalProcessingFunction: (result, odg) =>
+                onComplete: (result, odg) =>
                 {
                     if (!((bool) result))
                     {
@@ -763,7 +763,7 @@ namespace TALRITIX.eHealth.IK
         public TALRITIX.eHealth.IK.Model.Odgovor PreveriPodpisDokumenta(string dokumentId, TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta tipDokumenta, bool prikaz)
         {
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<Model.Odgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     var docXml = this.VrniDokument(tipDokumenta, dokumentId, true);
                     if (docXml == null || string.IsNullOrEmpty(docXml))
@@ -773,7 +773,7 @@ namespace TALRITIX.eHealth.IK
 
                     return docXml;
                 },
-                additionalProcessingFunction: (result, odg) =>
+                onComplete: (result, odg) =>
                 {
                     if (odg.Status == TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                     {
@@ -782,7 +782,7 @@ namespace TALRITIX.eHealth.IK
                         odg.SeznamSporocil = save.SeznamSporocil;
                     }
                 },
-                preconditionFunction: () => { this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ISKANJE_RECEPTA.ToString()); }
+                preCondition: () => { this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ISKANJE_RECEPTA.ToString()); }
             );
         }
         public bool Ping()
@@ -793,8 +793,8 @@ namespace TALRITIX.eHealth.IK
         {
             Log.Info("Entering method...");
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<Model.Odgovor>(
-                executionFunction: () => { return cosServiceAdapter.PingTest(1, string.Empty); },
-                additionalProcessingFunction: (queryResponse, odg) =>
+                akcija: () => { return cosServiceAdapter.PingTest(1, string.Empty); },
+                onComplete: (queryResponse, odg) =>
                 {
                     if (queryResponse == null)
                     {
@@ -807,8 +807,8 @@ namespace TALRITIX.eHealth.IK
         {
             Log.Info("Entering method...");
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<Model.Odgovor>(
-                executionFunction: () => { return this.varnostnaShema.Ping(); },
-                additionalProcessingFunction: (queryResponse, odg) =>
+                akcija: () => { return this.varnostnaShema.Ping(); },
+                onComplete: (queryResponse, odg) =>
                 {
                     if (queryResponse == null)
                     {
@@ -1541,7 +1541,7 @@ namespace TALRITIX.eHealth.IK
         internal TALRITIX.eHealth.IK.Model.PodpisOdgovor PodpisNapotnice(string document, TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija ihIdentifikacija)
         {
             return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.PodpisOdgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     if (ihIdentifikacija == null)
                     {
@@ -1560,7 +1560,7 @@ namespace TALRITIX.eHealth.IK
                     }
                     return TALRITIX.eHealth.IK.IKServer.OperationsFactory.GetOperationsProxy(varnostnaShema, cosServiceAdapter).PodpisNapotnice(document, ihIdentifikacija);
                 },
-                additionalProcessingFunction: (result, odg) =>
+                onComplete: (result, odg) =>
                 {
                     if (result != null)
                     {
@@ -1627,7 +1627,7 @@ namespace TALRITIX.eHealth.IK
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
                 return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     dokumentXML = this.ToOpenEHRString(dokument);
                     var popraviNapotnicoRequest = new UpdateReferralRequest()
@@ -1687,12 +1687,12 @@ namespace TALRITIX.eHealth.IK
                     }
                     return res;
                 },
-                additionalProcessingFunction: (result, odgovor) =>
+                onComplete: (result, odgovor) =>
                 {
                     odgovor.Podpis = podpis;
                     odgovor.Dokument = dokumentXML;
                 },
-                preconditionFunction: () =>
+                preCondition: () =>
                 {
                     this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ODDAJA_RECEPTA.ToString());
                     ValidateDocument(dokument, this.varnostnaShema.VrniInstitucijo(), this.varnostnaShema.VrniIdBPI(), false, this.varnostnaShema.IsSestraAdministrator(), this.varnostnaShema);
@@ -1723,7 +1723,7 @@ namespace TALRITIX.eHealth.IK
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
                 return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     dokumentXML = this.ToOpenEHRString(dokument);
                     var popraviNapotnicoRequest = new UpdateReferralRequest()
@@ -1786,12 +1786,12 @@ namespace TALRITIX.eHealth.IK
                     }
                     return res;
                 },
-                additionalProcessingFunction: (result, odgovor) =>
+                onComplete: (result, odgovor) =>
                 {
                     odgovor.Podpis = podpis;
                     odgovor.Dokument = dokumentXML;
                 },
-                preconditionFunction: () =>
+                preCondition: () =>
                 {
                     this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ODDAJA_RECEPTA.ToString());
                     ValidateDocument(dokument, this.varnostnaShema.VrniInstitucijo(), this.varnostnaShema.VrniIdBPI(), false, this.varnostnaShema.IsSestraAdministrator(), this.varnostnaShema);
@@ -1822,7 +1822,7 @@ namespace TALRITIX.eHealth.IK
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
                 return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     dokumentXML = this.ToOpenEHRString(dokument);
                     var createReferralRequest = new CreateReferralRequest()
@@ -1885,13 +1885,13 @@ namespace TALRITIX.eHealth.IK
                     }
                     return res;
                 },
-                additionalProcessingFunction: (result, odgovor) =>
+                onComplete: (result, odgovor) =>
                 {
                     odgovor.Podpis = podpis;
                     odgovor.Dokument = dokumentXML;
                     odgovor.DocumentId = dokument.Id;
                 },
-                preconditionFunction: () =>
+                preCondition: () =>
                 {
                     this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ODDAJA_RECEPTA.ToString());
                     ValidateDocument(dokument, this.varnostnaShema.VrniInstitucijo(), this.varnostnaShema.VrniIdBPI(), false, this.varnostnaShema.IsSestraAdministrator(), this.varnostnaShema);
@@ -1944,11 +1944,11 @@ namespace TALRITIX.eHealth.IK
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
                 var odg = TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.Odgovor>(
-                  executionFunction: () =>
+                  akcija: () =>
                   {
                       ValidateDocument(dokument, this.varnostnaShema.VrniInstitucijo(), this.varnostnaShema.VrniIdBPI(), true, this.varnostnaShema.IsSestraAdministrator(), this.varnostnaShema);
                       return null; },
-                  additionalProcessingFunction: (obj, odgovor) => { });
+                  onComplete: (obj, odgovor) => { });
                 if (odg.Status != Model.Enum.S11StatusOperacije.OK)
                 {
                     return new TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor
@@ -1993,7 +1993,7 @@ namespace TALRITIX.eHealth.IK
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
                 return TALRITIX.eHealth.IK.Helpers.Execution.ExecuteAndHandleErrors<TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor>(
-                executionFunction: () =>
+                akcija: () =>
                 {
                     dokumentXML = this.ToOpenEHRString(dokument, true);
                     var cancelRequest = new CancelReferralRequest
@@ -2056,12 +2056,12 @@ namespace TALRITIX.eHealth.IK
                     }
                     return res;
                 },
-                additionalProcessingFunction: (result, odgovor) =>
+                onComplete: (result, odgovor) =>
                 {
                     odgovor.Podpis = podpis;
                     odgovor.Dokument = dokumentXML;
                 },
-                preconditionFunction: () =>
+                preCondition: () =>
                 {
                     this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ODDAJA_RECEPTA.ToString());
                     ValidateDocument(dokument, this.varnostnaShema.VrniInstitucijo(), this.varnostnaShema.VrniIdBPI(), true, this.varnostnaShema.IsSestraAdministrator(), this.varnostnaShema);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Xml.Serialization;
 using log4net;
 using TALRITIX.eHealth.IK.Model.Attributes;
 
@@ -36,6 +37,49 @@ namespace TALRITIX.eHealth.IK.Helpers
         {
             var attribute = GetAttribute<DescriptionAttribute>(value);
             return attribute != null ? attribute.Description : value.ToString();
+        }
+
+        /// <summary>
+        /// Prvi člen naštevnega tipa T, katerega vrednost XmlValue je enaka nizu; sicer privzeta vrednost T.
+        /// </summary>
+        public static T GetXmlValue<T>(this string value) where T : struct
+        {
+            return System.Enum.GetValues(typeof(T)).Cast<T>().FirstOrDefault(e => ((System.Enum)(object)e).GetXmlValue() == value);
+        }
+
+        /// <summary>
+        /// Ime člena v XML (atribut XmlEnum), kot ga uporabljajo sporočila storitev; člen brez atributa da svoje ime.
+        /// </summary>
+        public static string GetXmlEnumAttribute(this System.Enum value)
+        {
+            var attribute = GetAttribute<XmlEnumAttribute>(value);
+            return attribute != null ? attribute.Name : value.ToString();
+        }
+
+        /// <summary>
+        /// Člen naštevnega tipa T sporočila storitve, katerega ime v XML (XmlEnum) je enako nizu.
+        /// </summary>
+        public static T GetXmlEnumAttributeValue<T>(this string value) where T : struct
+        {
+            return System.Enum.GetValues(typeof(T)).Cast<T>().First(e => ((System.Enum)(object)e).GetXmlEnumAttribute() == value);
+        }
+
+        /// <summary>
+        /// Člen naštevnega tipa T z imenom, enakim nizu; sicer podana privzeta vrednost.
+        /// </summary>
+        public static T EnumTryParseByStringValue<T>(this string value, T defaultValue) where T : struct
+        {
+            T result;
+            return !string.IsNullOrEmpty(value) && System.Enum.TryParse(value, out result) && System.Enum.IsDefined(typeof(T), result) ? result : defaultValue;
+        }
+
+        /// <summary>
+        /// Člen naštevnega tipa T s številsko vrednostjo iz niza (npr. "2"); sicer podana privzeta vrednost.
+        /// </summary>
+        public static T EnumTryParseByIntegerStringValue<T>(this string value, T defaultValue) where T : struct
+        {
+            int number;
+            return int.TryParse(value, out number) && System.Enum.IsDefined(typeof(T), number) ? (T)System.Enum.ToObject(typeof(T), number) : defaultValue;
         }
 
         private static T GetAttribute<T>(System.Enum value) where T : Attribute

@@ -177,7 +177,7 @@ namespace TALRITIX.eHealth.IK.Helpers
                 throw new SplosnaIzjema("Za izvedbo rezervacije je potrebno navesti šifro institucije, pri kateri želite opraviti rezervacijo.");
             
             BookReservationRequest request = new BookReservationRequest();
-            request.MedicalProcedureCode = prostiTermin.NazivStoritve;
+            request.MedicalProcedureCode = prostiTermin.SifraStoritve;
             request.BookerIdentifier = bookerId;
             request.MedicalFacilityCode = prostiTermin.Institucija.IdBPI;
             request.PatientBirthDate = pacient.DatumRojstva;
@@ -237,7 +237,7 @@ namespace TALRITIX.eHealth.IK.Helpers
                 throw new SplosnaIzjema("Za izvedbo rezervacije je potrebno navesti šifro institucije, pri kateri želite opraviti rezervacijo.");
             
             BookReservationV2Request request = new BookReservationV2Request();
-            request.MedicalProcedureCode = prostiTermin.NazivStoritve;
+            request.MedicalProcedureCode = prostiTermin.SifraStoritve;
             request.BookerIdentifier = bookerId;
             request.MedicalFacilityCode = prostiTermin.Institucija.IdBPI;
             request.PatientBirthDate = pacient.DatumRojstva;
@@ -256,9 +256,9 @@ namespace TALRITIX.eHealth.IK.Helpers
             request.PatientMobile = pacient.GetMobilePhoneNumber();
             request.OfficePhone = pacient.PisarnaTelefon;
             request.OfficeNotes = pacient.PisarnaOpombe;
-            // Izbira stands for "nothing chosen". It is sent as null so the request has no code,
+            // NiDoloceno stands for "nothing chosen". It is sent as null so the request has no code,
             // and any other member is sent as its XML value.
-            request.RequestedByPatient = zahtevaPacienta == S38ZeljePacienta.Izbira ? null : zahtevaPacienta.GetXmlValue();
+            request.RequestedByPatient = zahtevaPacienta == S38ZeljePacienta.NiDoloceno ? null : zahtevaPacienta.GetXmlValue();
             request.ReferralDiagnosis = diagnoza;
             request.ReferralUniqueIdentifier = idNapotnice;
             request.UrgencyTypeCode = ((int)prostiTermin.Nujnost).ToString();
@@ -266,8 +266,8 @@ namespace TALRITIX.eHealth.IK.Helpers
             request.HOSIdentifier = prostiTermin.HOSId;
             request.HealthcareProviderIndex = healthcareProviderIndex;
             request.ControlExam = kontrolniPregled;
-            // The same Izbira-to-null rule applies to medical conditioning.
-            request.MedicallyConditioned = medicinskoPogojeno == S39MedicinskoPogojeno.Izbira ? null : medicinskoPogojeno.GetXmlValue();
+            // The same NiDoloceno-to-null rule applies to medical conditioning.
+            request.MedicallyConditioned = medicinskoPogojeno == S39MedicinskoPogojeno.NiDoloceno ? null : medicinskoPogojeno.GetXmlValue();
             request.BookedDate = datumRezervacije;
             request.ResponseCode = prostiTermin.Status.GetXmlValue();
             request.MedicalFacilitySpecificCode = Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex;
@@ -419,7 +419,7 @@ namespace TALRITIX.eHealth.IK.Helpers
             request.OfficePhone = rezerviranTermin.Pacient.PisarnaTelefon;
             request.OfficeNotes = rezerviranTermin.Pacient.PisarnaOpombe;
             request.SiteDescription = rezerviranTermin.Pacient.LokacijaOpis;
-            request.RequestedByPatient = zahtevaPacienta == S38ZeljePacienta.Izbira ? null : zahtevaPacienta.GetXmlValue();
+            request.RequestedByPatient = zahtevaPacienta == S38ZeljePacienta.NiDoloceno ? null : zahtevaPacienta.GetXmlValue();
             request.ReferralDiagnosis = diagnoza;
             request.ReferralUniqueIdentifier = idNapotnice;
             request.UrgencyTypeCode = ((int)rezerviranTermin.Nujnost).ToString();
@@ -427,7 +427,7 @@ namespace TALRITIX.eHealth.IK.Helpers
             request.HOSIdentifier = rezerviranTermin.HOSId;
             request.HealthcareProviderIndex = healthcareProviderIndex;
             request.ControlExam = kontrolniPregled;
-            request.MedicallyConditioned = medicinskoPogojeno == S39MedicinskoPogojeno.Izbira ? null : medicinskoPogojeno.GetXmlValue();
+            request.MedicallyConditioned = medicinskoPogojeno == S39MedicinskoPogojeno.NiDoloceno ? null : medicinskoPogojeno.GetXmlValue();
             request.HealthcareProviderSpecificIndex = Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex;
             request.WantsSpecificDoctor = specificDoctor;
             request.WasInformedOfOthers = informedOfOthers;
@@ -515,9 +515,9 @@ namespace TALRITIX.eHealth.IK.Helpers
             request.AdmissionOrgDepartmentIden2 = izvajalec.Institucija.SifraDejavnosti2;
             request.AdmissionOrgInPublicHealth = izvajalec.JavnaMreza;
             request.AdmissionOrgName = izvajalec.Institucija.Naziv;
-            // Referral type Izbira means "not chosen" and is sent as null. Any other type is sent
+            // Referral type NiDoloceno means "not chosen" and is sent as null. Any other type is sent
             // as its numeric value written as a string.
-            request.AdmissionReferralTypeCode = izvajalec.VrstaNapotitve != S35VrstaNapotitve.Izbira ? ((int)izvajalec.VrstaNapotitve).ToString() : null;
+            request.AdmissionReferralTypeCode = izvajalec.VrstaNapotitve != S32VrstaNapotitve.NiDoloceno ? ((int)izvajalec.VrstaNapotitve).ToString() : null;
             request.HealthcareProviderSpecificIndex = Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex;
 
             string message = SerializationHelper.Serialize(request);
@@ -678,8 +678,8 @@ namespace TALRITIX.eHealth.IK.Helpers
             // An unset new date (default(DateTime)) clears the Specified flag, so XmlSerializer
             // leaves NewAppointmentDate out.
             request.NewAppointmentDateSpecified = novRezerviranTermin.Datum != default(DateTime);
-            request.RequestedByPatientCode = zahtevaPacienta == S38ZeljePacienta.Izbira ? null : zahtevaPacienta.GetXmlValue();
-            request.MedicallyConditionedCode = medicinskoPogojeno == S39MedicinskoPogojeno.Izbira ? null : medicinskoPogojeno.GetXmlValue();
+            request.RequestedByPatientCode = zahtevaPacienta == S38ZeljePacienta.NiDoloceno ? null : zahtevaPacienta.GetXmlValue();
+            request.MedicallyConditionedCode = medicinskoPogojeno == S39MedicinskoPogojeno.NiDoloceno ? null : medicinskoPogojeno.GetXmlValue();
             request.ResponseCode = novRezerviranTermin.Status.GetXmlValue();
             request.UrgencyTypeCode = ((int)novRezerviranTermin.Nujnost).ToString();
             request.OfficeNotes = novRezerviranTermin.Pacient.PisarnaOpombe;

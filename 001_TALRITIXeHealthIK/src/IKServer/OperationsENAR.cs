@@ -862,7 +862,7 @@ namespace TALRITIX.eHealth.IK.IKServer
 
                 var xslt = new XslCompiledTransform();
 
-                if (tipVizualizacije == OperacijeNapotnica.Nova)
+                if (tipVizualizacije == OperacijeNapotnica.Oddaja)
                 {
                     if (IKConfig.Konfiguracija.KonfiguracijaNapotnice.NovaVizualizacija)
                     {
@@ -1425,7 +1425,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             {
                 throw new ENarocanjeIzjema("Podatki o čezmejnem terminu morajo biti podani.");
             }
-            if (cezmejniTermin.Status == S42StatusCezmejneRezervacije.Neznan)
+            if (cezmejniTermin.Status == S40CezmejniTerminStatus.NiDoloceno)
             {
                 throw new ENarocanjeIzjema("Status ćezmejnega termina mora biti določen.");
             }
@@ -1445,7 +1445,7 @@ namespace TALRITIX.eHealth.IK.IKServer
                     AppointmentDate = cezmejniTermin.Datum,
                     MedicalProcedures = cezmejniTermin.SifreStoritev != null ? cezmejniTermin.SifreStoritev.Select(sifraStoritve => sifraStoritve).ToArray() : null,
                     StateFor = cezmejniTermin.Drzava.GetXmlValue().EnumTryParseByStringValue<StateType>(StateType.IT),
-                    StateForSpecified = cezmejniTermin.Drzava != S15Drzava.Neznana,
+                    StateForSpecified = cezmejniTermin.Drzava != S41CezmejniTerminDrzava.NiDoloceno,
                     AppointmentResourceName = cezmejniTermin.DelovisceNaziv,
                     AppointmentResourceDescription = cezmejniTermin.DelovisceOpis,
                     SlotStatus = cezmejniTermin.Status.GetXmlValue().GetXmlEnumAttributeValue<SlotStatusType>(),

@@ -32,7 +32,7 @@ namespace TALRITIX.eHealth.IK.Validation
                     }
                 }
 
-                if (napotnica.Napotovalec.Institucija.Naslov != null && napotnica.Napotovalec.Institucija.Naslov.Regija == S13Regija.None) throw new SplosnaIzjema("Dokument je nepopoln. Manjka podatek o regiji organizacije napotovalca.", napotnica.Id);
+                if (napotnica.Napotovalec.Institucija.Naslov != null && napotnica.Napotovalec.Institucija.Naslov.Regija == S34Regija.Null) throw new SplosnaIzjema("Dokument je nepopoln. Manjka podatek o regiji organizacije napotovalca.", napotnica.Id);
                 if (!sestraAdministrator)
                 {
                     if (napotnica.Medij != S27Medij.PapirnaInElektronskaNapotnica && !string.IsNullOrEmpty(uporabnikIdBPI) && napotnica.Napotovalec.Zdravnik.IdBPI != uporabnikIdBPI)

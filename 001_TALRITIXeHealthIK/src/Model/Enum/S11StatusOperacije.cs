@@ -15,6 +15,7 @@ namespace TALRITIX.eHealth.IK.Model.Enum
         /// </summary>
         OK = 0,
         Napaka = 1,
-        Opozorilo = 2
+        Opozorilo = 2,
+        Preklicano = 3
     }
 }
