@@ -1,4 +1,5 @@
 using System;
+using TALRITIX.eHealth.IK.Model.Enum;
 
 namespace TALRITIX.eHealth.IK.Model.EHealthBase
 {
@@ -10,5 +11,6 @@ namespace TALRITIX.eHealth.IK.Model.EHealthBase
         public Posta Posta { get; set; }
         public string SifraObcine { get; set; }
         public Drzava Drzava { get; set; }
+        public S34Regija Regija { get; set; }
     }
 }
