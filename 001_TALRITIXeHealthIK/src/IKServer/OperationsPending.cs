@@ -52,10 +52,3 @@ namespace TALRITIX.eHealth.IK.IKServer
         }
     }
 }
-
-namespace TALRITIX.eHealth.IK
-{
-    public interface ICOSWebService
-    {
-    }
-}
