@@ -99,10 +99,15 @@ namespace EHealthServer
                 return null;
             }
 
+            /// <summary>The document's id, in the header and in the data.</summary>
             public string Id
             {
                 get { return (string)IdElement.Attribute("extension"); }
-                set { IdElement.SetAttributeValue("extension", value); }
+                set
+                {
+                    IdElement.SetAttributeValue("extension", value);
+                    SetValue(Data, "Id", value);
+                }
             }
 
             private XElement IdElement => Root.Elements(Hl7 + "id").First(i => (string)i.Attribute("root") == idRoot);
