@@ -12,19 +12,14 @@ namespace TALRITIX.eHealth.IK.Services
     /// one per process, as the sign-in is; a sign-out clears it.
     /// </summary>
     [XmlRoot(Namespace = "http://www.mz.gov.si/eprescription")]
-    public partial class SecurityToken : SecurityTokenBase
+    public class SecurityToken : SecurityTokenBase
     {
         private static XmlElement samlToken;
 
         static SecurityToken()
         {
-            SubscribeToSignIn();
+            VarnostnaShema.VarnostnaShema.OnAuthenticated += Authenticated;
         }
-
-        /// <summary>
-        /// Attaches Authenticated to VarnostnaShema.OnAuthenticated (in SecurityToken.Prijava.cs).
-        /// </summary>
-        static partial void SubscribeToSignIn();
 
         /// <summary>
         /// The token the security scheme issued, with its signature; null before sign-in.
@@ -42,7 +37,7 @@ namespace TALRITIX.eHealth.IK.Services
         /// Handler of VarnostnaShema.OnAuthenticated: puts the signature value back in place of the
         /// "@SignatureValue" placeholder of the token; a sign-out (null token) clears it.
         /// </summary>
-        internal static void Authenticated(Application application, SecureString samlTokenSignature, string samlTokenWOSignature, string idBPI, string idBPIOrganization, string connectionGroupName)
+        private static void Authenticated(Application application, SecureString samlTokenSignature, string samlTokenWOSignature, string idBPI, string idBPIOrganization, string connectionGroupName)
         {
             if (application != Application.ERecepti)
             {
