@@ -75,12 +75,13 @@ namespace IK.Tests
         private static byte[] Podpis(string dokument, string tip)
         {
             var id = XElement.Parse(dokument).Elements().First(e => e.Name.LocalName == "id" && ((string)e.Attribute("root")).StartsWith("1.3.6.1.4.1.19376.1.5.3.4.705.0001.")).Attribute("extension").Value;
-            var predloga = TransformConfiguration.TransformationUrl + "?tip=" + tip + "&version=" + TransformConfiguration.TransformationVersion;
             var certifikat = StandInFixture.UserCertificate();
+            WebRequest.RegisterPrefix("uuid", new UuidRequestCreator());
+            UuidRequestCreator.ClearAll();
+            UuidRequestCreator.AddToStream("uuid:" + id, dokument.GetStream());
             var signedXml = new SignedXml { SigningKey = certifikat.PrivateKey };
-            // Mono's SignedXml resolves no external reference, so the referenced content goes in as a stream.
-            signedXml.AddReference(new Reference(dokument.GetStream()) { Uri = "uuid:" + id });
-            signedXml.AddReference(new Reference(new WebClient().OpenRead(predloga)) { Uri = predloga });
+            signedXml.AddReference(new Reference("uuid:" + id));
+            signedXml.AddReference(new Reference(TransformConfiguration.TransformationUrl + "?tip=" + tip + "&version=" + TransformConfiguration.TransformationVersion));
             signedXml.KeyInfo.AddClause(new KeyInfoX509Data(certifikat));
             signedXml.ComputeSignature();
             return Encoding.UTF8.GetBytes(signedXml.GetXml().OuterXml);
