@@ -130,6 +130,14 @@ namespace TALRITIX.eHealth.IK.Helpers
         }
 
         /// <summary>
+        /// Besedilo (UTF-8), zakodirano v nizu Base64.
+        /// </summary>
+        public static string FromBase64String(this string value)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(value));
+        }
+
+        /// <summary>
         /// Izračuna podpis. Kadar ključ sam zahteva PIN (pinProtected), je uporabnikov preklic vnosa PIN-a
         /// SplosnaIzjema s kodo "SignatureCanceled".
         /// </summary>

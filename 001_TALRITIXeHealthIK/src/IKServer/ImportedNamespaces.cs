@@ -1,4 +1,5 @@
-// Namespaces that the eOrdering operations (OperationsENAR, IOperationsENAR) import without using anything of theirs.
+// Namespaces that the IKServer operations (OperationsENAR, IOperationsENAR, Operations, FileWatcher) import without
+// using anything of theirs.
 namespace TALRITIX.eHealth.IK.Enarocanje.WSClient { }
 
 namespace TALRITIX.eHealth.IK.Types { }
@@ -6,3 +7,7 @@ namespace TALRITIX.eHealth.IK.Types { }
 namespace TALRITIX.eHealth.IK.Model.EPredpisi { }
 
 namespace TALRITIX.eHealth.IK.Model.EIzdaja { }
+
+namespace TALRITIX.eHealth.IK.Model.PrehodPoravnavaModel { }
+
+namespace TALRITIX.eHealth.IK.Konfiguracija.ServiceClient { }

@@ -10,20 +10,6 @@ using TALRITIX.eHealth.IK.VarnostnaShema;
 
 namespace TALRITIX.eHealth.IK.IKServer
 {
-    public interface IOperations
-    {
-        Institucija VrniInstitucijo();
-        string VrniIdBPI();
-        string VrniId();
-        string VrniNaziv();
-        bool IsFarmacevt();
-        bool IsSestraAdministrator();
-        List<string> VrniVloge();
-        string GetClientCertificatePublicKey();
-        DateTime GetTokenExpirationDate();
-        bool HasInstitutionAuthorization(string idBPI);
-    }
-
     public interface IOperationsENAR
     {
         Institucija VrniInstitucijo();
@@ -38,14 +24,8 @@ namespace TALRITIX.eHealth.IK.IKServer
         bool HasInstitutionAuthorization(string idBPI);
     }
 
-    public static class OperationsFactory
+    public static partial class OperationsFactory
     {
-        public static IOperations GetOperationsProxy(IVarnostnaShema varnostnaShema, object prescribeServiceAdapter, object dispenseServiceAdapter,
-            object queryServiceAdapter, object conversationServiceAdapter)
-        {
-            throw new SplosnaIzjema("Oddaljeno delo prek IKServer ni na voljo.", "RemoteNotAvailable", null);
-        }
-
         public static IOperationsENAR GetOperationsProxy(IVarnostnaShema varnostnaShema, ICOSWebService cosServiceAdapter)
         {
             throw new SplosnaIzjema("Oddaljeno delo prek IKServer ni na voljo.", "RemoteNotAvailable", null);
