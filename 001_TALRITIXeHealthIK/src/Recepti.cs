@@ -1447,7 +1447,7 @@ namespace TALRITIX.eHealth.IK
             },
             (queryResponse, odg) =>
             {
-                if (queryResponse == null)
+                if (!(bool)queryResponse)
                 {
                     throw new SplosnaIzjema("Strežnik ni vrnil ustreznega odgovora.");
                 }

@@ -17,6 +17,8 @@ namespace IKHost
         [STAThread]
         public static int Main(string[] args)
         {
+            // Under Mono: a signature's external references (uuid:, the stylesheet URL) resolve as on .NET Framework.
+            MonoXmlDsig.ExternalReferences.Install();
             var type = Type.GetType("TALRITIX.eHealth.IK." + args[0] + ", IKLib", true);
             var instance = Activator.CreateInstance(type);
             if (args.Length > 1)

@@ -52,7 +52,7 @@ namespace IK.Tests
                 Assert.Equal("21001", varnostnaShema.VrniIdBPI());
                 Assert.Equal("0001234", varnostnaShema.VrniId());
                 Assert.Equal("IK Testni Zdravnik", varnostnaShema.VrniNaziv());
-                Assert.Equal(new[] { "ODDAJA_RECEPTA", "ISKANJE_RECEPTA", "PREVERJANJE_INTERAKCIJ", "RAZVELJAVITEV_RECEPTA", "ZAVRNITEV_RECEPTA" }, varnostnaShema.GetUserRoles());
+                Assert.Equal(new[] { "ODDAJA_RECEPTA", "ISKANJE_RECEPTA", "PREVERJANJE_INTERAKCIJ", "RAZVELJAVITEV_RECEPTA", "ZAVRNITEV_RECEPTA", "IZDAJANJE_ZDRAVILA", "RAZVELJAVITEV_IZDAJE" }, varnostnaShema.GetUserRoles());
                 Assert.InRange(varnostnaShema.TokenExpirationDate, DateTime.Now.AddMinutes(58), DateTime.Now.AddMinutes(61));
                 Assert.True(varnostnaShema.IsSamlTokenValid());
                 Assert.True(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.ODDAJA_RECEPTA.ToString()));
