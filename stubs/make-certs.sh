@@ -4,7 +4,8 @@
 # - a "localhost" server certificate for the stand-in's HTTPS port, where Mono's HttpListener reads it
 #   (~/.config/.mono/httplistener/PORT.cer and PORT.pvk); the stand-in also signs its SAML tokens with it;
 # - the test users' certificates with their private keys in Mono's CurrentUser "My" store (certmgr); the users are
-#   those of stubs/data/vs-users.xml.
+#   those of stubs/data/vs-users.xml; each certificate alone in Base64 is kept as ~/.config/.mono/ik-test-certs/<CN with
+#   dashes>.b64.
 # Usage: make-certs.sh PORT. Running it again keeps what is already there.
 set -euo pipefail
 port="${1:?usage: make-certs.sh PORT}"
@@ -44,6 +45,8 @@ for user_cn in "IK Testni Zdravnik" "IK Testna Zdravnica"; do
     openssl pkcs12 -export -legacy -in user.crt -inkey user.key -out user.pfx -passout pass:ik
     certmgr -add -c -p ik My user.pfx >/dev/null
     certmgr -importKey -c -p ik My user.pfx >/dev/null
+    # The certificate alone, in Base64, as a host hands it to Login.
+    openssl x509 -in user.crt -outform DER | base64 -w0 > "${user_cn// /-}.b64"
     rm -f user.key user.csr user.ext user.pfx user.crt
   fi
 done
