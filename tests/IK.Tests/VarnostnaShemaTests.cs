@@ -56,8 +56,8 @@ namespace IK.Tests
                 Assert.InRange(varnostnaShema.TokenExpirationDate, DateTime.Now.AddMinutes(58), DateTime.Now.AddMinutes(61));
                 Assert.True(varnostnaShema.IsSamlTokenValid());
                 Assert.True(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.ODDAJA_RECEPTA.ToString()));
-                Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.IZDAJANJE_ZDRAVILA.ToString()));
-                Assert.False(varnostnaShema.IsFarmacevt());
+                Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.SESTRA_ADMINISTRATOR_ZDRAVSTVENE_USTANOVE.ToString()));
+                Assert.True(varnostnaShema.IsFarmacevt());
                 Assert.True(varnostnaShema.HasInstitutionAuthorization("10002"));
                 Assert.False(varnostnaShema.HasInstitutionAuthorization("10003"));
                 var certificate = varnostnaShema.GetClientCertificate();
