@@ -7,7 +7,7 @@ namespace TALRITIX.eHealth.IK.IKServer
     /// Izbere izvajalca operacij: v seji oddaljenega namizja (z omogočenim oddaljenim delom) gredo klici prek datotek
     /// na IKServer, sicer se izvedejo v procesu s podanimi adapterji.
     /// </summary>
-    public static partial class OperationsFactory
+    public static class OperationsFactory
     {
         private static bool Remote()
         {
@@ -24,5 +24,13 @@ namespace TALRITIX.eHealth.IK.IKServer
             return new Operations(varnostnaShema, prescribeServiceAdapter, dispenseServiceAdapter, queryServiceAdapter, conversationServiceAdapter);
         }
 
+        public static IOperationsENAR GetOperationsProxy(IVarnostnaShema varnostnaShema, ICOSWebService cosServiceAdapter)
+        {
+            if (Remote())
+            {
+                return new FileWatcherENAR(IKConfig.Konfiguracija);
+            }
+            return new OperationsENAR(varnostnaShema, cosServiceAdapter);
+        }
     }
 }
