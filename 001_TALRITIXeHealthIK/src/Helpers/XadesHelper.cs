@@ -11,7 +11,7 @@ namespace TALRITIX.eHealth.IK.Helpers
     /// <summary>
     /// Ločen podpis dokumenta v obliki XAdES-BES: dokument je v podpisu naveden v ds:Manifest (z id-jem dokumenta in
     /// povzetkom SHA-1, zapisanim šestnajstiško in nato v Base64, kot ga preverja SignatureVerification), SignedInfo pa
-    /// podpiše manifest in lastnosti podpisa (čas podpisa in potrdilo podpisnika).
+    /// podpiše objekta z manifestom in z lastnostmi podpisa (čas podpisa in potrdilo podpisnika).
     /// </summary>
     public static class XadesHelper
     {
@@ -21,7 +21,6 @@ namespace TALRITIX.eHealth.IK.Helpers
         {
             var xml = new XmlDocument();
             var manifest = xml.CreateElement("ds", "Manifest", SignedXml.XmlDsigNamespaceUrl);
-            manifest.SetAttribute("Id", idPodpisa + "-Manifest");
             var reference = (XmlElement)manifest.AppendChild(xml.CreateElement("ds", "Reference", SignedXml.XmlDsigNamespaceUrl));
             reference.SetAttribute("URI", idDokumenta);
             var digestMethod = (XmlElement)reference.AppendChild(xml.CreateElement("ds", "DigestMethod", SignedXml.XmlDsigNamespaceUrl));
@@ -31,7 +30,6 @@ namespace TALRITIX.eHealth.IK.Helpers
             var qualifying = xml.CreateElement("xades", "QualifyingProperties", XadesNamespace);
             qualifying.SetAttribute("Target", "#" + idPodpisa);
             var properties = (XmlElement)qualifying.AppendChild(xml.CreateElement("xades", "SignedProperties", XadesNamespace));
-            properties.SetAttribute("Id", idPodpisa + "-SignedProperties");
             var signatureProperties = properties.AppendChild(xml.CreateElement("xades", "SignedSignatureProperties", XadesNamespace));
             signatureProperties.AppendChild(xml.CreateElement("xades", "SigningTime", XadesNamespace)).InnerText =
                 XmlConvert.ToString(casPodpisa ?? DateTime.Now, XmlDateTimeSerializationMode.Local);
@@ -54,10 +52,11 @@ namespace TALRITIX.eHealth.IK.Helpers
             signedXml.Signature.Id = idPodpisa;
             signedXml.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA256Url;
             signedXml.SignedInfo.CanonicalizationMethod = SignedXml.XmlDsigExcC14NTransformUrl;
-            signedXml.AddObject(new DataObject { Data = Nodes(manifest) });
-            signedXml.AddObject(new DataObject { Data = Nodes(qualifying) });
-            signedXml.AddReference(NewReference(manifest.GetAttribute("Id"), "http://www.w3.org/2000/09/xmldsig#Manifest"));
-            signedXml.AddReference(NewReference(properties.GetAttribute("Id"), "http://uri.etsi.org/01903#SignedProperties"));
+            // SignedXml brez dokumenta najde sklic "#id" le med elementi ds:Object, zato sklica kažeta na objekta.
+            signedXml.AddObject(new DataObject { Id = idPodpisa + "-Manifest", Data = Nodes(manifest) });
+            signedXml.AddObject(new DataObject { Id = idPodpisa + "-SignedProperties", Data = Nodes(qualifying) });
+            signedXml.AddReference(NewReference(idPodpisa + "-Manifest"));
+            signedXml.AddReference(NewReference(idPodpisa + "-SignedProperties"));
             var keyInfo = new KeyInfo();
             keyInfo.AddClause(new KeyInfoX509Data(potrdilo));
             signedXml.KeyInfo = keyInfo;
@@ -68,9 +67,9 @@ namespace TALRITIX.eHealth.IK.Helpers
             return podpis;
         }
 
-        private static Reference NewReference(string id, string type)
+        private static Reference NewReference(string id)
         {
-            var reference = new Reference("#" + id) { Type = type, DigestMethod = SignedXml.XmlDsigSHA256Url };
+            var reference = new Reference("#" + id) { DigestMethod = SignedXml.XmlDsigSHA256Url };
             reference.AddTransform(new XmlDsigExcC14NTransform());
             return reference;
         }
