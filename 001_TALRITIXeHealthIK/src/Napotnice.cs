@@ -737,8 +737,7 @@ namespace TALRITIX.eHealth.IK
                     }
                     else
                     {
-                       return TALRITIX.eHealth.IK.Helpers.DigSigHelper.VerifyUserSignature(dokument, podpis,
-                            TALRITIX.eHealth.IK.Helpers.DigSigHelper.GetCertificateFromSignature(podpis));
+                       return PreveriPodpisNapotnice(dokument, podpis, null);
                     }
                     return true;
                 },
@@ -1620,6 +1619,30 @@ namespace TALRITIX.eHealth.IK
                 throw new System.Exception("Document validation failed: invalid document type.");
             }
         }
+        /// <summary>
+        /// Preveri podpis napotnice, kot ga naredi PodpisNapotnice (XAdES s povzetkom dokumenta v manifestu). Brez podanega
+        /// podpisa preveri podpis, ki ga COS vrne vgrajenega v dokument.
+        /// </summary>
+        private static bool PreveriPodpisNapotnice(string dokument, string podpis, System.Security.Cryptography.X509Certificates.X509Certificate2 potrdilo)
+        {
+            if (podpis == null)
+            {
+                var xml = new System.Xml.XmlDocument { PreserveWhitespace = true, XmlResolver = null };
+                xml.LoadXml(dokument);
+                var vgrajen = xml.DocumentElement.LastChild as System.Xml.XmlElement;
+                if (vgrajen == null || vgrajen.LocalName != "Signature" || vgrajen.NamespaceURI != System.Security.Cryptography.Xml.SignedXml.XmlDsigNamespaceUrl)
+                {
+                    return false;
+                }
+                xml.DocumentElement.RemoveChild(vgrajen);
+                podpis = vgrajen.OuterXml;
+                dokument = xml.OuterXml;
+            }
+            var podpisXml = new System.Xml.XmlDocument { XmlResolver = null };
+            podpisXml.LoadXml(podpis);
+            return TALRITIX.eHealth.IK.VarnostnaShema.SignatureVerification.VerifyXmlSignature(podpisXml.DocumentElement,
+                potrdilo ?? TALRITIX.eHealth.IK.Helpers.DigSigHelper.GetCertificateFromSignature(podpis), null, dokument);
+        }
         private TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor PopraviDokument(TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta tipDokumenta, TALRITIX.eHealth.IK.Model.Dokumenti.EHealthDocumentBase dokument, string podpis, string adminSestraBPI, string smerniceId, string razlogZaDuplikat, string papirniIdNapotnice, string razlog)
         {
             TALRITIX.eHealth.IK.IKServer.IOperationsENAR operationsProxy = TALRITIX.eHealth.IK.IKServer.OperationsFactory.GetOperationsProxy(varnostnaShema, cosServiceAdapter);
@@ -1665,7 +1688,7 @@ namespace TALRITIX.eHealth.IK
                     {
                         Log.Debug("Received digital signature document: " + podpis);
 
-                        if (!TALRITIX.eHealth.IK.Helpers.DigSigHelper.VerifyUserSignature(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
+                        if (!PreveriPodpisNapotnice(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
                         {
                             throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema("Posredovani podpis ni veljaven.");
                         }
@@ -1764,7 +1787,7 @@ namespace TALRITIX.eHealth.IK
                     {
                         Log.Debug("Received digital signature document: " + podpis);
 
-                        if (!TALRITIX.eHealth.IK.Helpers.DigSigHelper.VerifyUserSignature(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
+                        if (!PreveriPodpisNapotnice(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
                         {
                             throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema("Posredovani podpis ni veljaven.");
                         }
@@ -1863,7 +1886,7 @@ namespace TALRITIX.eHealth.IK
                     {
                         Log.Debug("Received digital signature document: " + podpis);
 
-                        if (!TALRITIX.eHealth.IK.Helpers.DigSigHelper.VerifyUserSignature(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
+                        if (!PreveriPodpisNapotnice(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
                         {
                             throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema("Posredovani podpis ni veljaven.");
                         }
@@ -2034,7 +2057,7 @@ namespace TALRITIX.eHealth.IK
                     {
                         Log.Debug("Received digital signature document: " + podpis);
 
-                        if (!TALRITIX.eHealth.IK.Helpers.DigSigHelper.VerifyUserSignature(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
+                        if (!PreveriPodpisNapotnice(dokumentXML, podpis, this.varnostnaShema.GetClientCertificate()))
                         {
                             throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema("Posredovani podpis ni veljaven.");
                         }

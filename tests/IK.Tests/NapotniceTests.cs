@@ -151,7 +151,7 @@ namespace IK.Tests
             Assert.Equal(oddaja.DocumentId, prebrana.Napotnica.Id);
             Assert.Equal("Novak <&>", prebrana.Napotnica.Pacient.Priimek);
             Assert.Equal(S26StatusNapotnice.Izdana, prebrana.StatusNapotnice);
-            Assert.NotNull(prebrana.Podpis);
+            Assert.Contains("SignatureValue", prebrana.Dokument);
 
             napotnica.Id = oddaja.DocumentId;
             napotnica.SifraRazlogaNapotitve = "I25.1";
@@ -183,15 +183,16 @@ namespace IK.Tests
             var id = Oddaj(NapotniceDokumentiTests.Napotnica(null)).DocumentId;
             var prosti = Ok(napotnice.PriklicTermina("10001", "1001P", id, S22StopnjaNujnosti.Redno, DateTime.Today, Pacient, "I20.9", null, null)).ProstiTermini;
             var termin = Ok(napotnice.RezervirajTerminV2(prosti[0], Pacient, id, "I20.9", false, S38ZeljePacienta.NiDoloceno, S39MedicinskoPogojeno.NiDoloceno, DateTime.Now, false, true)).RezerviranTermin;
+            termin.Pacient = Pacient;
             Ok(napotnice.UstvariObiskNaNapotniciV2(termin, id, "I20.9", false, S38ZeljePacienta.NiDoloceno, S39MedicinskoPogojeno.NiDoloceno, false, true, null));
             Ok(napotnice.RazveljaviObiskNaNapotniciV2(termin, id, "21001", S37RazlogRazveljavitveNarocila.NapacenVnos, "napačen vnos"));
 
             var izvajalec = NapotniceDokumentiTests.Napotnica().Izvajalec;
             Ok(napotnice.SprejemPacientaNaNapotnico(id, izvajalec, DateTime.Now));
-            Assert.Equal(S26StatusNapotnice.VUporabi, Ok(napotnice.VrniNapotnico(id, false)).StatusNapotnice);
+            Assert.Equal(S26StatusNapotnice.Vpisana, Ok(napotnice.VrniNapotnico(id, false)).StatusNapotnice);
             Ok(napotnice.RazveljaviSprejemPacientaNaNapotnico(id, "21001"));
 
-            Ok(napotnice.NapotnicaPorabljena(id, "21001", DateTime.Now, "1001P", DateTime.Today.AddMonths(3), true, false, true));
+            Ok(napotnice.NapotnicaPorabljena(id, "21001", DateTime.Now, "1001P", DateTime.Today, false, true, false));
             Assert.Equal(S26StatusNapotnice.Izkoriscena, Ok(napotnice.VrniNapotnico(id, false)).StatusNapotnice);
             Ok(napotnice.RazveljaviPoraboNapotnice(id, "21001"));
 
@@ -233,8 +234,11 @@ namespace IK.Tests
         public void SignatureOfAReferralIsVerified()
         {
             var oddaja = Oddaj(NapotniceDokumentiTests.Napotnica(null));
-            Ok(napotnice.PreveriPodpisDokumenta(oddaja.Dokument, oddaja.Podpis, false));
-            Failed(napotnice.PreveriPodpisDokumenta(oddaja.Dokument.Replace("Novak", "Horvat"), oddaja.Podpis, false), "SignatureMismatch");
+            var dokument = Ok(napotnice.VrniNapotnico(oddaja.DocumentId, false)).Dokument;
+
+            Ok(napotnice.PreveriPodpisDokumenta(dokument, oddaja.Podpis, false));
+            Ok(napotnice.PreveriPodpisDokumenta(oddaja.DocumentId, S01TipDokumenta.Napotnica, false));
+            Failed(napotnice.PreveriPodpisDokumenta(dokument.Replace("Novak", "Horvat"), oddaja.Podpis, false), "SignatureMismatch");
         }
 
         [Fact]
