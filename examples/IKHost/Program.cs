@@ -1,7 +1,8 @@
 // An example COM host: it creates one of the library's COM classes by name, as a late-bound COM client does, and
 // calls its methods by name with arguments given as text.
 //   IKHost <Recepti|Napotnice|Interakcije> [Method arg...]
-// Without a method it runs each line of standard input ("Method arg...") on the same object. An argument "@file"
+// Without a method it runs each line of standard input ("Method arg...") on the same object. Overloads are called
+// as COM names them (Method_2 for the second). An argument "@file"
 // stands for that file's text; "a,b,c" fills an array parameter; enums, bools, ints and dates are converted.
 using System;
 using System.IO;
@@ -40,8 +41,11 @@ namespace IKHost
         private static bool Call(object instance, string[] words)
         {
             var texts = words.Skip(1).Select(w => w.StartsWith("@") ? File.ReadAllText(w.Substring(1)) : w).ToArray();
-            var method = instance.GetType().GetMethods()
-                .FirstOrDefault(m => m.Name == words[0] && m.GetParameters().Length == texts.Length);
+            // Overloads are named as COM names them: Method, Method_2, Method_3…
+            var name = Regex.Match(words[0], "^(.+?)(?:_([0-9]+))?$");
+            var method = instance.GetType().GetMethods().Where(m => m.Name == name.Groups[1].Value)
+                .Skip(name.Groups[2].Success ? int.Parse(name.Groups[2].Value) - 1 : 0)
+                .FirstOrDefault(m => m.GetParameters().Length == texts.Length);
             if (method == null)
             {
                 Console.Error.WriteLine($"No method {words[0]} with {texts.Length} arguments.");
