@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using EHealthServer;
 using TALRITIX.eHealth.IK.Konfiguracija;
@@ -38,14 +39,15 @@ namespace IK.Tests
             Assert.Equal(TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK, odgovor.Status);
         }
 
-        /// <summary>A test user's certificate with its private key, from the CurrentUser "My" store.</summary>
+        /// <summary>A test user's certificate with its private key, from the CurrentUser "My" store (which may also hold
+        /// certificates of that name without their key).</summary>
         public static X509Certificate2 UserCertificate(string commonName = "IK Testni Zdravnik")
         {
             var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadOnly);
             try
             {
-                return store.Certificates.Find(X509FindType.FindBySubjectName, commonName, false)[0];
+                return store.Certificates.Find(X509FindType.FindBySubjectName, commonName, false).Cast<X509Certificate2>().First(c => c.HasPrivateKey);
             }
             finally
             {
