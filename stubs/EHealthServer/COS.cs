@@ -616,8 +616,9 @@ namespace EHealthServer
 
         /// <summary>
         /// Checks a detached XML signature (ds:Signature, XAdES or plain) over the referral document: every reference
-        /// digest (the document for a reference outside the signature, the element with that Id for "#id") and the
-        /// signature value over SignedInfo with the certificate in KeyInfo. Gives null when it holds, else the reason.
+        /// digest (the document for a reference outside the signature, the element with that Id for "#id", the document
+        /// for each reference of a ds:Manifest) and the signature value over SignedInfo with the certificate in KeyInfo.
+        /// Gives null when it holds, else the reason.
         /// </summary>
         private static string Verify(string signatureXml, byte[] document)
         {
@@ -656,6 +657,14 @@ namespace EHealthServer
                 var digest = HashAlgorithm.Create(digestMethod.Substring(digestMethod.LastIndexOf('#') + 1)).ComputeHash(data);
                 if (Convert.ToBase64String(digest) != reference.SelectSingleNode("ds:DigestValue", ns)?.InnerText.Trim())
                     return "povzetek " + (uri.StartsWith("#") ? uri : "dokumenta") + " ne ustreza.";
+            }
+            // A manifest names the document with the library's digest: SHA-1, written in hex, then in Base64.
+            var manifest = signature.SelectNodes("//ds:Manifest/ds:Reference/ds:DigestValue", ns).Cast<XmlNode>().ToList();
+            if (manifest.Count == 0 && signedInfo.SelectNodes("ds:Reference[not(starts-with(@URI, '#'))]", ns).Count == 0) return "podpis ne navaja dokumenta.";
+            using (var sha1 = SHA1.Create())
+            {
+                var hex = string.Concat(sha1.ComputeHash(document).Select(b => b.ToString("x2")));
+                if (manifest.Any(d => d.InnerText.Trim() != Convert.ToBase64String(Encoding.UTF8.GetBytes(hex)))) return "povzetek dokumenta v manifestu ne ustreza.";
             }
             var method = signedInfo.SelectSingleNode("ds:SignatureMethod/@Algorithm", ns)?.Value ?? "";
             var hash = new HashAlgorithmName(method.Substring(method.LastIndexOfAny(new[] { '#', '-' }) + 1).ToUpperInvariant());
