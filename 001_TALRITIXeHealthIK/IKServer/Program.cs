@@ -121,7 +121,7 @@ namespace TALRITIX.eHealth.IK.IKServer
         }
 
         /// <summary>
-        /// Vrednost iz zahteve kot parameter: naštevni tip iz GetValue(), drug tip iz svojega XML, oddaljeni
+        /// Vrednost iz zahteve kot parameter (tabela po členih): naštevni tip iz GetValue(), drug tip iz svojega XML, oddaljeni
         /// zdravstveni delavec kot Zdravnik ali Farmacevt (enako imenovane lastnosti).
         /// </summary>
         private static object Convert(object value, Type type)
@@ -130,6 +130,15 @@ namespace TALRITIX.eHealth.IK.IKServer
             if (value == null || type.IsInstanceOfType(value))
             {
                 return value;
+            }
+            if (type.IsArray && value is Array items)
+            {
+                var array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (var i = 0; i < items.Length; i++)
+                {
+                    array.SetValue(Convert(items.GetValue(i), type.GetElementType()), i);
+                }
+                return array;
             }
             if (value is string text)
             {
