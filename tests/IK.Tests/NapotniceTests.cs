@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Text;
 using TALRITIX.eHealth.IK;
@@ -239,6 +241,42 @@ namespace IK.Tests
             Ok(napotnice.PreveriPodpisDokumenta(dokument, oddaja.Podpis, false));
             Ok(napotnice.PreveriPodpisDokumenta(oddaja.DocumentId, S01TipDokumenta.Napotnica, false));
             Failed(napotnice.PreveriPodpisDokumenta(dokument.Replace("Novak", "Horvat"), oddaja.Podpis, false), "SignatureMismatch");
+        }
+
+        [Fact]
+        public void RemoteDesktopSessionWorksThroughTheIKServerProgram()
+        {
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var konfiguracija = Path.Combine(Path.GetTempPath(), "IKLib-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(konfiguracija + ".xml", File.ReadAllText(Path.Combine(bin, "ik-config.xml")).Replace("/tmp/IKLib", konfiguracija));
+            File.Copy(Path.Combine(bin, "IK.Tests.dll.config"), Path.Combine(bin, "IKServer.exe.config"), true);
+            var start = new ProcessStartInfo("mono", $"IKServer.exe \"{konfiguracija}.xml\"") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true };
+            using (var ikServer = Process.Start(start))
+            {
+                try
+                {
+                    Assert.StartsWith("IKServer: ", ikServer.StandardOutput.ReadLine());
+                    System.Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
+                    var oddaljene = new Napotnice();
+                    Ok(oddaljene.Konfiguriraj(File.ReadAllText(konfiguracija + ".xml")));
+                    Ok(oddaljene.Login(Convert.ToBase64String(StandInFixture.UserCertificate().RawData), S35VirCertifikata.WindowsStore, new Institucija { IdBPI = "10001" }));
+                    Ok(oddaljene.PingIKServer());
+                    Assert.Equal("21001", oddaljene.VrniStatusPrijave().IdBPI);
+                    Assert.NotEmpty(Ok(oddaljene.VrniProsteBlokTermine(S34Regija.Osrednjeslovenska, "1002P", S22StopnjaNujnosti.Redno)).ProstiTermini);
+                    using (SignForms())
+                    {
+                        var id = Ok(oddaljene.OddajNapotnico(NapotniceDokumentiTests.Napotnica(null), null, null, null, null, null)).DocumentId;
+                        Assert.Equal(S26StatusNapotnice.Izdana, Ok(oddaljene.VrniNapotnico(id, false)).StatusNapotnice);
+                    }
+                    Ok(oddaljene.Logout());
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("SESSIONNAME", null);
+                    ikServer.Kill();
+                    standIn.Configure();
+                }
+            }
         }
 
         [Fact]
