@@ -4,7 +4,11 @@
 # - a "localhost" server certificate for the stand-in's HTTPS port, where Mono's HttpListener reads it
 #   (~/.config/.mono/httplistener/PORT.cer and PORT.pvk); the stand-in also signs its SAML tokens with it;
 # - the test users' certificates with their private keys in Mono's CurrentUser "My" store (certmgr); the users are
-#   those of stubs/data/vs-users.xml.
+#   those of stubs/data/vs-users.xml;
+# - the professional smart card of the first user for the card stand-in (stubs/Card): the folder
+#   ~/.config/.mono/ik-test-card with a certificate per container (HPC-Qualified.cer, HPC-Entry.cer) and the PIN
+#   ("pin"), and each container's private key in Mono's key containers (~/.config/.mono/keypairs) under the
+#   container's name, as the library's RSACryptoServiceProvider asks for it (key number unset and AT_SIGNATURE).
 # Usage: make-certs.sh PORT. Running it again keeps what is already there.
 set -euo pipefail
 port="${1:?usage: make-certs.sh PORT}"
@@ -47,6 +51,36 @@ for user_cn in "IK Testni Zdravnik" "IK Testna Zdravnica"; do
     rm -f user.key user.csr user.ext user.pfx user.crt
   fi
 done
+card="$mono_dir/ik-test-card"
+if [ ! -f "$card/pin" ]; then
+  mkdir -p "$card"
+  for container in HPC-Qualified HPC-Entry; do
+    openssl req -newkey rsa:2048 -nodes -keyout card.key -out card.csr -subj "/C=SI/O=IK Test/CN=IK Testni Zdravnik/OU=$container" 2>/dev/null
+    printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > card.ext
+    openssl x509 -req -in card.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
+      -extfile card.ext -outform DER -out "$card/$container.cer" 2>/dev/null
+    openssl x509 -inform DER -in "$card/$container.cer" -out card.crt
+    openssl pkcs12 -export -legacy -in card.crt -inkey card.key -out card.pfx -passout pass:ik
+    # Mono's own key store code writes the key (RSACryptoServiceProvider with the container's CspParameters).
+    CARD_PFX="$dir/card.pfx" CARD_CONTAINER="$container" csharp -e '
+      var key = ((System.Security.Cryptography.RSA)new System.Security.Cryptography.X509Certificates.X509Certificate2(
+        System.Environment.GetEnvironmentVariable("CARD_PFX"), "ik",
+        System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.Exportable).PrivateKey).ExportParameters(true);
+      foreach (var keyNumber in new[] { -1, 2 }) {
+        var parameters = new System.Security.Cryptography.CspParameters(1, "Gemalto Classic Card CSP") {
+          KeyContainerName = System.Environment.GetEnvironmentVariable("CARD_CONTAINER") };
+        if (keyNumber > 0) parameters.KeyNumber = keyNumber;
+        var old = new System.Security.Cryptography.RSACryptoServiceProvider(parameters) { PersistKeyInCsp = false };
+        old.Clear();
+        var rsa = new System.Security.Cryptography.RSACryptoServiceProvider(parameters);
+        rsa.ImportParameters(key);
+        rsa.PersistKeyInCsp = true;
+      }
+      System.Console.WriteLine("key");' | grep -qx key
+    rm -f card.key card.csr card.ext card.crt card.pfx
+  done
+  echo 1234 > "$card/pin"
+fi
 # The library opens the store as "MY", as Windows allows; Mono's store folders are case-sensitive.
 [ -e "$mono_dir/certs/MY" ] || ln -s My "$mono_dir/certs/MY"
 echo "Test certificates ready for https://localhost:$port/"
