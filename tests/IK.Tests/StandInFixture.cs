@@ -21,6 +21,7 @@ namespace IK.Tests
         public StandInFixture()
         {
             MonoXmlDsig.ExternalReferences.Install();
+            MonoCard.CardPaths.Install();
             // Mono's settings provider reads the entry program's .config, and the test host has none in the tests'
             // domain: the library's settings from app.config are applied here.
             var section = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/TALRITIX.eHealth.IK.Properties.Settings");

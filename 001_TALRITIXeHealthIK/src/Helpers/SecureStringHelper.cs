@@ -16,7 +16,6 @@ namespace TALRITIX.eHealth.IK.Helpers
             {
                 secure.AppendChar(c);
             }
-            secure.MakeReadOnly();
             return secure;
         }
 

@@ -260,7 +260,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
                     if (responseJsonCrypt.Status != 0 || !string.IsNullOrEmpty(responseJsonCrypt.Error))
                     {
-                        throw new SplosnaIzjema(responseJsonCrypt.Error, responseJsonCrypt.Status.ToString());
+                        throw new SplosnaIzjema(responseJsonCrypt.Error, responseJsonCrypt.Status.ToString(), null);
                     }
 
                     if (!string.IsNullOrEmpty(responseJsonCrypt.PinHandle))
@@ -389,7 +389,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
                     if (responseJsonCrypt2.Status != 0 || !string.IsNullOrEmpty(responseJsonCrypt2.Error))
                     {
-                        throw new SplosnaIzjema(responseJsonCrypt2.Error, responseJsonCrypt2.Status.ToString());
+                        throw new SplosnaIzjema(responseJsonCrypt2.Error, responseJsonCrypt2.Status.ToString(), null);
                     }
 
                     if (!string.IsNullOrEmpty(responseJsonCrypt2.Pin))
@@ -657,7 +657,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
                 if (response.Status != 0 || !string.IsNullOrEmpty(response.Error))
                 {
                     Log.ErrorFormat("PinManager error: {0} - {1}", response.Status.ToString(), response.Error);
-                    throw new SplosnaIzjema(response.Error, response.Status.ToString());
+                    throw new SplosnaIzjema(response.Error, response.Status.ToString(), null);
                 }
             }
 
