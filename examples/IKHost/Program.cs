@@ -17,6 +17,9 @@ namespace IKHost
         [STAThread]
         public static int Main(string[] args)
         {
+            // Under Mono: what the .NET Framework does for signing and for the smart card (stubs/MonoXmlDsig, stubs/MonoCard).
+            MonoXmlDsig.ExternalReferences.Install();
+            MonoCard.CardPaths.Install();
             var type = Type.GetType("TALRITIX.eHealth.IK." + args[0] + ", IKLib", true);
             var instance = Activator.CreateInstance(type);
             if (args.Length > 1)
