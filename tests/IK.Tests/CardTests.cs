@@ -38,7 +38,17 @@ namespace IK.Tests
             Assert.Equal(S11StatusOperacije.OK, recepti.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config-card.xml"))).Status);
         }
 
-        public void Dispose() => StopPinManager();
+        public void Dispose()
+        {
+            StopPinManager();
+            // A sign-in registers the card's certificates in the user's store (RegistrirajPKPotrdilo); they leave it
+            // again, since they bear the same name as the user's own certificate that other tests look up.
+            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Remove(CardCertificate("HPC-Qualified"));
+            store.Remove(CardCertificate("HPC-Entry"));
+            store.Close();
+        }
 
         /// <summary>The library's PIN cacher, which the first Recepti made (PinCachingEnabled).</summary>
         private static IPinCacher Cacher => (IPinCacher)typeof(PinCachingUtils).GetField("pinCacher", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
