@@ -52,12 +52,12 @@ namespace IK.Tests
                 Assert.Equal("21001", varnostnaShema.VrniIdBPI());
                 Assert.Equal("0001234", varnostnaShema.VrniId());
                 Assert.Equal("IK Testni Zdravnik", varnostnaShema.VrniNaziv());
-                Assert.Equal(new[] { "ODDAJA_RECEPTA", "ISKANJE_RECEPTA", "PREVERJANJE_INTERAKCIJ", "RAZVELJAVITEV_RECEPTA", "ZAVRNITEV_RECEPTA" }, varnostnaShema.GetUserRoles());
+                Assert.Equal(new[] { "ODDAJA_RECEPTA", "ISKANJE_RECEPTA", "PREVERJANJE_INTERAKCIJ", "RAZVELJAVITEV_RECEPTA", "ZAVRNITEV_RECEPTA", "IZDAJANJE_ZDRAVILA", "RAZVELJAVITEV_IZDAJE" }, varnostnaShema.GetUserRoles());
                 Assert.InRange(varnostnaShema.TokenExpirationDate, DateTime.Now.AddMinutes(58), DateTime.Now.AddMinutes(61));
                 Assert.True(varnostnaShema.IsSamlTokenValid());
                 Assert.True(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.ODDAJA_RECEPTA.ToString()));
-                Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.IZDAJANJE_ZDRAVILA.ToString()));
-                Assert.False(varnostnaShema.IsFarmacevt());
+                Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.SESTRA_ADMINISTRATOR_ZDRAVSTVENE_USTANOVE.ToString()));
+                Assert.True(varnostnaShema.IsFarmacevt());
                 Assert.True(varnostnaShema.HasInstitutionAuthorization("10002"));
                 Assert.False(varnostnaShema.HasInstitutionAuthorization("10003"));
                 var certificate = varnostnaShema.GetClientCertificate();
