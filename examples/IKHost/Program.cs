@@ -18,7 +18,8 @@ namespace IKHost
         [STAThread]
         public static int Main(string[] args)
         {
-            // Under Mono: what the .NET Framework does for signing and for the smart card (stubs/MonoXmlDsig, stubs/MonoCard).
+            // Under Mono: a signature's external references (uuid:, the stylesheet URL) resolve as on .NET Framework, and the
+            // smart card's key and PinManager's pipe work as there (stubs/MonoXmlDsig, stubs/MonoCard).
             MonoXmlDsig.ExternalReferences.Install();
             MonoCard.CardPaths.Install();
             var type = Type.GetType("TALRITIX.eHealth.IK." + args[0] + ", IKLib", true);
