@@ -246,19 +246,13 @@ namespace IK.Tests
         [Fact]
         public void RemoteDesktopSessionWorksThroughTheIKServerProgram()
         {
-            var bin = AppDomain.CurrentDomain.BaseDirectory;
-            var konfiguracija = Path.Combine(Path.GetTempPath(), "IKLib-" + Guid.NewGuid().ToString("N"));
-            File.WriteAllText(konfiguracija + ".xml", File.ReadAllText(Path.Combine(bin, "ik-config.xml")).Replace("/tmp/IKLib", konfiguracija));
-            File.Copy(Path.Combine(bin, "IK.Tests.dll.config"), Path.Combine(bin, "IKServer.exe.config"), true);
-            var start = new ProcessStartInfo("mono", $"IKServer.exe \"{konfiguracija}.xml\"") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true };
-            using (var ikServer = Process.Start(start))
+            using (var ikServer = StandInFixture.StartIKServer(out var konfiguracija))
             {
                 try
                 {
-                    Assert.StartsWith("IKServer: ", ikServer.StandardOutput.ReadLine());
                     System.Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
                     var oddaljene = new Napotnice();
-                    Ok(oddaljene.Konfiguriraj(File.ReadAllText(konfiguracija + ".xml")));
+                    Ok(oddaljene.Konfiguriraj(konfiguracija));
                     Ok(oddaljene.Login(Convert.ToBase64String(StandInFixture.UserCertificate().RawData), S35VirCertifikata.WindowsStore, new Institucija { IdBPI = "10001" }));
                     Ok(oddaljene.PingIKServer());
                     Assert.Equal("21001", oddaljene.VrniStatusPrijave().IdBPI);

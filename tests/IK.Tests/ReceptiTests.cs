@@ -206,22 +206,13 @@ namespace IK.Tests
         [Fact]
         public void RemoteDesktopSessionWorksThroughTheIKServerProgram()
         {
-            // The IKServer program on "the user's PC", with the tests' settings, exchanging files with this session
-            // through one folder.
-            var bin = AppDomain.CurrentDomain.BaseDirectory;
-            var mapa = Path.Combine(Path.GetTempPath(), "IKLib-" + Guid.NewGuid().ToString("N"));
-            var konfiguracija = Path.Combine(mapa + ".xml");
-            File.WriteAllText(konfiguracija, File.ReadAllText(Path.Combine(bin, "ik-config.xml")).Replace("/tmp/IKLib", mapa));
-            File.Copy(Path.Combine(bin, "IK.Tests.dll.config"), Path.Combine(bin, "IKServer.exe.config"), true);
-            var start = new ProcessStartInfo("mono", $"IKServer.exe \"{konfiguracija}\"") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true };
-            using (var ikServer = Process.Start(start))
+            using (var ikServer = StandInFixture.StartIKServer(out var konfiguracija))
             {
                 try
                 {
-                    Assert.StartsWith("IKServer: ", ikServer.StandardOutput.ReadLine());
                     System.Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
                     var oddaljeni = new Recepti();
-                    Ok(oddaljeni.Konfiguriraj(File.ReadAllText(konfiguracija)));
+                    Ok(oddaljeni.Konfiguriraj(konfiguracija));
                     Ok(oddaljeni.Login(Certifikat, S35VirCertifikata.WindowsStore, Zd));
                     Ok(oddaljeni.PingIKServer());
                     Assert.Equal("21001", oddaljeni.VrniStatusPrijave().IdBPI);

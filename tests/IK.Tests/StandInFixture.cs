@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
@@ -55,6 +56,22 @@ namespace IK.Tests
             {
                 store.Close();
             }
+        }
+
+        /// <summary>
+        /// The IKServer program on "the user's PC", with the tests' settings, exchanging files with a session through a
+        /// folder of its own; gives, once it watches, the configuration (for Konfiguriraj) that names the folder.
+        /// </summary>
+        public static Process StartIKServer(out string konfiguracija)
+        {
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var mapa = Path.Combine(Path.GetTempPath(), "IKLib-" + Guid.NewGuid().ToString("N"));
+            konfiguracija = File.ReadAllText(Path.Combine(bin, "ik-config.xml")).Replace("/tmp/IKLib", mapa);
+            File.WriteAllText(mapa + ".xml", konfiguracija);
+            File.Copy(Path.Combine(bin, "IK.Tests.dll.config"), Path.Combine(bin, "IKServer.exe.config"), true);
+            var ikServer = Process.Start(new ProcessStartInfo("mono", $"IKServer.exe \"{mapa}.xml\"") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("IKServer: ", ikServer.StandardOutput.ReadLine());
+            return ikServer;
         }
 
         public void Dispose() => Server.Dispose();
