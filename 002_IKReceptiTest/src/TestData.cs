@@ -33,8 +33,8 @@ namespace IKReceptiTest
             // and patient instruction.
             paketReceptov.PredpisanaZdravila = new PredpisanoZdravilo[]
             {
-                CreateTestPredpisanoZdravilo(S02VrstaListine.normalna,"046035","LEXILIUM","3x na dan 2 tableti po jedi"),
-                CreateTestPredpisanoZdravilo(S02VrstaListine.normalna,"008559","Aspirin","po potrebi neodvisno od hrane")                
+                CreateTestPredpisanoZdravilo(S02VrstaListine.ZeleniRecept,"046035","LEXILIUM","3x na dan 2 tableti po jedi"),
+                CreateTestPredpisanoZdravilo(S02VrstaListine.ZeleniRecept,"008559","Aspirin","po potrebi neodvisno od hrane")                
             };
             return paketReceptov;
         }
@@ -116,7 +116,7 @@ namespace IKReceptiTest
                 Predpona = "Prof. Dr.",
                 Pripona = "",
                 Email = "test.zdravnik@test.com",
-                VrstaZdravnika = S04VrstaZdravnika.zobozdravnik,
+                VrstaZdravnika = S04VrstaZdravnika.Null,
                 Telefon = "+386 1 555 55 55"
             };
         }
@@ -236,7 +236,7 @@ namespace IKReceptiTest
                 },
                 Datum = DateTime.Now,                
                 InterakcijePreverjene=true,
-                NacinDoplacila=S00NacinDoplacila.prednosten_in_stopnjevan_do_230mg_z_ostankom,
+                NacinDoplacila=S00NacinDoplacila.Null,
                 NavodiloFarmacevtu="navodilo farmacevtu",
                 NavodiloPacientu = navodiloPacientu,
                 NeZamenjuj = true,
@@ -245,17 +245,17 @@ namespace IKReceptiTest
                 PredpisanaEnotaMere = "tableta",
                 PredpisanaKolicinaZdravila = 223,
                 PrekoracitevOdmerka = true,
-                RazlogObravnave = S14RazlogObravnave.dolgotrajno,
-                TipKolicineZdravila = S05TipKolicineZdravila.ostalo,
+                RazlogObravnave = S14RazlogObravnave.Null,
+                TipKolicineZdravila = S05TipKolicineZdravila.PoOdmernihEnotah,
                 SteviloOsnovnihEnot = "3",
-                TipRecepta = S03TipRecepta.Normalen,
+                TipRecepta = S03TipRecepta.Neobnovljiv,
                 SteviloPredpisanihPonovitev = 1,
-                TipTerapije = S13TipTerapije.enkratna_terapija,
+                TipTerapije = S13TipTerapije.Akutna,
                 VRokeZdravniku = true,
                 VrstaListine = vrstaListine,
                 LokalniId = "LOKALNI ID 123",
-                TipPredpisa = S15TipPredpisa.Kontinuirano,
-                Placnik = S16Placnik.PZZ,
+                TipPredpisa = S15TipPredpisa.LastniskoIme,
+                Placnik = S16Placnik.Drugo,
                 Frekvenca = 7
             };
         }
@@ -283,10 +283,10 @@ namespace IKReceptiTest
                 NazivPotiUporabe = "peroralno",
                 PredpisanaEnotaMere = "tableta",
                 PredpisanaKolicinaZdravila = 223,
-                TipKolicineZdravila = S05TipKolicineZdravila.ostalo,
+                TipKolicineZdravila = S05TipKolicineZdravila.PoOdmernihEnotah,
                 SteviloOsnovnihEnot = "6",                
                 IzdanaKolicinaZdravila = 4,
-                NacinIzdajeZdravila = S12NacinIzdajeZdravila.brez_elektronskega_predpisa,
+                NacinIzdajeZdravila = S12NacinIzdajeZdravila.Delno,
                 ZamenjavaPredpisanegaZdravila = true,
                 RazlogPresegaNPV = "razlog presega",
                 LokalniId = "LOKALNI ID IZDAJE",  

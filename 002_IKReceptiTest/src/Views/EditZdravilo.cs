@@ -16,22 +16,22 @@ namespace IKReceptiTest.Views
         public void Initialize(ref Zdravilo zdravilo, S15TipPredpisa tipPredpisa)
         {
             // Both compounded types get the preparation, and the active-ingredient list is always
-            // cleared here. Only MAGISTRALNA_RECEPTA gets a default code; the formulary type keeps
+            // cleared here. Only MagistralniPripravek gets a default code; the formulary type keeps
             // Sifra null.
-            if (tipPredpisa == S15TipPredpisa.MAGISTRALNA_RECEPTA || tipPredpisa == S15TipPredpisa.MAGISTRALNO_FORMULARNI_RECEPT)
+            if (tipPredpisa == S15TipPredpisa.MagistralniPripravek || tipPredpisa == S15TipPredpisa.MagistralniPripravekCBZ)
             {
                 if (zdravilo.MagistralniPripravek == null)
                 {
                     zdravilo.MagistralniPripravek = new MagistralniPripravek()
                     {
-                        Sifra = (tipPredpisa == S15TipPredpisa.MAGISTRALNA_RECEPTA) ? "MAG123" : null,
+                        Sifra = (tipPredpisa == S15TipPredpisa.MagistralniPripravek) ? "MAG123" : null,
                         Naziv = "Magistralno zdravilo",
                         Receptura = "Receptura R1"
                     };
                 }
 
                 // Ta dva cna sta pri magistralni nepotrebna.
-                if (tipPredpisa == S15TipPredpisa.MAGISTRALNA_RECEPTA)
+                if (tipPredpisa == S15TipPredpisa.MagistralniPripravek)
                 {
                     zdravilo.NacionalnaSifra = null;
                     zdravilo.KratkoPoimenovanjeZdravila = null;
@@ -50,9 +50,9 @@ namespace IKReceptiTest.Views
                 zdravilo.MagistralniPripravek = null;
             }
 
-            // Ingredients are editable only on UCINKOVINSKA_RECEPTA; every other type ends with
+            // Ingredients are editable only on INN; every other type ends with
             // Ucinkovine null.
-            if (tipPredpisa != S15TipPredpisa.UCINKOVINSKA_RECEPTA)
+            if (tipPredpisa != S15TipPredpisa.INN)
             {
                 ucinkovineDataGridView.Enabled = false;
                 dodajUcinkovinoButton.Enabled = false;

@@ -64,7 +64,7 @@ namespace IKReceptiTest.Views
         private void buttonShowTransformation_Click(object sender, EventArgs e)
         {
             var odgovor = receptiInstance.PreveriPodpisDokumenta(predpisanoZdravilo.IdPaketaReceptov,
-                S01TipDokumenta.Seznam_predpisanih_ne_propisanih_zdravil, true);
+                S01TipDokumenta.PaketReceptov, true);
             if (odgovor.Status != S11StatusOperacije.OK)
                 MessageBox.Show(odgovor.GetSporocilo(), "Napaka pri prikazu podpisanega dokumenta", MessageBoxButtons.OK,
                     MessageBoxIcon.Error);

@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+
+namespace IKReceptiTest
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            // Mono's SignedXml resolves no reference outside the signed document (see stubs/MonoXmlDsig).
+            MonoXmlDsig.ExternalReferences.Install();
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Views.MainForm());
+        }
+    }
+}
