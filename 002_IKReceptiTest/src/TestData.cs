@@ -287,6 +287,7 @@ namespace IKReceptiTest
                 SteviloOsnovnihEnot = "6",                
                 IzdanaKolicinaZdravila = 4,
                 NacinIzdajeZdravila = S12NacinIzdajeZdravila.Delno,
+                TipPredpisa = S15TipPredpisa.LastniskoIme,
                 ZamenjavaPredpisanegaZdravila = true,
                 RazlogPresegaNPV = "razlog presega",
                 LokalniId = "LOKALNI ID IZDAJE",  

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using EHealthServer;
 using TALRITIX.eHealth.IK.Konfiguracija;
@@ -45,7 +46,8 @@ namespace IK.Tests
             store.Open(OpenFlags.ReadOnly);
             try
             {
-                return store.Certificates.Find(X509FindType.FindBySubjectName, commonName, false)[0];
+                // The store may also hold other certificates of the same name without their key (a card's, registered at sign-in).
+                return store.Certificates.Find(X509FindType.FindBySubjectName, commonName, false).Cast<X509Certificate2>().First(c => c.HasPrivateKey);
             }
             finally
             {

@@ -5,6 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using TALRITIX.eHealth.IK;
 using Odgovor = TALRITIX.eHealth.IK.Model.Odgovor;
+using OddajaDokumentaOdgovor = TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor;
 using TALRITIX.eHealth.IK.Model.Enum;
 using TALRITIX.eHealth.IK.Model.Recepti.Dokumenti;
 using TALRITIX.eHealth.IK.Model.Recepti.Zdravila;
@@ -48,9 +49,8 @@ namespace IKReceptiTest.Views
 
         private void Prikazi(Odgovor odgovor, params string[] podatki)
         {
-            this.rezultatTextBox.Text = odgovor.Status + Environment.NewLine
-                + (odgovor.SeznamSporocil != null ? odgovor.GetSporocilo() + Environment.NewLine : "")
-                + string.Join(Environment.NewLine, podatki.Where(p => !string.IsNullOrEmpty(p)));
+            var vrstice = new[] { odgovor.Status.ToString(), odgovor.SeznamSporocil != null ? odgovor.GetSporocilo() : null }.Concat(podatki);
+            this.rezultatTextBox.Text = string.Join(Environment.NewLine, vrstice.Where(v => !string.IsNullOrEmpty(v)));
         }
 
         private void konfigurirajButton_Click(object sender, EventArgs e)
@@ -176,10 +176,11 @@ namespace IKReceptiTest.Views
                 OddajPaket(podpis);
         }
 
-        internal void OddajPaket(string podpis)
+        internal OddajaDokumentaOdgovor OddajPaket(string podpis)
         {
             var odgovor = this.recepti.OddajPaketReceptov(this.paketReceptov, podpis);
             Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            return odgovor;
         }
 
         private void razveljaviPaketButton_Click(object sender, EventArgs e)

@@ -1,0 +1,245 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using IKReceptiTest.Views;
+using TALRITIX.eHealth.IK.DigSig;
+using Xunit;
+
+namespace IK.Tests
+{
+    /// <summary>
+    /// The test client's main form against the stand-in: each job through the form's buttons (or the method its
+    /// button calls after a file dialog), with the client's dialogs and the library's signature form answered as
+    /// a user would.
+    /// </summary>
+    [Collection("StandIn")]
+    public sealed class TestClientTests
+    {
+        private static Control Find(Control parent, string name) => parent.Controls.Find(name, true)[0];
+
+        private static void Click(Control parent, string name) => ((Button)Find(parent, name)).PerformClick();
+
+        private static string Rezultat(MainForm form) => Find(form, "rezultatTextBox").Text;
+
+        /// <summary>Acts on each dialog of type T as soon as it is shown (the timer waits while it acts, which may open another dialog).</summary>
+        private static Timer OnDialog<T>(Action<T> act) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var dialog in Application.OpenForms.OfType<T>().Where(f => f.Visible).ToList())
+                {
+                    timer.Stop();
+                    act(dialog);
+                    timer.Start();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>Types a value into a dialog's field, as leaving the field would write it, and presses a button.</summary>
+        private static Action<Form> Uredi(string polje, string vrednost, string gumb) => dialog =>
+        {
+            Find(dialog, polje).Text = vrednost;
+            dialog.ValidateChildren();
+            Click(dialog, gumb);
+        };
+
+        private static Timer Podpisi() => OnDialog<SignatureForm>(f => Click(f, "buttonSign"));
+
+        /// <summary>Starts the form, configures the library from stubs/ik-config.xml and signs in with the test user's store certificate.</summary>
+        private static MainForm Prijava(int institucija)
+        {
+            var form = new MainForm();
+            form.Show();
+            form.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config.xml")));
+            Assert.StartsWith("OK", Rezultat(form));
+            ((ComboBox)Find(form, "institucijaComboBox")).SelectedIndex = institucija;
+            Find(form, "certifikatTextBox").Text = Convert.ToBase64String(StandInFixture.UserCertificate().RawData);
+            Click(form, "prijavaButton");
+            Assert.StartsWith("OK", Rezultat(form));
+            return form;
+        }
+
+        private static void NovPaket(MainForm form)
+        {
+            Click(form, "novPaketButton");
+            Click(form, "pripraviPaketButton");
+            Assert.StartsWith("OK", Rezultat(form));
+        }
+
+        [Fact]
+        public void SignInShowsStatusAndSignsOut()
+        {
+            using (var form = Prijava(0))
+            {
+                Click(form, "statusButton");
+                Assert.Equal(new[] { "OK", "Prijavljen: True", "21001", "IK Testni Zdravnik" }, Rezultat(form).Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+                Click(form, "odjavaButton");
+                Click(form, "statusButton");
+                Assert.Contains("Prijavljen: False", Rezultat(form));
+            }
+        }
+
+        [Fact]
+        public void EditedPackageIsPreparedSignedSubmittedAndItsSignatureVerified()
+        {
+            using (var form = Prijava(0))
+            {
+                Click(form, "novPaketButton");
+                // The configured doctor and health centre are those the stand-in signs in.
+                Assert.Equal("21001", form.PaketReceptov.Zdravnik.IdBPI);
+                Assert.Equal("10001", form.PaketReceptov.Institucija.IdBPI);
+                using (OnDialog<EditPacient>(Uredi("priimekTextBox", "Kovač", "buttonOK")))
+                {
+                    Click(form, "pacientButton");
+                }
+                Click(form, "pripraviPaketButton");
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Equal("Kovač", form.PaketReceptov.Pacient.Priimek);
+                Assert.Contains("Recept: " + form.PaketReceptov.PredpisanaZdravila[1].Id, Rezultat(form));
+
+                TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor odgovor;
+                using (Podpisi())
+                {
+                    odgovor = form.OddajPaket(null);
+                }
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Contains("Kovač", odgovor.Dokument);
+
+                form.PreveriPodpis(odgovor.Dokument, odgovor.Podpis);
+                Assert.StartsWith("OK", Rezultat(form));
+                form.PreveriPodpis(odgovor.Dokument.Replace("Kovač", "Novak"), odgovor.Podpis);
+                Assert.StartsWith("Napaka", Rezultat(form));
+            }
+        }
+
+        [Fact]
+        public void DoctorDialogCancelPutsBackTheDoctor()
+        {
+            using (var form = Prijava(0))
+            {
+                Click(form, "novPaketButton");
+                using (OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonCancel")))
+                {
+                    Click(form, "zdravnikButton");
+                }
+                Assert.Equal("IK", form.PaketReceptov.Zdravnik.Ime);
+                using (OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonOK")))
+                {
+                    Click(form, "zdravnikButton");
+                }
+                Assert.Equal("Drugo ime", form.PaketReceptov.Zdravnik.Ime);
+            }
+        }
+    
+        [Fact]
+        public void SubmittedPackagesAreCancelledAndRejected()
+        {
+            using (var form = Prijava(0))
+            {
+                Find(form, "razlogTextBox").Text = "napačen odmerek";
+                foreach (var gumb in new[] { "razveljaviPaketButton", "zavrniPaketButton" })
+                {
+                    NovPaket(form);
+                    using (Podpisi())
+                    {
+                        form.OddajPaket(null);
+                        Click(form, gumb);
+                    }
+                    Assert.StartsWith("OK", Rezultat(form));
+                }
+            }
+        }
+
+        [Fact]
+        public void PrescriptionIsShownWithItsSignedTransformation()
+        {
+            using (var form = Prijava(0))
+            {
+                NovPaket(form);
+                using (Podpisi())
+                {
+                    form.OddajPaket(null);
+                }
+                string status = null;
+                string dbg = "";
+                Application.ThreadException += (s, e) => System.IO.File.AppendAllText("/tmp/ik8dbg.txt", e.Exception.ToString());
+                using (Podpisi())
+                using (OnDialog<ViewPrescriptionForm>(f =>
+                {
+                    status = Find(f, "statusTextBox").Text;
+                    dbg += "A:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name));
+                    Click(f, "buttonShowTransformation");
+                    dbg += " B:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name));
+                    Click(f, "buttonClose");
+                }))
+                {
+                    Click(form, "prikaziReceptButton");
+                }
+                Assert.Equal("", dbg + " C:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name)) + form.IsDisposed);
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Equal("Predpisan", status);
+            }
+        }
+
+        [Fact]
+        public void InteractionReportCoversTheEditedMedicines()
+        {
+            using (var form = Prijava(0))
+            {
+                Click(form, "novPaketButton");
+                var zdravila = (ListBox)Find(form, "zdravilaListBox");
+                foreach (var sifra in new[] { "000011", "000022" })
+                {
+                    using (OnDialog<EditZdravilo>(Uredi("nacionalnaSifraTextBox", sifra, "buttonOK")))
+                    {
+                        Click(form, "zdraviloButton");
+                    }
+                    zdravila.SelectedIndex = 1;
+                }
+                Assert.Equal(new[] { "000011", "000022" }, form.PaketReceptov.PredpisanaZdravila.Select(z => z.Zdravilo.NacionalnaSifra));
+                Click(form, "interakcijeButton");
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Contains("Ocena tveganja: 3", Rezultat(form));
+            }
+        }
+
+        [Fact]
+        public void PackagesPrescriptionIsDispensedAtThePharmacyAndTheDispensingCancelled()
+        {
+            using (var form = Prijava(0))
+            {
+                NovPaket(form);
+                using (Podpisi())
+                {
+                    form.OddajPaket(null);
+                }
+                ((ComboBox)Find(form, "institucijaComboBox")).SelectedIndex = 1;
+                Click(form, "prijavaButton");
+                Assert.StartsWith("OK", Rezultat(form));
+
+                Click(form, "novaIzdajaButton");
+                Assert.Equal(form.PaketReceptov.PredpisanaZdravila[0].Id, form.IzdajaZdravila.IzdanaZdravila[0].IdPredpisaZdravila);
+                Assert.Equal("20001", form.IzdajaZdravila.Institucija.IdBPI);
+                using (OnDialog<EditFarmacevt>(Uredi("priimekTextBox", "Lekarnar", "buttonOK")))
+                {
+                    Click(form, "farmacevtButton");
+                }
+                Click(form, "pripraviIzdajoButton");
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Equal("Lekarnar", form.IzdajaZdravila.Farmacevt.Priimek);
+                Find(form, "razlogTextBox").Text = "napaka";
+                using (Podpisi())
+                {
+                    Click(form, "podpisiIzdajoButton");
+                    Assert.StartsWith("OK", Rezultat(form));
+                    Click(form, "razveljaviIzdajoButton");
+                    Assert.StartsWith("OK", Rezultat(form));
+                }
+            }
+        }
+    }
+}
