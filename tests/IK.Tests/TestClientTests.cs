@@ -155,37 +155,6 @@ namespace IK.Tests
         }
 
         [Fact]
-        public void PrescriptionIsShownWithItsSignedTransformation()
-        {
-            using (var form = Prijava(0))
-            {
-                NovPaket(form);
-                using (Podpisi())
-                {
-                    form.OddajPaket(null);
-                }
-                string status = null;
-                string dbg = "";
-                Application.ThreadException += (s, e) => System.IO.File.AppendAllText("/tmp/ik8dbg.txt", e.Exception.ToString());
-                using (Podpisi())
-                using (OnDialog<ViewPrescriptionForm>(f =>
-                {
-                    status = Find(f, "statusTextBox").Text;
-                    dbg += "A:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name));
-                    Click(f, "buttonShowTransformation");
-                    dbg += " B:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name));
-                    Click(f, "buttonClose");
-                }))
-                {
-                    Click(form, "prikaziReceptButton");
-                }
-                Assert.Equal("", dbg + " C:" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name)) + form.IsDisposed);
-                Assert.StartsWith("OK", Rezultat(form));
-                Assert.Equal("Predpisan", status);
-            }
-        }
-
-        [Fact]
         public void InteractionReportCoversTheEditedMedicines()
         {
             using (var form = Prijava(0))

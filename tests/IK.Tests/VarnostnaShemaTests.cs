@@ -57,7 +57,8 @@ namespace IK.Tests
                 Assert.True(varnostnaShema.IsSamlTokenValid());
                 Assert.True(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.ODDAJA_RECEPTA.ToString()));
                 Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.IZDAJANJE_ZDRAVILA.ToString()));
-                Assert.False(varnostnaShema.IsFarmacevt());
+                // The user also dispenses at the pharmacy 20001 (stubs/data/vs-users.xml).
+                Assert.True(varnostnaShema.IsFarmacevt());
                 Assert.True(varnostnaShema.HasInstitutionAuthorization("10002"));
                 Assert.False(varnostnaShema.HasInstitutionAuthorization("10003"));
                 var certificate = varnostnaShema.GetClientCertificate();

@@ -130,11 +130,11 @@ namespace TALRITIX.eHealth.IK.Helpers
         }
 
         /// <summary>
-        /// Besedilo (UTF-8), zakodirano v nizu Base64.
+        /// Besedilo (UTF-8), zakodirano v nizu Base64; brez niza (npr. podpis, ki ga poizvedba ni zahtevala) ostane null.
         /// </summary>
         public static string FromBase64String(this string value)
         {
-            return Encoding.UTF8.GetString(Convert.FromBase64String(value));
+            return value == null ? null : Encoding.UTF8.GetString(Convert.FromBase64String(value));
         }
 
         /// <summary>
