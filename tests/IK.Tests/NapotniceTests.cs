@@ -46,16 +46,12 @@ namespace IK.Tests
         /// <summary>Presses "Podpiši" on each signature form as soon as it is shown, and counts the forms.</summary>
         private static Forms.Timer SignForms()
         {
-            var timer = new Forms.Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
+            Forms.Timer timer = null;
+            timer = StandInFixture.OnDialog<TALRITIX.eHealth.IK.DigSig.SignatureForm>(form =>
             {
-                foreach (var form in Forms.Application.OpenForms.OfType<TALRITIX.eHealth.IK.DigSig.SignatureForm>().ToList())
-                {
-                    timer.Tag = (int)(timer.Tag ?? 0) + 1;
-                    ((Forms.Button)form.Controls.Find("buttonSign", true)[0]).PerformClick();
-                }
-            };
-            timer.Start();
+                timer.Tag = (int)(timer.Tag ?? 0) + 1;
+                ((Forms.Button)form.Controls.Find("buttonSign", true)[0]).PerformClick();
+            });
             return timer;
         }
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Application = System.Windows.Forms.Application;
 using TALRITIX.eHealth.IK;
 using TALRITIX.eHealth.IK.DigSig;
 using TALRITIX.eHealth.IK.Helpers;
@@ -50,10 +49,8 @@ namespace IK.Tests
         /// <summary>Confirms the signature dialog that the call shows, as the user's OK.</summary>
         private static T Potrdi<T>(Func<T> klic)
         {
-            using (var timer = new Timer { Interval = 200 })
+            using (StandInFixture.OnDialog<SignatureForm>(f => f.DialogResult = DialogResult.OK))
             {
-                timer.Tick += (s, e) => Application.OpenForms.OfType<SignatureForm>().ToList().ForEach(f => f.DialogResult = DialogResult.OK);
-                timer.Start();
                 return klic();
             }
         }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
 using EHealthServer;
 using TALRITIX.eHealth.IK.Konfiguracija;
 using Xunit;
@@ -72,6 +73,26 @@ namespace IK.Tests
             var ikServer = Process.Start(new ProcessStartInfo("mono", $"IKServer.exe \"{mapa}.xml\"") { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("IKServer: ", ikServer.StandardOutput.ReadLine());
             return ikServer;
+        }
+
+        /// <summary>
+        /// Acts on each dialog of type T as soon as it is shown, as its user would (the timer waits while it acts, which
+        /// may open another dialog); disposing the timer ends it.
+        /// </summary>
+        public static Timer OnDialog<T>(Action<T> act) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var dialog in Application.OpenForms.OfType<T>().Where(f => f.Visible).ToList())
+                {
+                    timer.Stop();
+                    act(dialog);
+                    timer.Start();
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         public void Dispose() => Server.Dispose();

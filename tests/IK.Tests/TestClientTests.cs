@@ -22,23 +22,6 @@ namespace IK.Tests
 
         private static string Rezultat(MainForm form) => Find(form, "rezultatTextBox").Text;
 
-        /// <summary>Acts on each dialog of type T as soon as it is shown (the timer waits while it acts, which may open another dialog).</summary>
-        private static Timer OnDialog<T>(Action<T> act) where T : Form
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (var dialog in Application.OpenForms.OfType<T>().Where(f => f.Visible).ToList())
-                {
-                    timer.Stop();
-                    act(dialog);
-                    timer.Start();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
         /// <summary>Types a value into a dialog's field, as leaving the field would write it, and presses a button.</summary>
         private static Action<Form> Uredi(string polje, string vrednost, string gumb) => dialog =>
         {
@@ -47,7 +30,7 @@ namespace IK.Tests
             Click(dialog, gumb);
         };
 
-        private static Timer Podpisi() => OnDialog<SignatureForm>(f => Click(f, "buttonSign"));
+        private static Timer Podpisi() => StandInFixture.OnDialog<SignatureForm>(f => Click(f, "buttonSign"));
 
         /// <summary>Starts the form, configures the library from stubs/ik-config.xml and signs in with the test user's store certificate.</summary>
         private static MainForm Prijava(int institucija)
@@ -117,12 +100,12 @@ namespace IK.Tests
             using (var form = Prijava(0))
             {
                 Click(form, "novPaketButton");
-                using (OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonCancel")))
+                using (StandInFixture.OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonCancel")))
                 {
                     Click(form, "zdravnikButton");
                 }
                 Assert.Equal("IK", form.PaketReceptov.Zdravnik.Ime);
-                using (OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonOK")))
+                using (StandInFixture.OnDialog<EditZdravnik>(Uredi("imeTextBox", "Drugo ime", "buttonOK")))
                 {
                     Click(form, "zdravnikButton");
                 }
@@ -158,7 +141,7 @@ namespace IK.Tests
                 var zdravila = (ListBox)Find(form, "zdravilaListBox");
                 foreach (var sifra in new[] { "000011", "000022" })
                 {
-                    using (OnDialog<EditZdravilo>(Uredi("nacionalnaSifraTextBox", sifra, "buttonOK")))
+                    using (StandInFixture.OnDialog<EditZdravilo>(Uredi("nacionalnaSifraTextBox", sifra, "buttonOK")))
                     {
                         Click(form, "zdraviloButton");
                     }
@@ -188,7 +171,7 @@ namespace IK.Tests
                 Click(form, "novaIzdajaButton");
                 Assert.Equal(form.PaketReceptov.PredpisanaZdravila[0].Id, form.IzdajaZdravila.IzdanaZdravila[0].IdPredpisaZdravila);
                 Assert.Equal("20001", form.IzdajaZdravila.Institucija.IdBPI);
-                using (OnDialog<EditFarmacevt>(Uredi("priimekTextBox", "Lekarnar", "buttonOK")))
+                using (StandInFixture.OnDialog<EditFarmacevt>(Uredi("priimekTextBox", "Lekarnar", "buttonOK")))
                 {
                     Click(form, "farmacevtButton");
                 }

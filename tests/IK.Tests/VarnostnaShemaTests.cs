@@ -112,19 +112,8 @@ namespace IK.Tests
         }
     
         /// <summary>Presses "Nadaljuj" on the message form as soon as it is shown.</summary>
-        private static Forms.Timer ConfirmMessageForms()
-        {
-            var timer = new Forms.Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (var form in Forms.Application.OpenForms.OfType<VS.UserMessageForm>().ToList())
-                {
-                    ((Forms.Button)form.Controls.Find("buttonConfirm", true)[0]).PerformClick();
-                }
-            };
-            timer.Start();
-            return timer;
-        }
+        private static Forms.Timer ConfirmMessageForms() =>
+            StandInFixture.OnDialog<VS.UserMessageForm>(form => ((Forms.Button)form.Controls.Find("buttonConfirm", true)[0]).PerformClick());
 
         [Fact]
         public void UserMessagesAreShownAndAcknowledgedWithSignature()
