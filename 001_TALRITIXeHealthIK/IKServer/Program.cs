@@ -24,6 +24,8 @@ namespace TALRITIX.eHealth.IK.IKServer
         {
             // Pod Mono: zunanje reference podpisov (uuid:, URL transformacije) se razrešijo kot v .NET Framework.
             MonoXmlDsig.ExternalReferences.Install();
+            // Pod Mono: kartica (ključ potrdila, cev PinManager), ki jo ima program na uporabnikovem računalniku.
+            MonoCard.CardPaths.Install();
             if (args.Length > 0)
             {
                 IKConfig.Configure(File.ReadAllText(args[0]));
@@ -31,7 +33,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             Directory.CreateDirectory(IKConfig.Konfiguracija.LokalnaMapa);
             var helper = new FileSystemWatcherHelper(IKConfig.Konfiguracija);
             // Ena instanca vsakega izvajalca, kot pri COM gostitelju: prijava velja za vse naslednje klice.
-            var operations = new object[] { new Operations(), CreateOperationsENAR() }.Where(o => o != null).ToArray();
+            var operations = new object[] { new Operations(), new OperationsENAR() };
             var requests = new System.Collections.Concurrent.BlockingCollection<string>();
             var watcher = helper.GetRequestWatcher();
             watcher.Created += (sender, e) => requests.Add(e.FullPath);
@@ -52,12 +54,6 @@ namespace TALRITIX.eHealth.IK.IKServer
                     Console.Error.WriteLine(path + ": " + (e is TargetInvocationException ? e.InnerException : e));
                 }
             }
-        }
-
-        private static object CreateOperationsENAR()
-        {
-            var type = typeof(Operations).Assembly.GetType("TALRITIX.eHealth.IK.IKServer.OperationsENAR");
-            return type == null ? null : Activator.CreateInstance(type);
         }
 
         /// <summary>Datoteka zahteve je ustvarjena pred vsebino: počaka, da se njena velikost ustali.</summary>
@@ -88,19 +84,26 @@ namespace TALRITIX.eHealth.IK.IKServer
             var call = Deserialize(request, requestType);
             var application = requestType.GetField("application")?.GetValue(call) as string;
             var names = new[] { root, root.Replace("WithSignature", ""), root.EndsWith("Operation") ? root.Substring(0, root.Length - 9) : root };
-            var target = (application == Application.ENarocanje.GetValue() ? Enumerable.Reverse(operations) : operations)
+            var targets = (application == Application.ENarocanje.GetValue() ? Enumerable.Reverse(operations) : operations)
                 .SelectMany(o => o.GetType().GetMethods().Select(m => new { Operations = o, Method = m }))
-                .First(c => names.Any(n => string.Equals(n, c.Method.Name, StringComparison.OrdinalIgnoreCase)) && c.Method.GetParameters().Length == fields.Length);
+                .Where(c => names.Any(n => string.Equals(n, c.Method.Name, StringComparison.OrdinalIgnoreCase)) && c.Method.GetParameters().Length == fields.Length)
+                .ToArray();
+            var target = targets.First();
             var parameters = target.Method.GetParameters();
             var arguments = parameters.Select((p, i) => Convert(
                 (fields.FirstOrDefault(f => string.Equals(f.Name, p.Name, StringComparison.OrdinalIgnoreCase)) ?? fields[i]).GetValue(call),
                 p.ParameterType)).ToArray();
-            var result = target.Method.Invoke(target.Operations, arguments);
             var returnType = target.Method.ReturnType;
             if (returnType == typeof(void))
             {
+                // Zahteva brez polja application (SetReturnSignature) ne pove, kateri izvajalec jo pošilja: velja za oba.
+                foreach (var each in requestType.GetField("application") == null ? targets : new[] { target })
+                {
+                    each.Method.Invoke(each.Operations, arguments);
+                }
                 return null;
             }
+            var result = target.Method.Invoke(target.Operations, arguments);
             if (returnType.IsValueType)
             {
                 return SerializationHelper.Serialize(new Reply { Object = result });

@@ -133,6 +133,29 @@ namespace IK.Tests
         }
 
         [Fact]
+        public void RemoteDesktopSessionSignsInWithTheCardThroughTheIKServerProgram()
+        {
+            using (var ikServer = StandInFixture.StartIKServer(out var konfiguracija))
+            {
+                try
+                {
+                    Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
+                    var oddaljeni = new Recepti();
+                    Assert.Equal(S11StatusOperacije.OK, oddaljeni.Konfiguriraj(konfiguracija).Status);
+                    Assert.Equal(S11StatusOperacije.OK, oddaljeni.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config-card.xml"))).Status);
+                    Assert.Equal(S11StatusOperacije.OK, oddaljeni.Login(null, S35VirCertifikata.KDP, new Institucija { IdBPI = "10001" }).Status);
+                    Assert.Equal(Convert.ToBase64String(CardCertificate("HPC-Qualified").RawData), oddaljeni.VrniStatusPrijave().B64EncodedClientCert);
+                    Assert.Equal(S11StatusOperacije.OK, oddaljeni.Logout().Status);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("SESSIONNAME", null);
+                    ikServer.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void SignInWithoutTheCardFails()
         {
             Environment.SetEnvironmentVariable("IK_CARD", Path.Combine(Card, "not-in-reader"));

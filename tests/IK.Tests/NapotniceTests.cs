@@ -257,6 +257,8 @@ namespace IK.Tests
                     {
                         var id = Ok(oddaljene.OddajNapotnico(NapotniceDokumentiTests.Napotnica(null), null, null, null, null, null)).DocumentId;
                         Assert.Equal(S26StatusNapotnice.Izdana, Ok(oddaljene.VrniNapotnico(id, false)).StatusNapotnice);
+                        // SetReturnSignature reaches OperationsENAR too, so COS returns the referral with its signature.
+                        Ok(oddaljene.PreveriPodpisDokumenta(id, S01TipDokumenta.Napotnica, false));
                     }
                     Ok(oddaljene.Logout());
                 }
