@@ -75,6 +75,20 @@ namespace IK.Tests
                 // The configured doctor and health centre are those the stand-in signs in.
                 Assert.Equal("21001", form.PaketReceptov.Zdravnik.IdBPI);
                 Assert.Equal("10001", form.PaketReceptov.Institucija.IdBPI);
+                using (StandInFixture.OnDialog<EditPacient>(dialog =>
+                {
+                    Assert.Equal(form.PaketReceptov.Pacient.Ime, Find(dialog, "imeTextBox").Text);
+                    Uredi("ulicaTextBox", "Pot na grad", "buttonOK")(dialog);
+                }))
+                {
+                    Click(form, "pacientButton");
+                }
+                using (StandInFixture.OnDialog<EditInstitucija>(Uredi("ulicaTextBox", "Zdravstvena ulica", "buttonOK")))
+                {
+                    Click(form, "institucijaButton");
+                }
+                Assert.Equal("Pot na grad", form.PaketReceptov.Pacient.Naslov.Ulica);
+                Assert.Equal("Zdravstvena ulica", form.PaketReceptov.Institucija.Naslov.Ulica);
                 Click(form, "pripraviPaketButton");
                 Assert.StartsWith("OK", Rezultat(form));
                 Assert.Contains("Recept: " + form.PaketReceptov.PredpisanaZdravila[1].Id, Rezultat(form));
@@ -85,7 +99,20 @@ namespace IK.Tests
                     odgovor = form.OddajPaket(null);
                 }
                 Assert.StartsWith("OK", Rezultat(form));
+                Assert.Contains("Dokument: " + form.PaketReceptov.Id, Rezultat(form));
                 Assert.Contains("Novak", odgovor.Dokument);
+                Assert.Contains("Pot na grad", odgovor.Dokument);
+
+                // "Prikaži recept": the first prescription, read back from the register, in its window.
+                using (StandInFixture.OnDialog<ViewPrescriptionForm>(dialog =>
+                {
+                    Assert.Equal(form.PaketReceptov.PredpisanaZdravila[0].Zdravilo.PoimenovanjeZdravila, Find(dialog, "poimenovanjeZdravilaTextBox").Text);
+                    dialog.Close();
+                }))
+                {
+                    Click(form, "prikaziReceptButton");
+                }
+                Assert.StartsWith("OK", Rezultat(form));
 
                 form.PreveriPodpis(odgovor.Dokument, odgovor.Podpis);
                 Assert.StartsWith("OK", Rezultat(form));
@@ -151,6 +178,27 @@ namespace IK.Tests
                 Click(form, "interakcijeButton");
                 Assert.StartsWith("OK", Rezultat(form));
                 Assert.Contains("Ocena tveganja: 3", Rezultat(form));
+            }
+        }
+
+        [Fact]
+        public void IngredientAddedToAnInnMedicineShowsInTheGrid()
+        {
+            using (var form = Prijava(0))
+            {
+                Click(form, "novPaketButton");
+                form.PaketReceptov.PredpisanaZdravila[0].TipPredpisa = TALRITIX.eHealth.IK.Model.Enum.S15TipPredpisa.INN;
+                using (StandInFixture.OnDialog<EditZdravilo>(dialog =>
+                {
+                    Click(dialog, "dodajUcinkovinoButton");
+                    var vrstice = ((DataGridView)Find(dialog, "ucinkovineDataGridView")).Rows;
+                    Assert.Equal("Nova učinkovina", Assert.Single(vrstice.Cast<DataGridViewRow>(), v => !v.IsNewRow).Cells["dataGridViewTextBoxColumn2"].Value);
+                    Click(dialog, "buttonOK");
+                }))
+                {
+                    Click(form, "zdraviloButton");
+                }
+                Assert.Equal("Nova učinkovina", Assert.Single(form.PaketReceptov.PredpisanaZdravila[0].Zdravilo.Ucinkovine).Naziv);
             }
         }
 

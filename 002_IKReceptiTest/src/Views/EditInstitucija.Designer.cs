@@ -7,6 +7,7 @@ namespace IKReceptiTest.Views
       /// </summary>
       private System.ComponentModel.IContainer components = null;
       private System.Windows.Forms.BindingSource paketReceptovBindingSource;
+      private System.Windows.Forms.BindingSource naslovBindingSource;
       private System.Windows.Forms.TextBox idBPITextBox;
       private System.Windows.Forms.TextBox kodaLokacijeTextBox;
       private System.Windows.Forms.TextBox nazivTextBox;
@@ -46,6 +47,7 @@ namespace IKReceptiTest.Views
          System.Windows.Forms.Label ulicaLabel;
          this.idBPITextBox = new System.Windows.Forms.TextBox();
          this.paketReceptovBindingSource = new System.Windows.Forms.BindingSource(this.components);
+         this.naslovBindingSource = new System.Windows.Forms.BindingSource(this.components);
          this.kodaLokacijeTextBox = new System.Windows.Forms.TextBox();
          this.nazivTextBox = new System.Windows.Forms.TextBox();
          this.spletnaStranURLTextBox = new System.Windows.Forms.TextBox();
@@ -82,6 +84,7 @@ namespace IKReceptiTest.Views
          // paketReceptovBindingSource
          // 
          this.paketReceptovBindingSource.DataSource = typeof(TALRITIX.eHealth.IK.Model.Recepti.Dokumenti.PaketReceptov);
+         this.naslovBindingSource.DataSource = typeof(TALRITIX.eHealth.IK.Model.EHealthBase.Naslov);
          // 
          // kodaLokacijeLabel
          // 
@@ -162,7 +165,7 @@ namespace IKReceptiTest.Views
          // 
          // hisnaStevilkaTextBox
          // 
-         this.hisnaStevilkaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.paketReceptovBindingSource, "Institucija.Naslov.HisnaStevilka", true));
+         this.hisnaStevilkaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.naslovBindingSource, "HisnaStevilka", true));
          this.hisnaStevilkaTextBox.Location = new System.Drawing.Point(122, 237);
          this.hisnaStevilkaTextBox.Name = "hisnaStevilkaTextBox";
          this.hisnaStevilkaTextBox.Size = new System.Drawing.Size(100, 20);
@@ -179,7 +182,7 @@ namespace IKReceptiTest.Views
          // 
          // ulicaTextBox
          // 
-         this.ulicaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.paketReceptovBindingSource, "Institucija.Naslov.Ulica", true));
+         this.ulicaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.naslovBindingSource, "Ulica", true));
          this.ulicaTextBox.Location = new System.Drawing.Point(122, 263);
          this.ulicaTextBox.Name = "ulicaTextBox";
          this.ulicaTextBox.Size = new System.Drawing.Size(100, 20);

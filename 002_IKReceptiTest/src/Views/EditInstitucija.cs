@@ -19,6 +19,7 @@ namespace IKReceptiTest.Views
       public void Initialize(PaketReceptov paketReceptov)
       {
          this.paketReceptovBindingSource.DataSource = paketReceptov;
+         this.naslovBindingSource.DataSource = paketReceptov.Institucija.Naslov;
          // Snapshot is taken before editing, because the bindings, including the Naslov fields,
          // write into the live Institucija.
          this.institucijaSerialized = SerializationHelper.Serialize(paketReceptov.Institucija);

@@ -17,6 +17,7 @@ namespace IKReceptiTest.Views
 		private List<RizicnaSkupinaListItem> rizicneSkupine;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.BindingSource paketReceptovBindingSource;
+		private System.Windows.Forms.BindingSource naslovBindingSource;
 		private System.Windows.Forms.DateTimePicker datumRojstvaDateTimePicker;
 		private System.Windows.Forms.TextBox drugiIdTextBox;
 		private System.Windows.Forms.TextBox emailTextBox;
@@ -51,6 +52,7 @@ namespace IKReceptiTest.Views
 		public void Initialize(PaketReceptov paketReceptov)
 		{
 			this.paketReceptovBindingSource.DataSource = paketReceptov;
+			this.naslovBindingSource.DataSource = paketReceptov.Pacient.Naslov;
 			// Snapshot taken before any binding edits reach the patient, so OnCancel can rebuild
 			// the patient exactly as it was on opening.
 			this.pacientSerialized = SerializationHelper.Serialize<Pacient>(paketReceptov.Pacient);
@@ -144,6 +146,7 @@ namespace IKReceptiTest.Views
 		{
 			this.components = new System.ComponentModel.Container();
 			this.paketReceptovBindingSource = new System.Windows.Forms.BindingSource(this.components);
+			this.naslovBindingSource = new System.Windows.Forms.BindingSource(this.components);
 			this.datumRojstvaDateTimePicker = new System.Windows.Forms.DateTimePicker();
 			this.drugiIdTextBox = new System.Windows.Forms.TextBox();
 			this.emailTextBox = new System.Windows.Forms.TextBox();
@@ -321,6 +324,7 @@ namespace IKReceptiTest.Views
 			label21.TabIndex = 48;
 			label21.Text = "Rizične skupine:";
 			this.paketReceptovBindingSource.DataSource = typeof(PaketReceptov);
+			this.naslovBindingSource.DataSource = typeof(Naslov);
 			this.datumRojstvaDateTimePicker.DataBindings.Add(new System.Windows.Forms.Binding("Value", this.paketReceptovBindingSource, "Pacient.DatumRojstva", true));
 			this.datumRojstvaDateTimePicker.Location = new System.Drawing.Point(234, 19);
 			this.datumRojstvaDateTimePicker.Name = "datumRojstvaDateTimePicker";
@@ -351,7 +355,7 @@ namespace IKReceptiTest.Views
 			this.ime2TextBox.Name = "ime2TextBox";
 			this.ime2TextBox.Size = new System.Drawing.Size(200, 20);
 			this.ime2TextBox.TabIndex = 15;
-			this.novorojencekCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.paketReceptovBindingSource, "Pacient.Novorojencek", true));
+			this.novorojencekCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.paketReceptovBindingSource, "Pacient.Novorojencek", true));
 			this.novorojencekCheckBox.Location = new System.Drawing.Point(234, 173);
 			this.novorojencekCheckBox.Name = "novorojencekCheckBox";
 			this.novorojencekCheckBox.Size = new System.Drawing.Size(200, 24);
@@ -413,12 +417,12 @@ namespace IKReceptiTest.Views
 			this.zZZSIdTextBox.Name = "zZZSIdTextBox";
 			this.zZZSIdTextBox.Size = new System.Drawing.Size(200, 20);
 			this.zZZSIdTextBox.TabIndex = 43;
-			this.hisnaStevilkaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.paketReceptovBindingSource, "Pacient.Naslov.HisnaStevilka", true));
+			this.hisnaStevilkaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.naslovBindingSource, "HisnaStevilka", true));
 			this.hisnaStevilkaTextBox.Location = new System.Drawing.Point(234, 491);
 			this.hisnaStevilkaTextBox.Name = "hisnaStevilkaTextBox";
 			this.hisnaStevilkaTextBox.Size = new System.Drawing.Size(100, 20);
 			this.hisnaStevilkaTextBox.TabIndex = 45;
-			this.ulicaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.paketReceptovBindingSource, "Pacient.Naslov.Ulica", true));
+			this.ulicaTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.naslovBindingSource, "Ulica", true));
 			this.ulicaTextBox.Location = new System.Drawing.Point(234, 517);
 			this.ulicaTextBox.Name = "ulicaTextBox";
 			this.ulicaTextBox.Size = new System.Drawing.Size(200, 20);

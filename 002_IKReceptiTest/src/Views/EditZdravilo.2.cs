@@ -13,14 +13,14 @@ namespace IKReceptiTest.Views
 
         private void dodajUcinkovinoButton_Click(object sender, EventArgs e)
         {
-            // The array is rebuilt as a list and reassigned, then the currency manager is
-            // refreshed so the grid sees the new length.
+            // The array is rebuilt as a list and reassigned, then given to the grid's binding source
+            // so the grid sees the new length.
             List<Ucinkovina> ucinkovine = this.zdravilo.Ucinkovine.ToList();
             ucinkovine.Add(new Ucinkovina() { Naziv = "Nova učinkovina", Jakost = new Jakost() });
 
             this.zdravilo.Ucinkovine = ucinkovine.ToArray();
 
-            zdraviloBindingSource.CurrencyManager.Refresh();
+            ucinkovineBindingSource.DataSource = this.zdravilo.Ucinkovine;
         }
 
         private void odstraniUcinkovinoButton_Click(object sender, EventArgs e)
@@ -34,7 +34,7 @@ namespace IKReceptiTest.Views
                 ucinkovine.Remove(ucinkovina);
 
                 this.zdravilo.Ucinkovine = ucinkovine.ToArray();
-                zdraviloBindingSource.CurrencyManager.Refresh();
+                ucinkovineBindingSource.DataSource = this.zdravilo.Ucinkovine;
             }
         }
 

@@ -160,8 +160,7 @@ namespace IKReceptiTest.Views
             // 
             // ucinkovineBindingSource
             // 
-            this.ucinkovineBindingSource.DataMember = "Ucinkovine";
-            this.ucinkovineBindingSource.DataSource = this.zdraviloBindingSource;
+            this.ucinkovineBindingSource.DataSource = typeof(TALRITIX.eHealth.IK.Model.Recepti.Zdravila.Ucinkovina);
             // 
             // ucinkovineDataGridView
             // 

@@ -75,6 +75,7 @@ namespace IKReceptiTest.Views
             // Binding happens after all adjustments so the controls show the final state; the
             // handlers edit this same instance.
             zdraviloBindingSource.DataSource = zdravilo;
+            ucinkovineBindingSource.DataSource = zdravilo.Ucinkovine;
             this.zdravilo = zdravilo;
         }
     }

@@ -179,20 +179,21 @@ namespace IKReceptiTest.Views
         internal OddajaDokumentaOdgovor OddajPaket(string podpis)
         {
             var odgovor = this.recepti.OddajPaketReceptov(this.paketReceptov, podpis);
-            Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            // Recepti ne vrne DocumentId: izpiše se id poslanega dokumenta (razveljavitvi in zavrnitvi ga da knjižnica nov).
+            Prikazi(odgovor, "Dokument: " + (odgovor.DocumentId ?? this.paketReceptov.Id));
             return odgovor;
         }
 
         private void razveljaviPaketButton_Click(object sender, EventArgs e)
         {
             var odgovor = this.recepti.RazveljaviPaketReceptov(this.paketReceptov, this.razlogTextBox.Text, null);
-            Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            Prikazi(odgovor, "Dokument: " + (odgovor.DocumentId ?? this.paketReceptov.Id));
         }
 
         private void zavrniPaketButton_Click(object sender, EventArgs e)
         {
             var odgovor = this.recepti.ZavrniPaketReceptov(this.paketReceptov, this.razlogTextBox.Text, null);
-            Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            Prikazi(odgovor, "Dokument: " + (odgovor.DocumentId ?? this.paketReceptov.Id));
         }
 
         private void interakcijeButton_Click(object sender, EventArgs e)
@@ -259,13 +260,13 @@ namespace IKReceptiTest.Views
         private void podpisiIzdajoButton_Click(object sender, EventArgs e)
         {
             var odgovor = this.recepti.OddajIzdajoZdravila(this.izdajaZdravila, null, Settings.Default.podpisZahtevan);
-            Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            Prikazi(odgovor, "Dokument: " + (odgovor.DocumentId ?? this.izdajaZdravila.Id));
         }
 
         private void razveljaviIzdajoButton_Click(object sender, EventArgs e)
         {
             var odgovor = this.recepti.RazveljaviIzdajoZdravila(this.izdajaZdravila, this.razlogTextBox.Text, null);
-            Prikazi(odgovor, "Dokument: " + odgovor.DocumentId);
+            Prikazi(odgovor, "Dokument: " + (odgovor.DocumentId ?? this.izdajaZdravila.Id));
         }
 
         private void prikaziReceptButton_Click(object sender, EventArgs e)

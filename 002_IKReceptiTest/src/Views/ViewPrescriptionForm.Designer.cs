@@ -613,14 +613,12 @@ namespace IKReceptiTest.Views
             // 
             // ucinkovineBindingSource
             // 
-            this.ucinkovineBindingSource.DataMember = "Ucinkovine";
-            this.ucinkovineBindingSource.DataSource = this.zdraviloBindingSource;
+            this.ucinkovineBindingSource.DataSource = typeof(TALRITIX.eHealth.IK.Model.Recepti.Zdravila.Ucinkovina);
             this.ucinkovineBindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.ucinkovineBindingSource_DataError);
             // 
             // zdraviloBindingSource
             // 
-            this.zdraviloBindingSource.DataMember = "Zdravilo";
-            this.zdraviloBindingSource.DataSource = this.predpisanoZdraviloBindingSource;
+            this.zdraviloBindingSource.DataSource = typeof(TALRITIX.eHealth.IK.Model.Recepti.Zdravila.Zdravilo);
             this.zdraviloBindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.zdraviloBindingSource_DataError);
             // 
             // label1
@@ -755,7 +753,7 @@ namespace IKReceptiTest.Views
             // 
             // interakcijePreverjeneCheckBox
             // 
-            this.interakcijePreverjeneCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.predpisanoZdraviloBindingSource, "InterakcijePreverjene", true));
+            this.interakcijePreverjeneCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.predpisanoZdraviloBindingSource, "InterakcijePreverjene", true));
             this.interakcijePreverjeneCheckBox.Enabled = false;
             this.interakcijePreverjeneCheckBox.Location = new System.Drawing.Point(171, 123);
             this.interakcijePreverjeneCheckBox.Name = "interakcijePreverjeneCheckBox";
@@ -810,7 +808,7 @@ namespace IKReceptiTest.Views
             // 
             // neZamenjujCheckBox
             // 
-            this.neZamenjujCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.predpisanoZdraviloBindingSource, "NeZamenjuj", true));
+            this.neZamenjujCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.predpisanoZdraviloBindingSource, "NeZamenjuj", true));
             this.neZamenjujCheckBox.Enabled = false;
             this.neZamenjujCheckBox.Location = new System.Drawing.Point(171, 283);
             this.neZamenjujCheckBox.Name = "neZamenjujCheckBox";
@@ -820,7 +818,7 @@ namespace IKReceptiTest.Views
             // 
             // nujnoCheckBox
             // 
-            this.nujnoCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.predpisanoZdraviloBindingSource, "Nujno", true));
+            this.nujnoCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.predpisanoZdraviloBindingSource, "Nujno", true));
             this.nujnoCheckBox.Enabled = false;
             this.nujnoCheckBox.Location = new System.Drawing.Point(171, 313);
             this.nujnoCheckBox.Name = "nujnoCheckBox";
@@ -857,7 +855,7 @@ namespace IKReceptiTest.Views
             // 
             // prekoracitevOdmerkaCheckBox
             // 
-            this.prekoracitevOdmerkaCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.predpisanoZdraviloBindingSource, "PrekoracitevOdmerka", true));
+            this.prekoracitevOdmerkaCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.predpisanoZdraviloBindingSource, "PrekoracitevOdmerka", true));
             this.prekoracitevOdmerkaCheckBox.Enabled = false;
             this.prekoracitevOdmerkaCheckBox.Location = new System.Drawing.Point(171, 421);
             this.prekoracitevOdmerkaCheckBox.Name = "prekoracitevOdmerkaCheckBox";
@@ -930,7 +928,7 @@ namespace IKReceptiTest.Views
             // 
             // vRokeZdravnikuCheckBox
             // 
-            this.vRokeZdravnikuCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.predpisanoZdraviloBindingSource, "VRokeZdravniku", true));
+            this.vRokeZdravnikuCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.predpisanoZdraviloBindingSource, "VRokeZdravniku", true));
             this.vRokeZdravnikuCheckBox.Enabled = false;
             this.vRokeZdravnikuCheckBox.Location = new System.Drawing.Point(171, 633);
             this.vRokeZdravnikuCheckBox.Name = "vRokeZdravnikuCheckBox";

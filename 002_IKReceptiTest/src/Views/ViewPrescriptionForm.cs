@@ -37,6 +37,8 @@ namespace IKReceptiTest.Views
             // Assigned last so the bound controls and the nested Zdravilo and Ucinkovine sources
             // read the already adjusted values.
             predpisanoZdraviloBindingSource.DataSource = predpisanoZdravilo;
+            zdraviloBindingSource.DataSource = predpisanoZdravilo.Zdravilo;
+            ucinkovineBindingSource.DataSource = predpisanoZdravilo.Zdravilo.Ucinkovine;
         }
 
         /// <summary>
