@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
 # Test certificates for the stand-in servers, made at run time (no private key is committed):
 # - a test CA, trusted for TLS in Mono's user store (cert-sync --user);
-# - a "localhost" server certificate for the stand-in's HTTPS port, where Mono's HttpListener reads it
-#   (~/.config/.mono/httplistener/PORT.cer and PORT.pvk); the stand-in also signs its SAML tokens with it;
+# - a "localhost" server certificate for the stand-in's HTTPS port with its key, as PKCS#12
+#   (~/.config/.mono/httplistener/PORT.pfx, password "ik"), which the stand-in loads whole (a key joined to the
+#   certificate afterwards loses itself under Mono for some keys); the stand-in also signs its SAML tokens with it;
 # - the test users' certificates with their private keys in Mono's CurrentUser "My" store (certmgr); the users are
 #   those of stubs/data/vs-users.xml; each certificate alone in Base64 is kept as ~/.config/.mono/ik-test-certs/<CN with
 #   dashes>.b64;
@@ -30,13 +31,12 @@ if ! grep -q "IK Test CA" <(certmgr -list -c Trust 2>/dev/null); then
   certmgr -add -c Trust ca.crt >/dev/null
 fi
 
-if [ ! -f "$listener/$port.cer" ] || [ ! -f "$listener/$port.pvk" ]; then
+if [ ! -f "$listener/$port.pfx" ]; then
   openssl req -newkey rsa:2048 -nodes -keyout server.key -out server.csr -subj "/C=SI/O=IK Test/CN=localhost" 2>/dev/null
   printf 'subjectAltName=DNS:localhost\nextendedKeyUsage=serverAuth\nkeyUsage=critical,digitalSignature,keyEncipherment\n' > server.ext
   openssl x509 -req -in server.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
     -extfile server.ext -out server.crt 2>/dev/null
-  openssl x509 -in server.crt -outform DER -out "$listener/$port.cer"
-  openssl rsa -in server.key -outform PVK -pvk-none -out "$listener/$port.pvk" 2>/dev/null
+  openssl pkcs12 -export -legacy -in server.crt -inkey server.key -out "$listener/$port.pfx" -passout pass:ik
   rm -f server.key server.csr server.ext server.crt
 fi
 

@@ -729,9 +729,18 @@ namespace TALRITIX.eHealth.IK
                 {
                     if (prikaz)
                     {
-                        var displayTransformedDocument = TALRITIX.eHealth.IK.Helpers.DigSigHelper.DisplayTransform(dokument, podpis);
+                        // Napotnica se prikaže s svojo predlogo, kot jo prikaže VizualizacijaNapotnice.
+                        if (!LociVgrajenPodpis(ref dokument, ref podpis))
+                        {
+                            return false;
+                        }
+                        var vizualizacija = this.VizualizacijaNapotnice(dokument);
+                        if (vizualizacija.Status != TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
+                        {
+                            throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema(vizualizacija.GetSporocilo(), vizualizacija.GetSporociloCode(), null);
+                        }
                         var signatureForm = new TALRITIX.eHealth.IK.DigSig.SignatureForm();
-                        signatureForm.Initialize(dokument, podpis, displayTransformedDocument,
+                        signatureForm.Initialize(dokument, podpis, vizualizacija.Vizualizacija,
                             Model.Application.ENarocanje);
                         signatureForm.ShowDialog();
                     }
@@ -1625,23 +1634,36 @@ namespace TALRITIX.eHealth.IK
         /// </summary>
         private static bool PreveriPodpisNapotnice(string dokument, string podpis, System.Security.Cryptography.X509Certificates.X509Certificate2 potrdilo)
         {
-            if (podpis == null)
+            if (!LociVgrajenPodpis(ref dokument, ref podpis))
             {
-                var xml = new System.Xml.XmlDocument { PreserveWhitespace = true, XmlResolver = null };
-                xml.LoadXml(dokument);
-                var vgrajen = xml.DocumentElement.LastChild as System.Xml.XmlElement;
-                if (vgrajen == null || vgrajen.LocalName != "Signature" || vgrajen.NamespaceURI != System.Security.Cryptography.Xml.SignedXml.XmlDsigNamespaceUrl)
-                {
-                    return false;
-                }
-                xml.DocumentElement.RemoveChild(vgrajen);
-                podpis = vgrajen.OuterXml;
-                dokument = xml.OuterXml;
+                return false;
             }
             var podpisXml = new System.Xml.XmlDocument { XmlResolver = null };
             podpisXml.LoadXml(podpis);
             return TALRITIX.eHealth.IK.VarnostnaShema.SignatureVerification.VerifyXmlSignature(podpisXml.DocumentElement,
                 potrdilo ?? TALRITIX.eHealth.IK.Helpers.DigSigHelper.GetCertificateFromSignature(podpis), null, dokument);
+        }
+        /// <summary>
+        /// Brez podanega podpisa vzame podpis, ki ga COS vrne vgrajenega v dokument (zadnji element), iz dokumenta; false,
+        /// kadar ga ni.
+        /// </summary>
+        private static bool LociVgrajenPodpis(ref string dokument, ref string podpis)
+        {
+            if (podpis != null)
+            {
+                return true;
+            }
+            var xml = new System.Xml.XmlDocument { PreserveWhitespace = true, XmlResolver = null };
+            xml.LoadXml(dokument);
+            var vgrajen = xml.DocumentElement.LastChild as System.Xml.XmlElement;
+            if (vgrajen == null || vgrajen.LocalName != "Signature" || vgrajen.NamespaceURI != System.Security.Cryptography.Xml.SignedXml.XmlDsigNamespaceUrl)
+            {
+                return false;
+            }
+            xml.DocumentElement.RemoveChild(vgrajen);
+            podpis = vgrajen.OuterXml;
+            dokument = xml.OuterXml;
+            return true;
         }
         private TALRITIX.eHealth.IK.Model.OddajaDokumentaOdgovor PopraviDokument(TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta tipDokumenta, TALRITIX.eHealth.IK.Model.Dokumenti.EHealthDocumentBase dokument, string podpis, string adminSestraBPI, string smerniceId, string razlogZaDuplikat, string papirniIdNapotnice, string razlog)
         {

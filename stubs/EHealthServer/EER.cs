@@ -282,12 +282,13 @@ namespace EHealthServer
 
         /// <summary>
         /// A consultation matches a person or organization that wrote in it or that the prescription comes from; a
-        /// system message one that it is addressed to. Dates count only from a given start date on.
+        /// system message one that it is addressed to. Dates count only from a given start date on. An empty filter counts
+        /// as not given, as in customQuery.
         /// </summary>
         private static bool Matches(XElement filter, Message message)
         {
             var item = items[message.ItemId];
-            Func<string, string> value = name => (string)filter.Element(Ns + name);
+            Func<string, string> value = name => string.IsNullOrEmpty((string)filter.Element(Ns + name)) ? null : (string)filter.Element(Ns + name);
             var from = (DateTime?)filter.Element(Ns + "datumOd");
             var to = (DateTime?)filter.Element(Ns + "datumDo");
             var person = value("bpiOseba");

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
@@ -107,16 +106,12 @@ namespace EHealthServer
             return server;
         }
 
-        /// <summary>The localhost certificate and key that stubs/make-certs.sh leaves for this port (where Mono's HttpListener reads them).</summary>
+        /// <summary>The localhost certificate with its key that stubs/make-certs.sh leaves for this port, loaded together.</summary>
         public static X509Certificate2 ServerCertificate(int port)
         {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
-            var cer = Path.Combine(folder, port + ".cer");
-            if (!File.Exists(cer)) throw new FileNotFoundException($"No server certificate for port {port}: run stubs/make-certs.sh {port}", cer);
-            var pvk = File.ReadAllBytes(Path.Combine(folder, port + ".pvk"));
-            var rsa = new RSACryptoServiceProvider();
-            rsa.ImportCspBlob(pvk.Skip(24 + BitConverter.ToInt32(pvk, 16)).ToArray()); // PVK header, salt, then the key blob
-            return new X509Certificate2(cer).CopyWithPrivateKey(rsa);
+            var pfx = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener", port + ".pfx");
+            if (!File.Exists(pfx)) throw new FileNotFoundException($"No server certificate for port {port}: run stubs/make-certs.sh {port}", pfx);
+            return new X509Certificate2(File.ReadAllBytes(pfx), "ik");
         }
 
         private void FrontLoop(X509Certificate2 certificate)
@@ -134,7 +129,15 @@ namespace EHealthServer
                         using (var tls = new SslStream(client.GetStream()))
                         using (var backend = new TcpClient("localhost", internalPort))
                         {
-                            tls.AuthenticateAsServer(certificate, false, System.Security.Authentication.SslProtocols.Tls12, false);
+                            try
+                            {
+                                tls.AuthenticateAsServer(certificate, false, System.Security.Authentication.SslProtocols.Tls12, false);
+                            }
+                            catch (Exception e)
+                            {
+                                Console.Error.WriteLine("TLS handshake failed: " + e.GetBaseException().Message);
+                                return;
+                            }
                             var plain = backend.GetStream();
                             System.Threading.Tasks.Task.WaitAny(tls.CopyToAsync(plain), plain.CopyToAsync(tls));
                         }

@@ -236,6 +236,12 @@ namespace IK.Tests
 
             Ok(napotnice.PreveriPodpisDokumenta(dokument, oddaja.Podpis, false));
             Ok(napotnice.PreveriPodpisDokumenta(oddaja.DocumentId, S01TipDokumenta.Napotnica, false));
+            // With display: the referral in the signature form ("Zapri"), through its own stylesheet.
+            using (var timer = SignForms())
+            {
+                Ok(napotnice.PreveriPodpisDokumenta(oddaja.DocumentId, S01TipDokumenta.Napotnica, true));
+                Assert.Equal(1, timer.Tag);
+            }
             Failed(napotnice.PreveriPodpisDokumenta(dokument.Replace("Novak", "Horvat"), oddaja.Podpis, false), "SignatureMismatch");
         }
 

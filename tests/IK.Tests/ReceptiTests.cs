@@ -169,7 +169,8 @@ namespace IK.Tests
             var paket = Oddaj(Podpisnik());
             var recept = paket.PredpisanaZdravila[0].Id;
             Ok(recepti.NovoSporocilo(recept, "Prosim za zamenjavo.", paket.Zdravnik));
-            var najdena = recepti.IsciSporocila(recept, pacient, null, null, DateTime.Today, DateTime.Today, false, 0);
+            // By the prescription alone: a COM host gives the other filters as empty strings.
+            var najdena = recepti.IsciSporocila(recept, "", "", "", DateTime.Today, DateTime.Today, false, 0);
             Assert.Equal("Prosim za zamenjavo.", Assert.Single(najdena.Rezultat).Sporocilo);
 
             var poizvedovalec = new ZdravstveniDelavec { IdBPI = "21001" };
