@@ -21,6 +21,19 @@ mkdir -p "$dir" "$listener"
 chmod 700 "$dir"
 cd "$dir"
 
+# A private key in $1 that Mono keeps: it loses the key of a certificate in its store when a part of the key, as DER
+# writes it, is shorter than the part's full length (256 bytes for the private exponent of a 2048-bit key, 128 for the
+# primes, exponents and coefficient), about one key in thirty; another key is made then.
+new_key() {
+  until openssl genrsa -out "$1" 2048 2>/dev/null && openssl rsa -in "$1" -noout -text 2>/dev/null | awk '
+      /^[A-Za-z]/ { name = $1; next }
+      { gsub(/[ :]/, ""); hex[name] = hex[name] $0 }
+      END { short = length(hex["privateExponent:"]) < 512
+            split("prime1: prime2: exponent1: exponent2: coefficient:", parts, " ")
+            for (i in parts) short = short || length(hex[parts[i]]) < 256
+            exit short }'; do :; done
+}
+
 if [ ! -f ca.crt ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -keyout ca.key -out ca.crt -days 3650 -sha256 \
     -subj "/C=SI/O=IK Test/CN=IK Test CA" \
@@ -42,7 +55,8 @@ fi
 
 for user_cn in "IK Testni Zdravnik" "IK Testna Zdravnica"; do
   if ! grep -q "CN=$user_cn\$" <(certmgr -list -c My 2>/dev/null); then
-    openssl req -newkey rsa:2048 -nodes -keyout user.key -out user.csr -subj "/C=SI/O=IK Test/CN=$user_cn" 2>/dev/null
+    new_key user.key
+    openssl req -new -key user.key -out user.csr -subj "/C=SI/O=IK Test/CN=$user_cn" 2>/dev/null
     printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > user.ext
     openssl x509 -req -in user.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
       -extfile user.ext -out user.crt 2>/dev/null
@@ -58,7 +72,8 @@ card="$mono_dir/ik-test-card"
 if [ ! -f "$card/pin" ]; then
   mkdir -p "$card"
   for container in HPC-Qualified HPC-Entry; do
-    openssl req -newkey rsa:2048 -nodes -keyout card.key -out card.csr -subj "/C=SI/O=IK Test/CN=IK Testni Zdravnik/OU=$container" 2>/dev/null
+    new_key card.key
+    openssl req -new -key card.key -out card.csr -subj "/C=SI/O=IK Test/CN=IK Testni Zdravnik/OU=$container" 2>/dev/null
     printf 'keyUsage=critical,digitalSignature,nonRepudiation,keyEncipherment\nextendedKeyUsage=clientAuth,emailProtection\n' > card.ext
     openssl x509 -req -in card.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -sha256 \
       -extfile card.ext -outform DER -out "$card/$container.cer" 2>/dev/null
