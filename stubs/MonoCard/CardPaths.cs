@@ -6,6 +6,8 @@
 //   server has read what it wrote (WaitForPipeDrain). Mono's pipes are unix sockets (/tmp/CoreFxPipe_<name>), and both
 //   throw PlatformNotSupportedException: a connected socket has its server, and a write is complete once the socket
 //   took it, so the patched members answer 1 and return.
+// - X509Certificate2UI.SelectFromCollection shows a window (CertificateSelectionForm); Mono's throws
+//   NotImplementedException.
 // Install() patches these members, under Mono only.
 using System;
 using System.IO.Pipes;
@@ -32,6 +34,9 @@ namespace MonoCard
             harmony.Patch(typeof(NamedPipeClientStream).GetProperty(nameof(NamedPipeClientStream.NumberOfServerInstances)).GetGetMethod(),
                 Prefix(nameof(NumberOfServerInstances)));
             harmony.Patch(typeof(PipeStream).GetMethod(nameof(PipeStream.WaitForPipeDrain)), Prefix(nameof(WaitForPipeDrain)));
+            harmony.Patch(typeof(X509Certificate2UI).GetMethod(nameof(X509Certificate2UI.SelectFromCollection),
+                    new[] { typeof(X509Certificate2Collection), typeof(string), typeof(string), typeof(X509SelectionFlag), typeof(IntPtr) }),
+                new HarmonyMethod(typeof(CertificateSelectionForm).GetMethod(nameof(CertificateSelectionForm.SelectFromCollection), BindingFlags.NonPublic | BindingFlags.Static)));
         }
 
         private static HarmonyMethod Prefix(string name) =>

@@ -104,6 +104,18 @@ namespace IK.Tests
         }
 
         [Fact]
+        public void CancelledCertificateSelectionAnswersThatNoneIsChosen()
+        {
+            IzbiraCertifikataOdgovor odgovor;
+            using (StandInFixture.OnDialog<MonoCard.CertificateSelectionForm>(f => f.CancelButton.PerformClick()))
+            {
+                odgovor = recepti.IzbiraCertifikata();
+            }
+            Assert.Equal(S11StatusOperacije.Napaka, odgovor.Status);
+            Assert.Equal("Digitalno potrdilo ni izbrano.", odgovor.GetSporocilo());
+        }
+
+        [Fact]
         public void PackageIsPreparedShownSignedSubmittedReadAndVerified()
         {
             var paket = Oddaj(Podpisnik());

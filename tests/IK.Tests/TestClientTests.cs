@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using IKReceptiTest.Views;
 using TALRITIX.eHealth.IK.DigSig;
@@ -44,6 +45,29 @@ namespace IK.Tests
             Click(form, "prijavaButton");
             Assert.StartsWith("OK", Rezultat(form));
             return form;
+        }
+
+        [Fact]
+        public void CertificateChosenInTheSelectionWindowSignsIn()
+        {
+            var certifikat = StandInFixture.UserCertificate();
+            using (var form = new MainForm())
+            {
+                form.Show();
+                form.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config.xml")));
+                using (StandInFixture.OnDialog<MonoCard.CertificateSelectionForm>(dialog =>
+                {
+                    ((ListView)Find(dialog, "certificatesListView")).Items.Cast<ListViewItem>()
+                        .Single(v => ((X509Certificate2)v.Tag).Thumbprint == certifikat.Thumbprint).Selected = true;
+                    dialog.AcceptButton.PerformClick();
+                }))
+                {
+                    Click(form, "izbiraCertifikataButton");
+                }
+                Assert.Equal(Convert.ToBase64String(certifikat.RawData), Find(form, "certifikatTextBox").Text);
+                Click(form, "prijavaButton");
+                Assert.StartsWith("OK", Rezultat(form));
+            }
         }
 
         private static void NovPaket(MainForm form)
