@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
+using IKReceptiTest.Controls;
 using IKReceptiTest.Views;
 using TALRITIX.eHealth.IK.DigSig;
+using TALRITIX.eHealth.IK.Model.Enum;
 using Xunit;
 
 namespace IK.Tests
@@ -206,23 +208,39 @@ namespace IK.Tests
         }
 
         [Fact]
-        public void IngredientAddedToAnInnMedicineShowsInTheGrid()
+        public void DispensingWithoutEPrescriptionOfAnInnMedicineKeepsTheDispensedMedicinesCode()
         {
-            using (var form = Prijava(0))
+            using (var form = Prijava(1))
             {
-                Click(form, "novPaketButton");
-                form.PaketReceptov.PredpisanaZdravila[0].TipPredpisa = TALRITIX.eHealth.IK.Model.Enum.S15TipPredpisa.INN;
+                Click(form, "novaIzdajaButton");
+                var sifra = form.IzdajaZdravila.IzdanaZdravila[0].Zdravilo.NacionalnaSifra;
                 using (StandInFixture.OnDialog<EditZdravilo>(dialog =>
                 {
                     Click(dialog, "dodajUcinkovinoButton");
                     var vrstice = ((DataGridView)Find(dialog, "ucinkovineDataGridView")).Rows;
                     Assert.Equal("Nova učinkovina", Assert.Single(vrstice.Cast<DataGridViewRow>(), v => !v.IsNewRow).Cells["dataGridViewTextBoxColumn2"].Value);
+                    Find(dialog, "farmacevtskaOblikaKodaTextBox").Text = "1";
+                    Uredi("farmacevtskaOblikaTextBox", "tableta", "buttonOK")(dialog);
+                }))
+                using (StandInFixture.OnDialog<EditPodatkiPredpisa>(dialog =>
+                {
+                    ((EnumComboBoxControl)Find(dialog, "tipPredpisaEnumComboBoxControl")).ComboBox.SelectedValue = S15TipPredpisa.INN;
+                    dialog.ValidateChildren();
+                    Click(dialog, "zdraviloButton");
                     Click(dialog, "buttonOK");
                 }))
                 {
-                    Click(form, "zdraviloButton");
+                    Click(form, "podatkiPredpisaButton");
                 }
-                Assert.Equal("Nova učinkovina", Assert.Single(form.PaketReceptov.PredpisanaZdravila[0].Zdravilo.Ucinkovine).Naziv);
+                Assert.Equal("Nova učinkovina", Assert.Single(form.IzdajaZdravila.IzdanaZdravila[0].OstaliPodatkiPredpisa.Zdravilo.Ucinkovine).Naziv);
+                Click(form, "pripraviIzdajoButton");
+                Assert.StartsWith("OK", Rezultat(form));
+                Assert.Equal(sifra, form.IzdajaZdravila.IzdanaZdravila[0].Zdravilo.NacionalnaSifra);
+                using (Podpisi())
+                {
+                    Click(form, "podpisiIzdajoButton");
+                }
+                Assert.StartsWith("OK", Rezultat(form));
             }
         }
 

@@ -237,7 +237,7 @@ namespace IKReceptiTest.Views
             {
                 TipPredpisa = S15TipPredpisa.LastniskoIme,
                 Zdravnik = TestData.CreateTestZdravnik(this.uporabniki.Zdravnik),
-                Zdravilo = izdano.Zdravilo,
+                Zdravilo = SerializationHelper.Deserialize<Zdravilo>(SerializationHelper.Serialize(izdano.Zdravilo)),
                 Institucija = TestData.CreateTestInstitucijaZD(this.institucije.InstitucijaZD)
             };
             var dlg = new EditPodatkiPredpisa();
