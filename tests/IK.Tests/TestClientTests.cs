@@ -35,13 +35,20 @@ namespace IK.Tests
 
         private static Timer Podpisi() => StandInFixture.OnDialog<SignatureForm>(f => Click(f, "buttonSign"));
 
-        /// <summary>Starts the form, configures the library from stubs/ik-config.xml and signs in with the test user's store certificate.</summary>
-        private static MainForm Prijava(int institucija)
+        /// <summary>Starts the form and configures the library from stubs/ik-config.xml.</summary>
+        private static MainForm Konfigurirana()
         {
             var form = new MainForm();
             form.Show();
             form.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config.xml")));
             Assert.StartsWith("OK", Rezultat(form));
+            return form;
+        }
+
+        /// <summary>A configured form, signed in with the test user's store certificate.</summary>
+        private static MainForm Prijava(int institucija)
+        {
+            var form = Konfigurirana();
             ((ComboBox)Find(form, "institucijaComboBox")).SelectedIndex = institucija;
             Find(form, "certifikatTextBox").Text = Convert.ToBase64String(StandInFixture.UserCertificate().RawData);
             Click(form, "prijavaButton");
@@ -53,10 +60,8 @@ namespace IK.Tests
         public void CertificateChosenInTheSelectionWindowSignsIn()
         {
             var certifikat = StandInFixture.UserCertificate();
-            using (var form = new MainForm())
+            using (var form = Konfigurirana())
             {
-                form.Show();
-                form.Konfiguriraj(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ik-config.xml")));
                 using (StandInFixture.OnDialog<MonoCard.CertificateSelectionForm>(dialog =>
                 {
                     ((ListView)Find(dialog, "certificatesListView")).Items.Cast<ListViewItem>()
