@@ -84,6 +84,7 @@ namespace TALRITIX.eHealth.IK.DigSig.CryptoApi
                     }
 
                     StringBuilder conatainerNameBuff = new StringBuilder((int)length + 1);
+                    uint bufferLength = length;
 
 
                     Log.Debug("Zbirke ključev:");
@@ -97,6 +98,7 @@ namespace TALRITIX.eHealth.IK.DigSig.CryptoApi
                         string conatainerNameString = conatainerNameBuff.ToString();
                         Log.Debug(conatainerNameString);
                         containerNames.Add(conatainerNameString);
+                        length = bufferLength;
                     }
 
                     // The loop ends on any failure, so only ERROR_NO_MORE_ITEMS counts as a normal
