@@ -302,7 +302,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
         if (errorCode == (uint)NativeMethods.SCardCodeEnum.SCARD_W_WRONG_CHV)
         {
-          return 0;
+          return -1;
         }
         else if (errorCode == SCARD_W_CHV_BLOCKED)
         {
