@@ -125,7 +125,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
         {
             // Copied to a local because Run may set the field to null while this runs.
             Thread pipeCheckThread = _pipeCheckThread;
-            if (pipeCheckThread != null)
+            if (pipeCheckThread != null && (pipeCheckThread.ThreadState & ThreadState.Unstarted) == 0)
             {
                 pipeCheckThread.Abort();
                 // Waits at most one interval; returns false if the thread has not ended by then.
