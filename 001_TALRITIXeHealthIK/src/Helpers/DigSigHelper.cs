@@ -369,6 +369,7 @@ namespace TALRITIX.eHealth.IK.Helpers
 			if (! references.OfType<XmlNode>().Any(HasUUIDUri))
 			{
 				Log.Error("User signature does not contain a UUID type of reference to the document.");
+				return false;
 			}
 			if(! references.OfType<XmlNode>().Any(HasTransformationURI))
 			{
