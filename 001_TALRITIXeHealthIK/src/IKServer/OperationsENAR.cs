@@ -1682,7 +1682,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             {
                 foreach (var permission in requiredGrants)
                 {
-                    hasPermissions = true; // dokler ne vklopijo varnostne sheme 
+                    hasPermissions = varnostnaShema.IsAuthorized(permission);
                     if (hasPermissions) { break; } // dovolj je da ima vsaj eno izmed pravic
                 }
             }
