@@ -244,10 +244,10 @@ namespace TALRITIX.eHealth.IK
         }
 
         /// <summary>
-        /// Substance codes must parse as Int16. A non-numeric code throws FormatException, and a
-        /// code above 32767 throws OverflowException. The result is then reinterpreted as ushort,
-        /// so a negative code wraps, for example -1 becomes 65535. A null input returns null, not
-        /// an empty array.
+        /// Substance codes must parse as integers. A non-numeric code throws FormatException, and a
+        /// code above 65535 throws OverflowException. A negative code is parsed as Int16 and
+        /// reinterpreted as ushort, so it wraps, for example -1 becomes 65535. A null input returns
+        /// null, not an empty array.
         /// </summary>
         private PodatkiPripravekUcinkovina[] GetUcinkovineFromZdravilo(Ucinkovina[] ucinkovine)
         {
@@ -258,7 +258,7 @@ namespace TALRITIX.eHealth.IK
                 {
                     var ucinkovina = new PodatkiPripravekUcinkovina()
                     {
-                        UcinkovinaID = (ushort)Convert.ToInt16(item.Sifra),
+                        UcinkovinaID = Convert.ToInt32(item.Sifra) < 0 ? (ushort)Convert.ToInt16(item.Sifra) : Convert.ToUInt16(item.Sifra),
                         UcinkovinaNaziv = item.Naziv
                     };
                     ucinki.Add(ucinkovina);
