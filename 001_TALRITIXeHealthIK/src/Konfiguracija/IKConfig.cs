@@ -274,8 +274,8 @@ namespace TALRITIX.eHealth.IK.Konfiguracija
 		}
 
 		/// <summary>
-		/// Development preset: ePrescription uses the Development address, while referrals use the
-		/// Production entry of Deployments.
+		/// Development preset: ePrescription and referrals both use the Development entries of
+		/// Deployments.
 		/// </summary>
 		public static Konfiguracija GetConfig_Razvoj()
 		{
@@ -285,11 +285,11 @@ namespace TALRITIX.eHealth.IK.Konfiguracija
 				Environment = Environment.Development
 			};
 
-			// Looks up the Production referral address, not a Development one.
+			// Looks up the Development referral address.
 			AppEnvironment narocanjeEnvironment = new AppEnvironment
 			{
 				Application = Application.ENarocanje,
-				Environment = Environment.Production
+				Environment = Environment.Development
 			};
 
 			return new Konfiguracija()
