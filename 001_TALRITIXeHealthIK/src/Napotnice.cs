@@ -2184,7 +2184,7 @@ namespace TALRITIX.eHealth.IK
             {
                 for (int i = 0; i < requiredGrants.Length; ++i)
                 {
-                    hasPermissions = true;
+                    hasPermissions = this.varnostnaShema.IsAuthorized(requiredGrants[i]);
                     if (hasPermissions) break;
                 }
             }

@@ -166,6 +166,13 @@ namespace IK.Tests
                 Ok(napotnice.RazveljaviNapotnicoV2(napotnica, "21001", null));
             }
             Assert.Equal(S26StatusNapotnice.Preklicana, Ok(napotnice.VrniNapotnico(oddaja.DocumentId, false)).StatusNapotnice);
+
+            // At the pharmacy the user holds no right to issue a referral.
+            Ok(napotnice.Login(Convert.ToBase64String(StandInFixture.UserCertificate().RawData), S35VirCertifikata.WindowsStore, new Institucija { IdBPI = "20001" }));
+            using (SignForms())
+            {
+                Assert.Equal("Nimate pravic za izvajanje želene operacije.", napotnice.OddajNapotnico(NapotniceDokumentiTests.Napotnica(null), null, null, null, null, null).GetSporocilo());
+            }
         }
 
         [Fact]
