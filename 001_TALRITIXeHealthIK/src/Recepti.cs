@@ -453,10 +453,10 @@ namespace TALRITIX.eHealth.IK
                 {
                     if (PaketiReceptovCache != null)
                     {
-                        // A hit skips the server query and the vrniPodpis flag alike. A cached
-                        // entry returns whatever signature was stored when it was first fetched.
+                        // A hit skips the server query. When a signature is requested, an entry
+                        // stored without one is not used, and the package is fetched again.
                         Model.PaketReceptovCacheItem prescriptionInfo = PaketiReceptovCache.Get(paketReceptovId);
-                        if (prescriptionInfo != null)
+                        if (prescriptionInfo != null && (!vrniPodpis || !string.IsNullOrEmpty(prescriptionInfo.CDASignature)))
                         {
                             fromCache = true;
                             return prescriptionInfo;

@@ -121,6 +121,8 @@ namespace IK.Tests
             var paket = Oddaj(Podpisnik());
             Assert.Contains("Aspirin 100 mg", recepti.VizualizacijaPaketaReceptov(paket).Vizualizacija);
 
+            // Read first without its signature, the package still gives it when asked for it.
+            Ok(recepti.VrniPaketReceptov(paket.Id, false));
             var prebran = recepti.VrniPaketReceptov(paket.Id, true);
             Ok(prebran);
             Assert.Equal(paket.PredpisanaZdravila.Select(z => z.Id), prebran.PaketReceptov.PredpisanaZdravila.Select(z => z.Id));
