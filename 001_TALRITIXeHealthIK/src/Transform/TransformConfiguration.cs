@@ -78,7 +78,7 @@ namespace TALRITIX.eHealth.IK.Transform
                     TALRITIX.eHealth.IK.Model.AppEnvironment currentAppEnvironment = new TALRITIX.eHealth.IK.Model.AppEnvironment
                     {
                         Application = TALRITIX.eHealth.IK.Model.Application.ERecepti,
-                        Environment = TALRITIX.eHealth.IK.Model.Environment.Test
+                        Environment = TALRITIX.eHealth.IK.Model.Environment.Production
                     };
 
                     TransformationUrl = IKConfig.Deployments[currentAppEnvironment] + "trans";
