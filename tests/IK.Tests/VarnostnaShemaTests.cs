@@ -90,6 +90,7 @@ namespace IK.Tests
             Assert.True(varnostnaShema.Logout());
 
             Assert.Null(varnostnaShema.VrniIdBPI());
+            Assert.False(varnostnaShema.IsSamlTokenValid());
             Assert.False(varnostnaShema.IsAuthorized(VS.VSPraviceEnum.ODDAJA_RECEPTA.ToString()));
             Assert.Equal("UserNotLoggedIn", Assert.Throws<SplosnaIzjema>(() => varnostnaShema.GetClientCertificate()).Code);
         }

@@ -874,6 +874,8 @@ namespace TALRITIX.eHealth.IK.VarnostnaShema
             userIdBPI = null;
             userId = null;
             userName = null;
+            IDsBPI = null;
+            tokenExpirationDate = DateTime.MinValue;
 
             // The service point is looked up from the configured URL, which is the same value
             // vsSTSUrl takes on configuration change. The close is by this session's connection
