@@ -41,7 +41,7 @@ namespace IKReceptiTest.Views
         private void ucinkovineDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             // Only the strength link column opens the editor.
-            if (e.ColumnIndex == this.dataGridViewTextBoxColumn3.Index)
+            if (e.RowIndex >= 0 && e.ColumnIndex == this.dataGridViewTextBoxColumn3.Index)
             {
                 Jakost jakost = (this.ucinkovineDataGridView[e.ColumnIndex, e.RowIndex].Value as Jakost);
 
