@@ -552,7 +552,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             Log.Info("Entering method...");
             return Execution.ExecuteAndHandleErrors<Odgovor>(() =>
             {
-                var usedRequest = new CancelReferralUsageRequest()
+                var cancelUsageRequest = new CancelReferralUsageRequest()
                 {
                     ApiKey = IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                     HealthcareProviderIndex = varnostnaShema.VrniInstitucijo().IdBPI,
@@ -560,7 +560,7 @@ namespace TALRITIX.eHealth.IK.IKServer
                     CancelledBy = razveljavitelj,
                     HealthcareProviderSpecificIndex = IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex,
                 };
-                return cosServiceAdapter.CancelReferralUsage(RequestCreator.Version, SerializationHelper.Serialize<CancelReferralUsageRequest>(usedRequest));
+                return cosServiceAdapter.CancelReferralUsage(RequestCreator.Version, SerializationHelper.Serialize<CancelReferralUsageRequest>(cancelUsageRequest));
             },
             (result, odg) =>
             {
@@ -601,7 +601,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             Log.Info("Entering method...");
             return Execution.ExecuteAndHandleErrors<Odgovor>(() =>
             {
-                var usedRequest = new CancelAdmissionRequest()
+                var cancelAdmissionRequest = new CancelAdmissionRequest()
                 {
                     ApiKey = IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                     HealthcareProviderIndex = varnostnaShema.VrniInstitucijo().IdBPI,
@@ -609,7 +609,7 @@ namespace TALRITIX.eHealth.IK.IKServer
                     CancelledBy = razveljavitelj,
                     HealthcareProviderSpecificIndex = IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                 };
-                return cosServiceAdapter.CancelAdmissionForReferral(RequestCreator.Version, SerializationHelper.Serialize<CancelAdmissionRequest>(usedRequest));
+                return cosServiceAdapter.CancelAdmissionForReferral(RequestCreator.Version, SerializationHelper.Serialize<CancelAdmissionRequest>(cancelAdmissionRequest));
             },
             (result, odg) =>
             {
@@ -681,7 +681,7 @@ namespace TALRITIX.eHealth.IK.IKServer
                     throw new ENarocanjeIzjema("Identifikacija e-napotnice ni podana.");
                 }
 
-                var createReferralAttachmentRequest = new UpdateReferralAttachmentRequest()
+                var updateReferralAttachmentRequest = new UpdateReferralAttachmentRequest()
                 {
                     ApiKey = IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                     HealthcareProviderIndex = varnostnaShema.VrniInstitucijo().IdBPI,
@@ -697,7 +697,7 @@ namespace TALRITIX.eHealth.IK.IKServer
                     Reason = razlogZaSpremembo,
                     HealthcareProviderSpecificIndex = IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                 };
-                return cosServiceAdapter.UpdateReferralAttachment(RequestCreator.Version, SerializationHelper.Serialize<UpdateReferralAttachmentRequest>(createReferralAttachmentRequest));
+                return cosServiceAdapter.UpdateReferralAttachment(RequestCreator.Version, SerializationHelper.Serialize<UpdateReferralAttachmentRequest>(updateReferralAttachmentRequest));
             },
             (result, odg) =>
             {
@@ -1222,8 +1222,8 @@ namespace TALRITIX.eHealth.IK.IKServer
         {
             return Execution.ExecuteAndHandleErrors<PopraviDokumentOdgovor>(() =>
             {
-                string mrn;
-                return cosServiceAdapter.UpdateReferral(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<UpdateReferralRequest>(updateReferralRequest), out mrn);
+                string newReferralXML;
+                return cosServiceAdapter.UpdateReferral(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<UpdateReferralRequest>(updateReferralRequest), out newReferralXML);
             },
             (result, odgovor) =>
             {
@@ -1252,13 +1252,13 @@ namespace TALRITIX.eHealth.IK.IKServer
         {
             return Execution.ExecuteAndHandleErrors<PopraviDokumentV2Odgovor>(() =>
             {
-                string mrn = referralXML;
-                var requestResult = cosServiceAdapter.UpdateReferralWithSign(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<UpdateReferralRequest>(updateReferralRequest), out mrn);
+                string newReferralXML = referralXML;
+                var requestResult = cosServiceAdapter.UpdateReferralWithSign(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<UpdateReferralRequest>(updateReferralRequest), out newReferralXML);
 
                 return new updateReferralWithSignOperationHelper()
                 {
                     referralResult = requestResult,
-                    referralXML = mrn,
+                    referralXML = newReferralXML,
                 };
             },
             (result, odgovor) =>
@@ -1292,13 +1292,13 @@ namespace TALRITIX.eHealth.IK.IKServer
         {
             return Execution.ExecuteAndHandleErrors<UstvariDokumentOdgovor>(() =>
             {
-                string mrn = referralXML;
-                var requestResult = cosServiceAdapter.CreateReferral(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<CreateReferralRequest>(createReferralRequest), out mrn);
+                string newReferralXML = referralXML;
+                var requestResult = cosServiceAdapter.CreateReferral(DocumentFactoryNapotnice.CreatorVersion, documentXML, SerializationHelper.Serialize<CreateReferralRequest>(createReferralRequest), out newReferralXML);
 
                 return new createReferralOperationHelper()
                 {
                     referralResult = requestResult,
-                    referralXML = mrn
+                    referralXML = newReferralXML
                 };
             },
             (result, odgovor) =>
