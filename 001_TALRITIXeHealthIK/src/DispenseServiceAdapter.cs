@@ -18,8 +18,8 @@ namespace TALRITIX.eHealth.IK
 
         public DispenseServiceAdapter()
         {
-            string userAgent = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            ws = new DispenseService.dispenseService() { Url = IKConfig.Konfiguracija.KonfiguracijaRecepti.UrlIzdaja, UserAgent = string.Format("IK/{0}", userAgent) };
+            string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            ws = new DispenseService.dispenseService() { Url = IKConfig.Konfiguracija.KonfiguracijaRecepti.UrlIzdaja, UserAgent = string.Format("IK/{0}", version) };
 
             stopwatch = new Stopwatch();
 

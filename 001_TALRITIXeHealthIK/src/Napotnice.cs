@@ -785,9 +785,9 @@ namespace TALRITIX.eHealth.IK
                 {
                     if (odg.Status == TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                     {
-                        TALRITIX.eHealth.IK.Model.Odgovor save = this.PreveriPodpisDokumenta(result.ToString(), null, prikaz);
-                        odg.Status = save.Status;
-                        odg.SeznamSporocil = save.SeznamSporocil;
+                        TALRITIX.eHealth.IK.Model.Odgovor digSigResult = this.PreveriPodpisDokumenta(result.ToString(), null, prikaz);
+                        odg.Status = digSigResult.Status;
+                        odg.SeznamSporocil = digSigResult.SeznamSporocil;
                     }
                 },
                 preCondition: () => { this.SecurityPrecondition(TALRITIX.eHealth.IK.VarnostnaShema.VSPraviceEnum.ISKANJE_RECEPTA.ToString()); }
@@ -1692,12 +1692,12 @@ namespace TALRITIX.eHealth.IK
                         throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema(odg.GetSporocilo(), odg.GetSporociloCode(), dokument.Id);
                     }
                     var res = odg.result;
-                    var serializedRes = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<UpdateReferralResponse>(res);
+                    var updateReferralResponse = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<UpdateReferralResponse>(res);
                     if (string.IsNullOrEmpty(podpis))
                     {
                         var odgSignature = this.VizualizacijaInPodpisPopravkaNapotnice(dokumentXML, new TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija
                         {
-                            EnolicniId = serializedRes.XdsDocumentHandleUniqueId
+                            EnolicniId = updateReferralResponse.XdsDocumentHandleUniqueId
                         });
                         if (odgSignature.Status != TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                         {
@@ -1720,9 +1720,9 @@ namespace TALRITIX.eHealth.IK
                         ApiKey = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                         HealthcareProviderIndex = this.varnostnaShema.VrniInstitucijo().IdBPI,
                         PatientKZZIdentifier = ((dokument as TALRITIX.eHealth.IK.Model.Napotnice.Dokumenti.Napotnica).Pacient.ZZZSId),
-                        XdsDocumentHandleId = serializedRes.XdsDocumentHandleId,
-                        XdsDocumentHandleUniqueId = serializedRes.XdsDocumentHandleUniqueId,
-                        XdsDocumentHandleRepositoryUniqueId = serializedRes.XdsDocumentHandleRepositoryUniqueId,
+                        XdsDocumentHandleId = updateReferralResponse.XdsDocumentHandleId,
+                        XdsDocumentHandleUniqueId = updateReferralResponse.XdsDocumentHandleUniqueId,
+                        XdsDocumentHandleRepositoryUniqueId = updateReferralResponse.XdsDocumentHandleRepositoryUniqueId,
                         HealthcareProviderSpecificIndex = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                     };
                     var signDocResponse = operationsProxy.signReferralOperation(signDocRequest, podpis);
@@ -1791,12 +1791,12 @@ namespace TALRITIX.eHealth.IK
                     }
                     var res = odg.result;
                     referralXML = odg.referralXML;
-                    var serializedRes = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<UpdateReferralResponse>(res);
+                    var updateReferralResponse = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<UpdateReferralResponse>(res);
                     if (string.IsNullOrEmpty(podpis))
                     {
                         var odgSignature = this.VizualizacijaInPodpisPopravkaNapotnice(referralXML, new TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija
                         {
-                            EnolicniId = serializedRes.XdsDocumentHandleUniqueId
+                            EnolicniId = updateReferralResponse.XdsDocumentHandleUniqueId
                         });
                         if (odgSignature.Status != TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                         {
@@ -1819,9 +1819,9 @@ namespace TALRITIX.eHealth.IK
                         ApiKey = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                         HealthcareProviderIndex = this.varnostnaShema.VrniInstitucijo().IdBPI,
                         PatientKZZIdentifier = ((dokument as TALRITIX.eHealth.IK.Model.Napotnice.Dokumenti.Napotnica).Pacient.ZZZSId),
-                        XdsDocumentHandleId = serializedRes.XdsDocumentHandleId,
-                        XdsDocumentHandleUniqueId = serializedRes.XdsDocumentHandleUniqueId,
-                        XdsDocumentHandleRepositoryUniqueId = serializedRes.XdsDocumentHandleRepositoryUniqueId,
+                        XdsDocumentHandleId = updateReferralResponse.XdsDocumentHandleId,
+                        XdsDocumentHandleUniqueId = updateReferralResponse.XdsDocumentHandleUniqueId,
+                        XdsDocumentHandleRepositoryUniqueId = updateReferralResponse.XdsDocumentHandleRepositoryUniqueId,
                         HealthcareProviderSpecificIndex = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                     };
                     var signDocResponse = operationsProxy.signReferralOperation(signDocRequest, podpis);
@@ -1890,13 +1890,13 @@ namespace TALRITIX.eHealth.IK
 
                     var res = odg.result;
                     referralXML = odg.referralXML;
-                    var sredes = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<CreateReferralResponse>(res);
-                    Log.Debug("Assigned referral id: " + sredes.ReferralUniqueIdentifier);
+                    var createReferralResponse = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<CreateReferralResponse>(res);
+                    Log.Debug("Assigned referral id: " + createReferralResponse.ReferralUniqueIdentifier);
                     Log.Debug("Referral document written to IH: " + referralXML);
-                    dokument.Id = sredes.ReferralUniqueIdentifier;
+                    dokument.Id = createReferralResponse.ReferralUniqueIdentifier;
                     if (string.IsNullOrEmpty(podpis))
                     {
-                        var odgSignature = VizualizacijaInPodpisNapotnice(referralXML, new TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija { EnolicniId = sredes.XdsDocumentHandleUniqueId });
+                        var odgSignature = VizualizacijaInPodpisNapotnice(referralXML, new TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija { EnolicniId = createReferralResponse.XdsDocumentHandleUniqueId });
                         if (odgSignature.Status != TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                         {
                             throw new TALRITIX.eHealth.IK.Model.Izjeme.SplosnaIzjema(odgSignature.GetSporocilo(), odgSignature.GetSporociloCode(), dokument.Id);
@@ -1918,9 +1918,9 @@ namespace TALRITIX.eHealth.IK
                         ApiKey = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                         HealthcareProviderIndex = this.varnostnaShema.VrniInstitucijo().IdBPI,
                         PatientKZZIdentifier = ((dokument as TALRITIX.eHealth.IK.Model.Napotnice.Dokumenti.Napotnica).Pacient.ZZZSId),
-                        XdsDocumentHandleId = sredes.XdsDocumentHandleId,
-                        XdsDocumentHandleUniqueId = sredes.XdsDocumentHandleUniqueId,
-                        XdsDocumentHandleRepositoryUniqueId = sredes.XdsDocumentHandleRepositoryUniqueId,
+                        XdsDocumentHandleId = createReferralResponse.XdsDocumentHandleId,
+                        XdsDocumentHandleUniqueId = createReferralResponse.XdsDocumentHandleUniqueId,
+                        XdsDocumentHandleRepositoryUniqueId = createReferralResponse.XdsDocumentHandleRepositoryUniqueId,
                         HealthcareProviderSpecificIndex = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                     };
                     var signDocResponse = operationsProxy.signReferralOperation(signDocRequest, podpis);
@@ -2060,13 +2060,13 @@ namespace TALRITIX.eHealth.IK
                     }
                     var res = odg.result;
                     referralXML = odg.referralXML;
-                    var serializedRes = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<CancelReferralResponse>(res);
+                    var cancelReferralResponse = TALRITIX.eHealth.IK.Helpers.SerializationHelper.Deserialize<CancelReferralResponse>(res);
 
                     if (string.IsNullOrEmpty(podpis))
                     {
                         var odgSignature = this.VizualizacijaInPodpisRazveljavitveNapotnice(referralXML, new TALRITIX.eHealth.IK.Model.Napotnice.IHIdentifikacija
                         {
-                            EnolicniId = serializedRes.XdsDocumentHandleUniqueId
+                            EnolicniId = cancelReferralResponse.XdsDocumentHandleUniqueId
                         });
                         if (odgSignature.Status != TALRITIX.eHealth.IK.Model.Enum.S11StatusOperacije.OK)
                         {
@@ -2089,9 +2089,9 @@ namespace TALRITIX.eHealth.IK
                         ApiKey = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.ApiKey,
                         HealthcareProviderIndex = this.varnostnaShema.VrniInstitucijo().IdBPI,
                         PatientKZZIdentifier = ((dokument as TALRITIX.eHealth.IK.Model.Napotnice.Dokumenti.Napotnica).Pacient.ZZZSId),
-                        XdsDocumentHandleId = serializedRes.XdsDocumentHandleId,
-                        XdsDocumentHandleUniqueId = serializedRes.XdsDocumentHandleUniqueId,
-                        XdsDocumentHandleRepositoryUniqueId = serializedRes.XdsDocumentHandleRepositoryUniqueId,
+                        XdsDocumentHandleId = cancelReferralResponse.XdsDocumentHandleId,
+                        XdsDocumentHandleUniqueId = cancelReferralResponse.XdsDocumentHandleUniqueId,
+                        XdsDocumentHandleRepositoryUniqueId = cancelReferralResponse.XdsDocumentHandleRepositoryUniqueId,
                         HealthcareProviderSpecificIndex = TALRITIX.eHealth.IK.Konfiguracija.IKConfig.Konfiguracija.KonfiguracijaNapotnice.HealthcareProviderSpecificIndex
                     };
                     var signDocResponse = operationsProxy.signReferralOperation(signDocRequest, podpis);

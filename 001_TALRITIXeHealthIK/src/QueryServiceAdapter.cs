@@ -18,8 +18,8 @@ namespace TALRITIX.eHealth.IK
 
         public QueryServiceAdapter()
         {
-            string userAgent = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            ws = new QueryService.queryService() { Url = IKConfig.Konfiguracija.KonfiguracijaRecepti.UrlPoizvedbe, UserAgent = string.Format("IK/{0}", userAgent) };
+            string version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            ws = new QueryService.queryService() { Url = IKConfig.Konfiguracija.KonfiguracijaRecepti.UrlPoizvedbe, UserAgent = string.Format("IK/{0}", version) };
 
             // One stopwatch serves every timed operation on this instance, so a timing covers only
             // the call it was started for.

@@ -455,11 +455,11 @@ namespace TALRITIX.eHealth.IK
                     {
                         // A hit skips the server query. When a signature is requested, an entry
                         // stored without one is not used, and the package is fetched again.
-                        Model.PaketReceptovCacheItem prescriptionInfo = PaketiReceptovCache.Get(paketReceptovId);
-                        if (prescriptionInfo != null && (!vrniPodpis || !string.IsNullOrEmpty(prescriptionInfo.CDASignature)))
+                        Model.PaketReceptovCacheItem cacheItem = PaketiReceptovCache.Get(paketReceptovId);
+                        if (cacheItem != null && (!vrniPodpis || !string.IsNullOrEmpty(cacheItem.CDASignature)))
                         {
                             fromCache = true;
-                            return prescriptionInfo;
+                            return cacheItem;
                         }
                     }
 
@@ -2728,19 +2728,19 @@ namespace TALRITIX.eHealth.IK
         /// </summary>
         private void FillEmptyDataFromVS(EHealthDocumentBase dokument)
         {
-            ZdravstveniDelavec deviceInfo = null;
+            ZdravstveniDelavec delavec = null;
             if (dokument is PaketReceptov)
             {
-                deviceInfo = (dokument as PaketReceptov).Zdravnik;
+                delavec = (dokument as PaketReceptov).Zdravnik;
             }
             if (dokument is IzdajaZdravila)
             {
-                deviceInfo = (dokument as IzdajaZdravila).Farmacevt;
+                delavec = (dokument as IzdajaZdravila).Farmacevt;
             }
 
-            if (deviceInfo != null && string.IsNullOrEmpty(deviceInfo.GetNaziv()))
+            if (delavec != null && string.IsNullOrEmpty(delavec.GetNaziv()))
             {
-                ParseUserNameIntoDelavec(deviceInfo, varnostnaShema.VrniNaziv());
+                ParseUserNameIntoDelavec(delavec, varnostnaShema.VrniNaziv());
             }
         }
 

@@ -32,25 +32,25 @@ namespace TALRITIX.eHealth.IK.Remote
         public string GetNaziv()
         {
 
-            string znakPed = null;
+            string naziv = null;
 
             if (string.IsNullOrEmpty(Ime) && string.IsNullOrEmpty(Priimek))
                 return null;
 
-            znakPed = Predpona;
+            naziv = Predpona;
 
             if (!string.IsNullOrEmpty(Ime))
-                znakPed += " " + Ime;
+                naziv += " " + Ime;
 
             if (!string.IsNullOrEmpty(Priimek))
-                znakPed += " " + Priimek;
+                naziv += " " + Priimek;
 
             if (!string.IsNullOrEmpty(Pripona))
-                znakPed += " " + Pripona;
+                naziv += " " + Pripona;
 
             // Trims only spaces, which removes the leading space left when Predpona is null or
             // empty.
-            return  (znakPed??string.Empty).TrimStart(' ').TrimEnd(' ');
+            return  (naziv??string.Empty).TrimStart(' ').TrimEnd(' ');
         }
 
         public string VrstaZdravnika { get; set; }

@@ -65,7 +65,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
                 Log.DebugFormat("Starting {0}", _threadName);
 
                 int lastPmProcessCount = -1;
-                string lastPmastPinManagerPipeExists = null;
+                string lastPipeStatusMessage = null;
 
                 while (true)
                 {
@@ -84,10 +84,10 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
                         string pmps = (pinManagerPipeExists) ? ("PinManager pipe exists.") : ("PinManager pipe does not exist.");
                         // The pipe state is logged only when it changes, so a steady state writes
                         // nothing each cycle; null at start makes the first result always log.
-                        if (String.Compare(lastPmastPinManagerPipeExists, pmps) != 0)
+                        if (String.Compare(lastPipeStatusMessage, pmps) != 0)
                         {
                             Log.Warn(pmps);
-                            lastPmastPinManagerPipeExists = pmps;
+                            lastPipeStatusMessage = pmps;
                         }
 
                         bool pmAccessStatus = true;
