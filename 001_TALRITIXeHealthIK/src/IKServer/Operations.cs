@@ -1252,10 +1252,10 @@ namespace TALRITIX.eHealth.IK.IKServer
                         datumCasDoSpecified = datumIzbran,
                         idPacienta = idPacienta,
                         idPredpisa = idPredpisa,
-                        status = tipKonzultacije == 1 ? ConversationSearchTypeStatus.ODGOVORJENO : 
-                                    tipKonzultacije == 2 ? ConversationSearchTypeStatus.CAKAJOC_NA_ODGOVOR :
+                        status = tipKonzultacije == (int)TipKonzultacije.Odgovorjeno ? ConversationSearchTypeStatus.ODGOVORJENO : 
+                                    tipKonzultacije == (int)TipKonzultacije.Neodgovorjeno ? ConversationSearchTypeStatus.CAKAJOC_NA_ODGOVOR :
                                     ConversationSearchTypeStatus.BREZ_PODATKA,
-                        statusSpecified = tipKonzultacije == 1 || tipKonzultacije == 2
+                        statusSpecified = tipKonzultacije == (int)TipKonzultacije.Odgovorjeno || tipKonzultacije == (int)TipKonzultacije.Neodgovorjeno
                     });                    
                 },
                 (returnObj, odg) =>

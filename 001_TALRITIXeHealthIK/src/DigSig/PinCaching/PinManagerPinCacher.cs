@@ -258,7 +258,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
                     responseJsonCrypt.Status = responseStatus;
 
-                    if (responseJsonCrypt.Status != 0 || !string.IsNullOrEmpty(responseJsonCrypt.Error))
+                    if (responseJsonCrypt.Status != (int)PinManagerResponseStatus.OK || !string.IsNullOrEmpty(responseJsonCrypt.Error))
                     {
                         throw new SplosnaIzjema(responseJsonCrypt.Error, responseJsonCrypt.Status.ToString(), null);
                     }
@@ -387,7 +387,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
                     responseJsonCrypt2.Status = responseStatus;
 
-                    if (responseJsonCrypt2.Status != 0 || !string.IsNullOrEmpty(responseJsonCrypt2.Error))
+                    if (responseJsonCrypt2.Status != (int)PinManagerResponseStatus.OK || !string.IsNullOrEmpty(responseJsonCrypt2.Error))
                     {
                         throw new SplosnaIzjema(responseJsonCrypt2.Error, responseJsonCrypt2.Status.ToString(), null);
                     }
@@ -639,7 +639,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
             PinManagerResponse response = this.ParseResponse<PinManagerResponse>(pipeClientReadResponse);
             pipeClientReadResponse = null;
 
-            Log.DebugFormat("PinManager response: {0} - {1}.", response.Status, (string.IsNullOrEmpty(response.Error) ? (response.Status == 0 ? "OK" : "Error") : response.Error));
+            Log.DebugFormat("PinManager response: {0} - {1}.", response.Status, (string.IsNullOrEmpty(response.Error) ? (response.Status == (int)PinManagerResponseStatus.OK ? "OK" : "Error") : response.Error));
 
             return response;
         }
@@ -654,7 +654,7 @@ namespace TALRITIX.eHealth.IK.DigSig.PinCaching
 
             if (string.IsNullOrEmpty(response.JsonCrypt))
             {
-                if (response.Status != 0 || !string.IsNullOrEmpty(response.Error))
+                if (response.Status != (int)PinManagerResponseStatus.OK || !string.IsNullOrEmpty(response.Error))
                 {
                     Log.ErrorFormat("PinManager error: {0} - {1}", response.Status.ToString(), response.Error);
                     throw new SplosnaIzjema(response.Error, response.Status.ToString(), null);
