@@ -94,9 +94,7 @@ namespace TALRITIX.eHealth.IK
             Log.Info("Calling EER WS operation...");
             Log.Debug("CDA document: " + dispenseWithSignatureRequest.cdaDocument);
 
-            var dispenseWithSignatureResponse = ws.cancelDispenseOperation(dispenseWithSignatureRequest);
-
-            return dispenseWithSignatureResponse;
+            return ws.cancelDispenseOperation(dispenseWithSignatureRequest);
         }
 
         public void Dispose()

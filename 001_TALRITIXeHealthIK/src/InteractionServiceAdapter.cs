@@ -146,9 +146,7 @@ namespace TALRITIX.eHealth.IK
             // The date is sent only when its Specified flag is set. Otherwise null goes to the
             // service, so an unset DateTime default is never sent as a birth date.
             DateTime? dateOfBirth = filter.DatumRojstvaSpecified ? filter.DatumRojstva : (DateTime?)null;
-            // The value is held as long and cast back to int for the call. Its range is that of
-            // the enum's underlying int.
-            long ageLevel = (int)filter.StarostStopnja;
+            int ageLevel = (int)filter.StarostStopnja;
             DateTime? expectedDateOfBirth = filter.PricakovanDatumRojstvaSpecified ? filter.PricakovanDatumRojstva : (DateTime?)null;
             int gender = (int)filter.Spol;
             int genderLevel = (int)filter.SpolStopnja;
@@ -160,7 +158,7 @@ namespace TALRITIX.eHealth.IK
             int medicationInfo = filter.InfoZdravila ? 1 : 0;
 
             InteractionService.Rezultat rezultat = ws.Kontraindikacije(clientId, medicationJson, dateOfBirth, 
-                (int)ageLevel, expectedDateOfBirth, gender, genderLevel,
+                ageLevel, expectedDateOfBirth, gender, genderLevel,
                 pregnancy, pregnancyLevel, nursing, nursingLevel, medicationInfo);
 
             if (IKConfig.Konfiguracija.CasovnaDiagnostikaSpecified && IKConfig.Konfiguracija.CasovnaDiagnostika)

@@ -2136,8 +2136,7 @@ namespace TALRITIX.eHealth.IK
             operationsProxy.SetReturnSignature(vrniPodpis);
             if (tipDokumenta == TALRITIX.eHealth.IK.Model.Enum.S01TipDokumenta.Napotnica)
             {
-                var queryResult = ExecuteOperation(operationsProxy.queryDocumentById, docId);
-                return queryResult;
+                return ExecuteOperation(operationsProxy.queryDocumentById, docId);
             }
             else
             {

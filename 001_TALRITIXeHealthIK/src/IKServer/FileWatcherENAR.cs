@@ -1458,7 +1458,7 @@ namespace TALRITIX.eHealth.IK.IKServer
             string fileName = null;
             if(fsWatcherHelper.WaitForResponse(requestId, out fileName))
             {
-                var r = SerializationHelper.Deserialize<T>(fsWatcherHelper.Read(fileName)) as Reply;
+                var r = SerializationHelper.Deserialize<T>(fsWatcherHelper.Read(fileName));
                 // Unboxing cast: if the server puts a different value type or null in Object, this
                 // throws InvalidCastException or NullReferenceException instead of returning a
                 // default.

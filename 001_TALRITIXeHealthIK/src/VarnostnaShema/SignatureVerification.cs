@@ -102,7 +102,7 @@ namespace TALRITIX.eHealth.IK.VarnostnaShema
             var hashHex = string.Empty;
             hash.ToList().ForEach(hashByte => hashHex += hashByte.ToString("x2"));
             var hashHexBytes = Encoding.UTF8.GetBytes(hashHex);
-            var base64EncodedHash = Convert.ToBase64String(hashHexBytes.ToArray());
+            var base64EncodedHash = Convert.ToBase64String(hashHexBytes);
 
             return base64EncodedHash == digestValue;
         }

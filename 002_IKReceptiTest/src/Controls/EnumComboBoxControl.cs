@@ -123,7 +123,7 @@ public class EnumComboBoxControl : UserControl, IDataGridViewEditingControl
 	{
 		
 		// Never null; it is -1 when nothing is selected.
-		get { return new int?(this.enumComboBox.SelectedIndex); }
+		get { return this.enumComboBox.SelectedIndex; }
 		set
 		{
 			// Assigning null is ignored.

@@ -56,7 +56,7 @@ namespace IKReceptiTest.Views
 			// Snapshot taken before any binding edits reach the patient, so OnCancel can rebuild
 			// the patient exactly as it was on opening.
 			this.pacientSerialized = SerializationHelper.Serialize<Pacient>(paketReceptov.Pacient);
-			this.rizicnaSkupinaListItemBindingSource.DataSource = (object)this.CreateRizicnaSkupinaList((IEnumerable<S10RizicnaSkupina>)paketReceptov.Pacient.RizicneSkupine);
+			this.rizicnaSkupinaListItemBindingSource.DataSource = this.CreateRizicnaSkupinaList(paketReceptov.Pacient.RizicneSkupine);
 		}
 
 		/// <summary>
@@ -71,17 +71,15 @@ namespace IKReceptiTest.Views
 			}
 			else
 			{
-				List<RizicnaSkupinaListItem> rizicnaSkupinaListItemList1 = new List<RizicnaSkupinaListItem>(Enumerable.Select<S10RizicnaSkupina, RizicnaSkupinaListItem>(s10RizicnaSkupina, (S10RizicnaSkupina s) => new RizicnaSkupinaListItem()
+				rizicnaSkupinaListItemList = new List<RizicnaSkupinaListItem>(Enumerable.Select<S10RizicnaSkupina, RizicnaSkupinaListItem>(s10RizicnaSkupina, (S10RizicnaSkupina s) => new RizicnaSkupinaListItem()
 				{
 					RizicnaSkupina = s
 				}));
-				rizicnaSkupinaListItemList = rizicnaSkupinaListItemList1;
 			}
-			List<RizicnaSkupinaListItem> rizicnaSkupinaListItemList2 = rizicnaSkupinaListItemList;
 			// The grid edits this list directly. Keeping the same instance in the field lets the
 			// add and remove buttons and OnOK work on exactly the rows the grid shows.
-			this.rizicneSkupine = rizicnaSkupinaListItemList2;
-			return rizicnaSkupinaListItemList2;
+			this.rizicneSkupine = rizicnaSkupinaListItemList;
+			return rizicnaSkupinaListItemList;
 		}
 
 		protected override void OnCancel()
@@ -89,8 +87,7 @@ namespace IKReceptiTest.Views
 			// Cancel replaces the patient with a fresh deserialized copy instead of undoing field
 			// by field. Code holding the old Pacient reference keeps the edited object, not the
 			// restored one.
-			Pacient pacient = SerializationHelper.Deserialize<Pacient>(this.pacientSerialized);
-			((PaketReceptov)this.paketReceptovBindingSource.DataSource).Pacient = pacient;
+			((PaketReceptov)this.paketReceptovBindingSource.DataSource).Pacient = SerializationHelper.Deserialize<Pacient>(this.pacientSerialized);
 		}
 
 		protected override void OnOK()
@@ -104,7 +101,7 @@ namespace IKReceptiTest.Views
 			// risk group removed clears RizicneSkupine.
 			if (list.Count != 0)
 			{
-				return ((IEnumerable<RizicnaSkupinaListItem>)list).Select<RizicnaSkupinaListItem, S10RizicnaSkupina>((RizicnaSkupinaListItem s) => s.RizicnaSkupina).ToArray<S10RizicnaSkupina>();
+				return list.Select<RizicnaSkupinaListItem, S10RizicnaSkupina>((RizicnaSkupinaListItem s) => s.RizicnaSkupina).ToArray<S10RizicnaSkupina>();
 			}
 			else
 			{
